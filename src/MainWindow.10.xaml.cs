@@ -612,11 +612,11 @@ namespace IxbeZo
 
         private void Window_KeyDown(object sender, KeyEventArgs e)
         {
-            // The handler opens LoginWindow only while LeftCtrl, F and T are all held down
+            // The handler opens the password dialog (AuthorizeWindow) only while LeftCtrl, F and T are all held down
             // together.
             if (Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl) && Keyboard.IsKeyDown(System.Windows.Input.Key.F) && Keyboard.IsKeyDown(System.Windows.Input.Key.T))
             {
-				LoginWindow lw = new LoginWindow();
+				AuthorizeWindow lw = new AuthorizeWindow();
 				lw.ShowDialog();
 				lw.Close();
             }

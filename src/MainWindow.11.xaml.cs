@@ -1,5 +1,3 @@
-using IxbeZo.Common;
-using IxbeZo.Properties;
 using NPOI.SS.Formula.Functions;
 using NPOI.SS.Formula.PTG;
 using System;

@@ -5,8 +5,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using DllDebuggerAPI;
-using IxbeZo.Common;
 using System.Threading;
 using NPOI.HSSF.UserModel;
 using System.Text;
@@ -285,7 +283,6 @@ namespace IxbeZo
             int varRet = 0, varLoop, initTryCnt = 2;
             bool bIsFail;
             StringBuilder str1 = new StringBuilder();
-            ParamDef sParam;
             DllDebuggerAPI.S_PreReg sPreReg;
             byte byInCmd, byDataLen;
             TimeSpan ts;

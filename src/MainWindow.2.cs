@@ -748,8 +748,6 @@ namespace IxbeZo
                 source.AddHook(WndProc);
             }
         }
-        const int DBT_DEVICEARRIVAL = 0x8000; // 添加USB
-        const int DBT_DEVICEREMOVECOMPLETE = 0x8004; // USB移除
 
         // 捕获USB设备拔出
         protected virtual IntPtr WndProc(

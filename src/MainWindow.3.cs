@@ -1,5 +1,4 @@
 using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -341,7 +340,7 @@ namespace IxbeZo
             }
             statusBar1.Items.Refresh();
 
-            if (m_byMotorStatus == (byte)DllDebuggerAPI.MOTOR_STATUS.MS_FAULT)
+            if (m_byMotorStatus == (byte)CDevListItemData.MOTOR_STATE.MS_FAULT)
             {
                 this.flagEllipse.Fill = Brushes.Red;
                 StringBuilder output = new StringBuilder();
@@ -463,7 +462,7 @@ namespace IxbeZo
                     }
                     else
                     {
-                        if (m_byMotorStatus == (byte)DllDebuggerAPI.MOTOR_STATUS.MS_IDLE)
+                        if (m_byMotorStatus == (byte)CDevListItemData.MOTOR_STATE.MS_IDLE)
                         {
                             OutputDebugString("timer_motorIdle\r\n");
                            
@@ -778,7 +777,7 @@ namespace IxbeZo
                         num = 1;
                     }
 
-                    if (m_byMotorStatus == (byte)DllDebuggerAPI.MOTOR_STATUS.MS_FAULT)
+                    if (m_byMotorStatus == (byte)CDevListItemData.MOTOR_STATE.MS_FAULT)
                     {
                         OutputDebugString("While--ms fault\r\n");
                         num = 0;

@@ -132,12 +132,6 @@ namespace IxbeZo
         private bool m_blIsChangeVdc = false;
         #endregion
 
-        public ParamStructureDef m_sMotorParamCfg
-        {
-            get { return jd; }
-            set { jd = value; }
-        }
-
         public MainWindow()
         {
             InitializeComponent();

@@ -28,6 +28,74 @@ namespace IxbeZo
             eBtn_OPT_STOP,                       //停止
             eBtn_OPT_DURA_TEST,                       //耐久
         }
+
+        /// <summary>
+        /// Values of m_i16SensorMode (0 = Full, 自动识别).
+        /// </summary>
+        private enum E_SensorMode
+        {
+            SENSORMODE_HALLPW = 1,                      //Sensor
+            SENSORMODE_SPWMPHASE = 2,                   //Sensorless
+            SENSORMODE_2HALLIC_COOLFAN = 3,             //2 HALL IC Cool Fan
+            SENSORMODE_SENSORLESS_ROVERCLEANER = 4,     //Robotic Vacuum
+        }
+
+        /// <summary>
+        /// Values of m_byCircuitType: the index in the circuit-type list of each sensor mode, so the
+        /// values repeat from one mode to the next.
+        /// </summary>
+        private enum E_FT8215_CircutType
+        {
+            CIRCT_HIC_3R_FT8132_S = 0,
+            CIRCT_HS_3R_FT8132_S = 1,
+            CIRCT_HS_1R_FT8132_S = 2,
+            CIRCT_HS_2R_FT8132_S = 3,
+            CIRCT_HIC_2R_FT8132_S = 4,
+            CIRCT_HIC_2R_DCW_FT8132_S = 5,
+            CIRCT_HIC_3R_3RES_FT8132_S = 6,
+
+            CIRCT_DIS_FT8132_SL = 0,
+            CIRCT_NDIS_FT8132_SL = 1,
+            CIRCT_DCW_FT8132_SL = 2,
+            CIRCT_HIC_2R_FT8132_SL = 3,
+
+            CIRCT_HIC_1R_FT2251_COOLFAN = 0,
+            CIRCT_HIC_2R_FT2251_COOLFAN = 1,
+        }
+
+        private enum FocSensorMode
+        {
+            FocSensorMode_Hall = 1,
+            FocSensorMode_BackEmf = 2,
+        }
+
+        private enum FocSmpMode
+        {
+            FocSmpMode_7Seg = 0,
+            FocSmpMode_6Seg = 1,
+            FocSmpMode_SixSeg = 2,
+        }
+
+        /// <summary>
+        /// Values of m_sStartCfg.byControlMode.
+        /// </summary>
+        private enum ControlMode
+        {
+            ControlMode_OutDuty = 0,
+            ControlMode_Curr = 1,
+            ControlMode_Speed = 2,
+            ControlMode_Power = 3,
+        }
+
+        /// <summary>
+        /// Values of m_sOhterCfg.bySpdCtrlMd; 2 is the I2C mode.
+        /// </summary>
+        private enum SpdCtrlMode
+        {
+            BindPinControlMode = 0,
+            PwmSpdCtrlMode = 1,
+            ClkSpdCtrlMode = 3,
+        }
         #region 初始化
 
         #endregion

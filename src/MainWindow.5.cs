@@ -12,7 +12,6 @@ using Microsoft.Win32;
 using System.Threading;
 using System.Media;
 
-using MigrantUsbStart_DLL;
 
 namespace IxbeZo
 {
@@ -31,7 +30,6 @@ namespace IxbeZo
             UInt32 dwMaxSpd = m_sMotorParamCfg.m_sTargetSpdCurve.dwMaxSpeed;
             float fMaxCur = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxCurrent;
             float fMaxPwr = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxPower;
-            NormalDrawingElement8215ClsLp highlightElement = new NormalDrawingElement8215ClsLp();
 
             if (byCtlMod == 0)
             {

@@ -4,11 +4,9 @@ using System.IO.Ports;
 using System.Windows;
 using System.Windows.Controls;
 
-using WUCPointAndFigureChart;
 using System.IO.Pipes;
 using System.Xml.Schema;
 using System.Security.Cryptography;
-using Forms = System.Windows.Forms;
 
 namespace IxbeZo
 {

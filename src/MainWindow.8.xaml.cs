@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using System.IO.Ports;
 using System.Windows;
 using System.Windows.Controls;
-using RefreshRate = IxbeZo.DataMonitor.DataMonitor_Message_Def.FT8215_EC8000_Return_Message_Def.REFRESH_RATE;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.HPSF;

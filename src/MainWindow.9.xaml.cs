@@ -10,7 +10,6 @@ using System.Windows.Threading;
 
 
 
-using FT8132Debugger.Protocol;
 
 using NPOI.HSSF.UserModel;
 using NPOI.POIFS.FileSystem;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using DataPathProvider;//绝对路径提供者 
 
 namespace IxbeZo
 {

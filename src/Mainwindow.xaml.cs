@@ -162,6 +162,34 @@ namespace IxbeZo
         }
 
         /// <summary>
+        /// Bits of the fault byte read from the status block (see GetFaultStringByIndex).
+        /// </summary>
+        public enum FAULT_CODE
+        {
+            FAULT_NO_ERROR = 0x00,
+            FAULT_INVALID_LOAD = 0x02,      // 缺相
+            FAULT_OVER_CURRENT = 0x20,      // OCP
+        }
+
+        public enum COMMUNICATION_STATUS
+        {
+            COMM_ESTABLISHED = 1,
+        }
+
+        /// <summary>
+        /// First and second argument of DLL_GPLB32SetOptType for reading the status block.
+        /// </summary>
+        public enum OPT_TYPE_DWN
+        {
+            DOWNLOAD_FIRMWARE = 4,
+        }
+
+        public enum ID_SEL_BIN
+        {
+            SEL_FAAND_BIN = 0x13,
+        }
+
+        /// <summary>
         /// CharSet.Auto resolves to Unicode on Windows NT, so strings go out as UTF-16.
         /// </summary>
         [DllImport("FTechUsbWrapperDllU.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
