@@ -650,9 +650,9 @@ namespace IxbeZo
             }
             txtNewItem.Text = string.Format("'{0}'", newItem == null ? string.Empty : newItem.Name);
 
-            // Sensor mode 3 always uses the ArticleId tab mapping. Modes 1 and 2 use it only in
-            // command-line runs and otherwise fall back to name matching.
-            if (m_i16SensorMode == 3)
+            // Sensor modes 3 and 4 always use the ArticleId tab mapping. Modes 1 and 2 use it only
+            // in command-line runs and otherwise fall back to name matching.
+            if (m_i16SensorMode == 3 || m_i16SensorMode == 4)
             {
                 ShowContent_2HallICCoolFan();
             }

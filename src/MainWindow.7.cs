@@ -2,6 +2,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
@@ -1014,8 +1015,8 @@ namespace IxbeZo
                 radioBtn_AmpSingle0 = Radio("AmpSingle"), radioBtn_AmpSingle1 = Radio("AmpSingle"),
                 radioBtn_AmpFs0 = Radio("AmpFs"), radioBtn_AmpFs1 = Radio("AmpFs"),
                 radioBtn_DirInv0 = Radio("DirInv"), radioBtn_DirInv1 = Radio("DirInv"),
-                radioBtn_DirEn00 = Radio("DirEn"), radioBtn_DirEn01 = Radio("DirEn"),
-                radioBtn_DirEn10 = Radio("DirEn"), radioBtn_DirEn11 = Radio("DirEn"),
+                radioBtn_DirEn00 = Radio("DirEn0"), radioBtn_DirEn01 = Radio("DirEn0"),
+                radioBtn_DirEn10 = Radio("DirEn1"), radioBtn_DirEn11 = Radio("DirEn1"),
                 slider_LimitSel = new Slider(), textBlock_LimitSel = new TextBlock());
             tabItem_Protect.Content = Page(groupBox_ProtectConfig);
             tabControl1.Items.Add(tabItem_Protect);
@@ -1035,6 +1036,9 @@ namespace IxbeZo
                 label_BoardCurrBase = new Label(), textblock_BoardCurrBase = new TextBlock(),
                 label_BoardVolBase2 = new Label(), textblock_BoardVolBase2 = new TextBlock(),
                 label_MotorPowerBase = new Label(), textblock_MotorPowerBase = new TextBlock());
+            // EnumDevice copies this text into the status bar when a debugger is already plugged in
+            // at start, before InitStatusReg runs.
+            lblMessage.Content = "IDLE";
             Fill(groupBox5 = new GroupBox(),
                 label30 = new Label(), textBox_FaultStatus = new TextBox(),
                 ellipse_DuZhan = Led(), ellipse_LossPhase = Led(), ellipse_OverVoltage = Led(), ellipse_UnderVoltage = Led(),
@@ -1122,12 +1126,58 @@ namespace IxbeZo
             StackPanel actionPanel = new StackPanel();
             actionPanel.Orientation = Orientation.Horizontal;
             AddAll(actionPanel,
-                btnDebug = Command("Debug"), btnStartBw = Command("Start"), btn_OnOffTest = Command("On/Off Test"));
+                btnDebug = Command("Debug"), btnStartBw = Command("Stop"), btn_OnOffTest = Command("On/Off Test"));
             Grid.SetColumn(actionPanel, 1);
             Grid.SetRow(actionPanel, 1);
             grid1.Children.Add(actionPanel);
 
             Content = root;
+
+            // As x:Name would: the blink storyboards of ExecuteDebugOpt find the two LEDs by name.
+            NameScope.SetNameScope(this, new NameScope());
+            StatusLed.Name = "StatusLed";
+            RegisterName(StatusLed.Name, StatusLed);
+            flagEllipse.Name = "flagEllipse";
+            RegisterName(flagEllipse.Name, flagEllipse);
+
+            // ConverUIToParam reads these texts (slider_DTSEL itself), as the XAML pages bind them.
+            BindValue(txtBlock_SampleTime, slider_SampleTime);
+            BindValue(txtBlock_SpdBw, slider_SPDBw);
+            BindValue(txtBlock_EBwMode, slider_EBWMode);
+            BindValue(txtBlock_LeadAngle, slider_LeadAngle);
+            BindValue(txtBlock_EKNum, slider_EKNum);
+            BindValue(txtBlock_TSMIN, slider_TSMIN);
+            BindValue(txtBlock_DTSEL, slider_DTSEL);
+            BindValue(txtBlock_KSILDE, slider_KSILDE);
+            BindValue(textBlock_EFreQAcc, slider_EFreQAcc);
+            BindValue(textBlock_EFreQMin, slider_EFreQMin);
+            BindValue(textBlock_StbInc, slider_StbInc);
+            BindValue(textBlock_StaInc, slider_StaInc);
+            BindValue(textBox_WOutMax, slider_WOutMax);
+            BindValue(textBlock_RPD12, slider_RPD12);
+            BindValue(textBlock_RPD21, slider_RPD21);
+            BindValue(textBlock_IsdMd2Time, slider_IsdMd2Time);
+            BindValue(textBlock_HallLockSel, slider_HallLockSel);
+            BindValue(textBlock_HallLa0, slider_HallLa0);
+            BindValue(textBlock_HallLa125, slider_HallLa125);
+            BindValue(textBlock_HallLa250, slider_HallLa250);
+            BindValue(textBlock_HallLa375, slider_HallLa375);
+            BindValue(textBlock_HallLa500, slider_HallLa500);
+            BindValue(textBlock_HallLa625, slider_HallLa625);
+            BindValue(textBlock_HallLa750, slider_HallLa750);
+            BindValue(textBlock_HallLa875, slider_HallLa875);
+            BindValue(textBlock_HallLa999, slider_HallLa999);
+            BindValue(textBox_XON0, slider_XON0);
+            BindValue(textBox_XON, slider_XON);
+            BindValue(textBox_YON, slider_YON);
+            BindValue(textBox_Y25, slider_Y25);
+            BindValue(textBox_Y50, slider_Y50);
+            BindValue(textBox_Y75, slider_Y75);
+            BindValue(TextBox_LockEmf, slider_LockEmf);
+            BindValue(textBox_LimitITrip, slider_LimitITrip);
+            BindValue(textBox_TheCompSel, slider_TheCompSel);
+            BindValue(textBlock_LimitSel, slider_LimitSel);
+            BindValue(textBox_SpdCtrl, slider_SpdCtrl);
 
             Loaded += Window_Loaded;
             Closing += Window_Closing;
@@ -1302,6 +1352,21 @@ namespace IxbeZo
             // would clear each other.
             radioButton.GroupName = groupName;
             return radioButton;
+        }
+
+        /// <summary>
+        /// Binds a value text and its slider both ways, like Text="{Binding ElementName=slider_X,
+        /// Path=Value}" with IsSnapToTickEnabled on the XAML pages: a moved slider sets the text,
+        /// and a value written into the text moves the slider.
+        /// </summary>
+        private static void BindValue(FrameworkElement valueText, Slider slider)
+        {
+            slider.IsSnapToTickEnabled = true;
+            Binding binding = new Binding("Value");
+            binding.Source = slider;
+            binding.Mode = BindingMode.TwoWay;
+            binding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
+            valueText.SetBinding(valueText is TextBox ? TextBox.TextProperty : TextBlock.TextProperty, binding);
         }
 
         /// <summary>
