@@ -67,7 +67,7 @@ namespace IxbeZo
             m_sMotorParamCfg.m_sIpdAlignCfg.byAlignDuty = 0;//ALIGNMOD
             m_sMotorParamCfg.m_sIpdAlignCfg.byRPD10 = 0;// byRPD10
             m_sMotorParamCfg.m_sIpdAlignCfg.byRPD11 = 0;// byRPD11
-            m_sMotorParamCfg.m_sIpdAlignCfg.byRPD12 = 0;// byRPD12
+            m_sMotorParamCfg.m_sIpdAlignCfg.byRPD123_2 = 0;// byRPD12
             m_sMotorParamCfg.m_sIpdAlignCfg.byRPD20 = 0;// byRPD20
             m_sMotorParamCfg.m_sIpdAlignCfg.byRvsAlignEn = 0;//byRVSAlignEn
             m_sMotorParamCfg.m_sIpdAlignCfg.byRPD21 = 0;// byRPD21

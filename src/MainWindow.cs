@@ -31,7 +31,7 @@ namespace IxbeZo
             version=version.Replace(".", "");//去除小数点
             // A file with no software name skips this check and is accepted, as long as the mode
             // and circuit checks below pass.
-            if (swName != "" && !m_strSwName.Equals("ET8132"))
+            if (swName != "" && !swName.Equals("ET8132"))
             {
                 return 3;//当前打开的程序和指定config参数是不同的项目！  
             }
