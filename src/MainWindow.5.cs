@@ -238,6 +238,202 @@ namespace IxbeZo
             return dbY;
         }
 
+        Canvas m_ctrlModeCurveCvs; // 控制模式曲线画布, 重绘时替换
+
+        // 绘制当前控制模式的目标曲线, 坐标与gridCLCurve_MouseMove一致, 并填写ConvertToCurveY的查表
+        private int HandleCtrlModeCurveShow()
+        {
+            if (m_sMotorParamCfg == null || gridCLCurve == null)
+                return 0;
+
+            byte byCtlMod = m_sMotorParamCfg.m_sStartCfg.byControlMode;
+            byte byPwmOffDis = m_sMotorParamCfg.m_sOhterCfg.byPwmOffDis;
+            byte byPwmRevEn = m_sMotorParamCfg.m_sOhterCfg.byPwmRevEn;
+            // byCurveEnSpd(升降速曲线)不改变目标曲线
+
+            float fXOn0 = m_sMotorParamCfg.m_sTargetSpdCurve.byXON0 * 25f / 32;
+            float fXOn = m_sMotorParamCfg.m_sTargetSpdCurve.byX_ON * 50f / 64;
+            float fXEnd = (m_sMotorParamCfg.m_sTargetSpdCurve.byPwmX98En == 1) ? 98 : 100;
+            float fYMin = 0;
+            float fFullScale = 100;
+            string strYUnit = "%";
+
+            // 曲线顶点: X为PWM %, Y为显示单位, X升序
+            List<Point> lstVertex = new List<Point>();
+            if (byCtlMod == 0)
+            {
+                float fYOn = m_sMotorParamCfg.m_sTargetSpdCurve.byY_ON * 100f / 127;
+                float[] fYQuarterArr = new float[3];
+                fYQuarterArr[0] = m_sMotorParamCfg.m_sTargetSpdCurve.byY_25 * 100f / 127;
+                fYQuarterArr[1] = m_sMotorParamCfg.m_sTargetSpdCurve.byY_50 * 100f / 127;
+                fYQuarterArr[2] = m_sMotorParamCfg.m_sTargetSpdCurve.byY_75 * 100f / 127;
+                float fYMax = 100 - 1.5f * m_sMotorParamCfg.m_sTargetSpdCurve.byYMaxSel;
+
+                // XON以下输出0
+                if (fXOn > 0)
+                {
+                    lstVertex.Add(new Point(0, 0));
+                    lstVertex.Add(new Point(fXOn, 0));
+                }
+                lstVertex.Add(new Point(fXOn, fYOn));
+                for (int i = 0; i < fYQuarterArr.Length; i++)
+                {
+                    // XON之前的点不用
+                    if ((i + 1) * 25 > fXOn)
+                        lstVertex.Add(new Point((i + 1) * 25, fYQuarterArr[i]));
+                }
+                lstVertex.Add(new Point(fXEnd, fYMax));
+                lstVertex.Add(new Point(100, fYMax));
+            }
+            else
+            {
+                if (byCtlMod == 1)
+                {
+                    fYMin = m_sMotorParamCfg.m_sTargetSpdCurve.fMinCurrent;
+                    fFullScale = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxCurrent;
+                    strYUnit = "A";
+                }
+                else if (byCtlMod == 3)
+                {
+                    fYMin = m_sMotorParamCfg.m_sTargetSpdCurve.fMinPower;
+                    fFullScale = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxPower;
+                    strYUnit = "W";
+                }
+                else
+                {
+                    fYMin = m_sMotorParamCfg.m_sTargetSpdCurve.dwMinSpeed;
+                    fFullScale = m_sMotorParamCfg.m_sTargetSpdCurve.dwMaxSpeed;
+                    strYUnit = "rpm";
+                }
+
+                // 强制占空比输出低使能时, XON0以下输出0; 禁能时输出Min
+                if (byPwmOffDis == 0 && fXOn0 > 0)
+                {
+                    lstVertex.Add(new Point(0, 0));
+                    lstVertex.Add(new Point(fXOn0, 0));
+                }
+                else
+                {
+                    lstVertex.Add(new Point(0, fYMin));
+                }
+                lstVertex.Add(new Point(fXOn0, fYMin));
+                lstVertex.Add(new Point(Math.Max(fXOn, fXOn0), fYMin));
+                lstVertex.Add(new Point(fXEnd, fFullScale));
+                lstVertex.Add(new Point(100, fFullScale));
+            }
+
+            // PWM反向: 占空比x按100-x处理
+            if (byPwmRevEn == 1)
+            {
+                lstVertex.Reverse();
+                for (int i = 0; i < lstVertex.Count; i++)
+                {
+                    lstVertex[i] = new Point(100 - lstVertex[i].X, lstVertex[i].Y);
+                }
+            }
+
+            if (!(fFullScale > 0))
+                fFullScale = 1; // 避免除0
+
+            // 与gridCLCurve_MouseMove相同的坐标: X 0-100% 对应 dbLeft-433, Y 0-满量程 对应 193-35
+            double dbLeft = (byCtlMod == 0) ? 55 : 50;
+            double dbWidth = 433 - dbLeft;
+
+            m_fTableCurveXList.Clear();
+            m_fTableCurveYList.Clear();
+            PointCollection pcPixel = new PointCollection();
+            for (int i = 0; i < lstVertex.Count; i++)
+            {
+                // 重合点只取一次
+                if (i > 0 && lstVertex[i] == lstVertex[i - 1])
+                    continue;
+
+                m_fTableCurveXList.Add((float)lstVertex[i].X);
+                m_fTableCurveYList.Add((float)lstVertex[i].Y);
+
+                double dbRatio = Math.Min(Math.Max(lstVertex[i].Y / fFullScale, 0), 1);
+                if (double.IsNaN(dbRatio))
+                    dbRatio = 0;
+                pcPixel.Add(new Point(dbLeft + lstVertex[i].X * dbWidth / 100, 193 - dbRatio * 158));
+            }
+
+            // 替换上次的曲线, 保留labelPWM和labelRPM
+            if (m_ctrlModeCurveCvs != null)
+                gridCLCurve.Children.Remove(m_ctrlModeCurveCvs);
+
+            Canvas cvsCurve = new Canvas();
+            cvsCurve.Width = 460;
+            cvsCurve.Height = 225;
+            cvsCurve.HorizontalAlignment = HorizontalAlignment.Left;
+            cvsCurve.VerticalAlignment = VerticalAlignment.Top;
+            cvsCurve.Background = Brushes.Transparent; // 整个区域响应鼠标
+
+            // 虚线网格和刻度, 每25%
+            for (int i = 0; i <= 4; i++)
+            {
+                double dbX = dbLeft + dbWidth * i / 4;
+                double dbY = 193 - 158.0 * i / 4;
+                if (i != 0)
+                {
+                    cvsCurve.Children.Add(CreateCurveLine(dbX, 35, dbX, 193, Brushes.LightGray, true));
+                    cvsCurve.Children.Add(CreateCurveLine(dbLeft, dbY, 433, dbY, Brushes.LightGray, true));
+                }
+                AddCurveText(cvsCurve, (25 * i).ToString() + "%", dbX - 20, 195, 40, TextAlignment.Center);
+                AddCurveText(cvsCurve, (fFullScale * i / 4).ToString("0.##"), 0, dbY - 8, dbLeft - 4, TextAlignment.Right);
+            }
+            AddCurveText(cvsCurve, strYUnit, 0, 8, dbLeft - 4, TextAlignment.Right);
+
+            // 坐标轴
+            cvsCurve.Children.Add(CreateCurveLine(dbLeft, 193, 433, 193, Brushes.Black, false));
+            cvsCurve.Children.Add(CreateCurveLine(dbLeft, 35, dbLeft, 193, Brushes.Black, false));
+
+            // 曲线
+            Polyline plCurve = new Polyline();
+            plCurve.Points = pcPixel;
+            plCurve.Stroke = Brushes.Blue;
+            plCurve.StrokeThickness = 1.5;
+            cvsCurve.Children.Add(plCurve);
+
+            gridCLCurve.Children.Insert(0, cvsCurve);
+            m_ctrlModeCurveCvs = cvsCurve;
+
+            // 读数标签放在绘图区上方, 不相互重叠
+            labelPWM.HorizontalAlignment = HorizontalAlignment.Left;
+            labelPWM.VerticalAlignment = VerticalAlignment.Top;
+            labelPWM.Margin = new Thickness(50, 0, 0, 0);
+            labelRPM.HorizontalAlignment = HorizontalAlignment.Left;
+            labelRPM.VerticalAlignment = VerticalAlignment.Top;
+            labelRPM.Margin = new Thickness(250, 0, 0, 0);
+
+            return 0;
+        }
+
+        private Line CreateCurveLine(double dbX1, double dbY1, double dbX2, double dbY2, Brush brush, bool bDash)
+        {
+            Line line = new Line();
+            line.X1 = dbX1;
+            line.Y1 = dbY1;
+            line.X2 = dbX2;
+            line.Y2 = dbY2;
+            line.Stroke = brush;
+            line.StrokeThickness = 1;
+            if (bDash)
+                line.StrokeDashArray = new DoubleCollection() { 4, 2 };
+            return line;
+        }
+
+        private void AddCurveText(Canvas cvs, string strText, double dbLeft, double dbTop, double dbWidth, TextAlignment eAlign)
+        {
+            TextBlock txtBlk = new TextBlock();
+            txtBlk.Text = strText;
+            txtBlk.FontSize = 10;
+            txtBlk.Width = dbWidth;
+            txtBlk.TextAlignment = eAlign;
+            Canvas.SetLeft(txtBlk, dbLeft);
+            Canvas.SetTop(txtBlk, dbTop);
+            cvs.Children.Add(txtBlk);
+        }
+
 
         private void radioBtn_PwmX98Dis_Click(object sender, RoutedEventArgs e)
         {
