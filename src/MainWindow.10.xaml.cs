@@ -583,17 +583,10 @@ namespace IxbeZo
                     OnTimer.Stop();
                     OffTimer.Stop();
 
-                    // A suspended thread cannot be aborted cleanly, so the test is first marked
-                    // finished and its count zeroed, and only then is the thread resumed and
-                    // aborted.
-                    if (timeThread.ThreadState == System.Threading.ThreadState.Suspended)
-                    {
-                        m_bFinishedTest = true;
-                        m_sMotorParamCfg.m_sOnOffTestCfg.wTotalSetCnt = 0;
-                        timeThread.Resume();
-                    }
-
-                    timeThread.Abort();
+                    // The test is marked finished and the timing loop told to end; it checks
+                    // every 50 ms, so the join is short.
+                    m_bFinishedTest = true;
+                    m_isWindowClosing = true;
                     if (timeThread.IsAlive)
                         timeThread.Join();
                 }

@@ -377,6 +377,14 @@ namespace IxbeZo
                             // written by SaveAsExcel.
                             m_strFailRemark = output.ToString();
                             OutputDebugString(m_strFailRemark);
+                            // One record per counted failure. The write above has cleared
+                            // m_byFaultStatus, so the code is taken from m_byOldFaultVal.
+                            m_OnOffTestRecordS = new ParamStructureDef.S_OnOffTestRecordCfg();
+                            m_OnOffTestRecordS.wExecutedCnt = m_wFailRealCnt;
+                            m_OnOffTestRecordS.byFaultCode = m_byOldFaultVal;
+                            m_OnOffTestRecordS.strFailRemark = m_strFailRemark;
+                            m_OnOffTestRecordS.dtTime = DateTime.Now;
+                            m_OnOffTestTotalList.Add(m_OnOffTestRecordS);
                             SaveAsExcel(szPath);
                         }
                     }
@@ -550,6 +558,161 @@ namespace IxbeZo
 
             szHex = string.Format("0x{0:X4}", this.m_wSpdCtrl);
             this.textBox_StatusReg_SpdCtrl.Text = szHex;
+        }
+
+        /// <summary>
+        /// Body of timeThread, started by the first on/off test and serving every test after it.
+        /// It only watches the flags the test button sets; each new test is handed to
+        /// BeginOnOffCycle on the UI thread. It ends once the window is marked closing.
+        /// </summary>
+        private void DispatcherThread()
+        {
+            while (!Volatile.Read(ref m_isWindowClosing))
+            {
+                if (Volatile.Read(ref m_bStartFlag) && !Volatile.Read(ref m_bFinishedTest)
+                    && !Volatile.Read(ref m_bCanceled))
+                {
+                    m_bStartFlag = false;
+                    Dispatcher.BeginInvoke(new Action(BeginOnOffCycle));
+                }
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// UI thread. The test button has already written the start duty, so only the timing of
+        /// the first ON phase starts here.
+        /// </summary>
+        private void BeginOnOffCycle()
+        {
+            // Stop may have come before this call.
+            if (m_bCanceled || m_bFinishedTest)
+                return;
+            // One .xls per test: the records of an earlier test are dropped.
+            m_OnOffTestTotalList.Clear();
+            OffTimer.Stop();
+            OnTimer.Stop();
+            if (m_sMotorParamCfg.m_sOnOffTestCfg.wExecutedCnt >= m_sMotorParamCfg.m_sOnOffTestCfg.wTotalSetCnt)
+            {
+                EndOnOffTest();
+                return;
+            }
+            OnTimer.Start();
+        }
+
+        /// <summary>
+        /// The ON phase is over: the stop duty is written and the OFF phase timed. The timer is
+        /// stopped first, as a message box in ExecuteDebugOpt keeps the timers ticking.
+        /// </summary>
+        private void timer_OnTick(object sender, EventArgs e)
+        {
+            OnTimer.Stop();
+            // ExecuteStopOperation and a pulled-out device leave the phase timers running.
+            if (m_bCanceled || m_bFinishedTest || !m_bFindDev)
+            {
+                EndOnOffTest();
+                return;
+            }
+            // A failed write is logged to the CSV by ExecuteDebugOpt; the test goes on.
+            m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl = m_sMotorParamCfg.m_sOnOffTestCfg.byStopDuty;
+            ExecuteDebugOperation();
+            OffTimer.Start();
+        }
+
+        /// <summary>
+        /// The OFF phase is over, so one cycle is done. The test ends at the total count;
+        /// otherwise the start duty is written and the next ON phase timed.
+        /// </summary>
+        private void timer_OffTick(object sender, EventArgs e)
+        {
+            OffTimer.Stop();
+            if (m_bCanceled || m_bFinishedTest || !m_bFindDev)
+            {
+                EndOnOffTest();
+                return;
+            }
+            m_sMotorParamCfg.m_sOnOffTestCfg.wExecutedCnt = (ushort)(m_sMotorParamCfg.m_sOnOffTestCfg.wExecutedCnt + 0x01);
+            ushort wVal = m_sMotorParamCfg.m_sOnOffTestCfg.wExecutedCnt;
+            textBox_DoneCnt.Text = wVal.ToString();
+            if (wVal >= m_sMotorParamCfg.m_sOnOffTestCfg.wTotalSetCnt)
+            {
+                EndOnOffTest();
+                return;
+            }
+            // A new cycle: the same fault code in it counts as a new failure.
+            m_byOldFaultVal = (byte)DllDebuggerAPI.FAULT_CODE.FAULT_NO_ERROR;
+            m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl = m_sMotorParamCfg.m_sOnOffTestCfg.byStartDuty;
+            ExecuteDebugOperation();
+            OnTimer.Start();
+        }
+
+        /// <summary>
+        /// Stops the phase timers and ends the test the way the Stop button does, unless Stop or
+        /// the closing window has already ended it.
+        /// </summary>
+        private void EndOnOffTest()
+        {
+            OnTimer.Stop();
+            OffTimer.Stop();
+            if (!m_bCanceled && !m_bFinishedTest)
+            {
+                m_eBtnOptType = E_BtnOptType.eBtn_OPT_STOP;
+                ExecuteStopOperation();
+            }
+            m_bFinishedTest = true;
+        }
+
+        private void OnOffTimer_Tick(object sender, EventArgs e)
+        {
+            // Nothing starts OnOffTimer or gives it an interval; the phases run on OnTimer/OffTimer.
+        }
+
+        private void readTimer_Tick(object sender, EventArgs e)
+        {
+            // Nothing starts readTimer; the device status is read by the background worker.
+        }
+
+        /// <summary>
+        /// Writes the fault records of the current on/off test to the .xls at path, rewriting the
+        /// whole file each time (an .xls cannot be appended). A file error, e.g. the file open in
+        /// Excel, is logged and the test goes on.
+        /// </summary>
+        private void SaveAsExcel(string path)
+        {
+            if (string.IsNullOrEmpty(path))
+                return;
+            try
+            {
+                // Nothing else creates the log folder.
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+
+                // The columns follow the CSV fault log of RecordOnOffError2CSV.
+                HSSFWorkbook workbook = new HSSFWorkbook();
+                var sheet = workbook.CreateSheet("OnOffTest");
+                var row = sheet.CreateRow(0);
+                string[] strTitles = { "Time", "ExeCnt", "Desc", "Fault Code" };
+                for (int i = 0; i < strTitles.Length; i++)
+                {
+                    row.CreateCell(i).SetCellValue(strTitles[i]);
+                }
+                for (int i = 0; i < m_OnOffTestTotalList.Count; i++)
+                {
+                    ParamStructureDef.S_OnOffTestRecordCfg sRecord = m_OnOffTestTotalList[i];
+                    row = sheet.CreateRow(i + 1);
+                    row.CreateCell(0).SetCellValue(sRecord.dtTime.ToString("yyyy/MM/dd HH:mm:ss"));
+                    row.CreateCell(1).SetCellValue(sRecord.wExecutedCnt);
+                    row.CreateCell(2).SetCellValue(sRecord.strFailRemark);
+                    row.CreateCell(3).SetCellValue(sRecord.byFaultCode);
+                }
+                using (System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+                {
+                    workbook.Write(fs);
+                }
+            }
+            catch (Exception e)
+            {
+                LogCmdErrorInfo("save excel fail: " + e.Message);
+            }
         }
 
         /// <summary>
