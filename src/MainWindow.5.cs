@@ -397,14 +397,6 @@ namespace IxbeZo
             gridCLCurve.Children.Insert(0, cvsCurve);
             m_ctrlModeCurveCvs = cvsCurve;
 
-            // 读数标签放在绘图区上方, 不相互重叠
-            labelPWM.HorizontalAlignment = HorizontalAlignment.Left;
-            labelPWM.VerticalAlignment = VerticalAlignment.Top;
-            labelPWM.Margin = new Thickness(50, 0, 0, 0);
-            labelRPM.HorizontalAlignment = HorizontalAlignment.Left;
-            labelRPM.VerticalAlignment = VerticalAlignment.Top;
-            labelRPM.Margin = new Thickness(250, 0, 0, 0);
-
             return 0;
         }
 

@@ -967,9 +967,16 @@ namespace IxbeZo
                 slider_Y75 = new Slider(), textBox_Y75 = new TextBox(), textBlock_Y75 = new TextBlock(), label_Y75_Percent = new Label());
             groupBox_Curve = new GroupBox();
             gridCLCurve = new Grid();
+            // The two read-outs of gridCLCurve_MouseMove sit side by side above the curve.
             labelPWM = new Label();
+            labelPWM.HorizontalAlignment = HorizontalAlignment.Left;
+            labelPWM.VerticalAlignment = VerticalAlignment.Top;
+            labelPWM.Margin = new Thickness(50, 0, 0, 0);
             gridCLCurve.Children.Add(labelPWM);
             labelRPM = new Label();
+            labelRPM.HorizontalAlignment = HorizontalAlignment.Left;
+            labelRPM.VerticalAlignment = VerticalAlignment.Top;
+            labelRPM.Margin = new Thickness(250, 0, 0, 0);
             gridCLCurve.Children.Add(labelRPM);
             groupBox_Curve.Content = gridCLCurve;
             tabItem_Curve.Content = Page(groupBox_ExtendCfg, groupBox_CurveCfg, groupBox_Curve);
