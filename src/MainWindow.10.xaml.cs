@@ -741,7 +741,10 @@ namespace IxbeZo
                 MessageBox.Show("please connect device...", "Warning", MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
             }
             else
+            {
+                m_eBtnOptType = E_BtnOptType.eBtn_OPT_DEBUG;
                 iRet = ExecuteDebugOperation();
+            }
         }
 
         private void MenuStop_Click(object sender, RoutedEventArgs e)
@@ -751,7 +754,10 @@ namespace IxbeZo
                 MessageBox.Show("please connect device...", "Warning", MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
             }
             else
+            {
+                m_eBtnOptType = E_BtnOptType.eBtn_OPT_STOP;
                 ExecuteStopOperation();
+            }
         }
 
         private void menuAbout_Click(object sender, RoutedEventArgs e)

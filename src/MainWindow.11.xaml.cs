@@ -311,7 +311,7 @@ namespace IxbeZo
                 // Reads back the current values of the first two configuration registers so that
                 // their preserved bits can be merged into the values about to be written.
                 ret = DllDebuggerAPI.DLL_FT8215CmdPassThrough(0, ref sPreCcfgReg);
-                if (!bRetCode)
+                if (0 != ret)
                 {
                     ret = 2;
                     break;
@@ -322,9 +322,7 @@ namespace IxbeZo
                 byte byTemp = (byte)sPreCcfgReg.adwRegVal[0];
                 byTemp = (byte)(byTemp & 0xB6);
                 sPreReg.adwRegVal[0] = (uint)((sPreReg.adwRegVal[0] & 0xFF) | byTemp);
-                // This reads entry 1 from sPreReg itself, not from the read-back, so the OR leaves
-                // the value unchanged.
-                byTemp = (byte)sPreReg.adwRegVal[1];
+                byTemp = (byte)sPreCcfgReg.adwRegVal[1];
                 byTemp = (byte)(byTemp & 0x9F);
                 sPreReg.adwRegVal[1] = (uint)((sPreReg.adwRegVal[1] & 0xFF) | byTemp);
 

@@ -650,14 +650,13 @@ namespace IxbeZo
             }
             txtNewItem.Text = string.Format("'{0}'", newItem == null ? string.Empty : newItem.Name);
 
-            // Sensor modes 3 and 4 always use the ArticleId tab mapping. Modes 1 and 2 use it only
-            // in command-line runs and otherwise fall back to name matching.
+            // Sensor modes 3 and 4 and every command-line layout use the ArticleId tab mapping;
+            // the other layouts match by name.
             if (m_i16SensorMode == 3 || m_i16SensorMode == 4)
             {
                 ShowContent_2HallICCoolFan();
             }
-            else if ((App.Current as App).eArgsLen > 1
-                && (m_i16SensorMode == 2 || m_i16SensorMode == 1))
+            else if ((App.Current as App).eArgsLen > 1)
             {
                 ShowContent_2HallICCoolFan();
             }

@@ -948,12 +948,11 @@ namespace IxbeZo
             else
             {
                 byte bySpdCtrlMd = m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd;
-                // Outside mode 2 the user must stop the motor by hand; this returns 0, so callers
-                // continue as if stopped.
+                // Outside mode 2 the user must stop the motor by hand, and the caller stops.
                 if (bySpdCtrlMd != bySpdCtrlIPD)
                 {
                     MessageBoxResult result = MessageBox.Show("Please stop motor first and try again.", "Warning", MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
-                    return i32Ret;
+                    return 1;
                 }
 
                 // The power cycling test stops without asking, so unattended runs are not held by
@@ -963,7 +962,7 @@ namespace IxbeZo
                     MessageBoxResult result = MessageBox.Show("Do you want to execute this operation? It will stop motor if you do", "Warning", MessageBoxButton.OKCancel, MessageBoxImage.Warning, MessageBoxResult.OK);
                     if (result == MessageBoxResult.Cancel)
                     {
-                        return i32Ret;
+                        return 1;
                     }
                 }
                 i32Ret = 0;

@@ -1147,7 +1147,16 @@ namespace IxbeZo
             flagEllipse.Name = "flagEllipse";
             RegisterName(flagEllipse.Name, flagEllipse);
 
+            // The widths of the register fields CalculateParam packs these values into.
+            slider_TSMIN.Maximum = 15;
+            slider_KSILDE.Maximum = 7;
+            slider_RPD12.Maximum = 63;
+            slider_AlignDuty.Maximum = 15;
+            slider_AlignTime.Maximum = 15;
+            slider_RPD21.Maximum = 3;
+
             // ConverUIToParam reads these texts (slider_DTSEL itself), as the XAML pages bind them.
+            BindValue(txtBlock_BaseFreq, slider_BaseFreq);
             BindValue(txtBlock_SampleTime, slider_SampleTime);
             BindValue(txtBlock_SpdBw, slider_SPDBw);
             BindValue(txtBlock_EBwMode, slider_EBWMode);
@@ -1373,7 +1382,26 @@ namespace IxbeZo
             binding.Source = slider;
             binding.Mode = BindingMode.TwoWay;
             binding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
-            valueText.SetBinding(valueText is TextBox ? TextBox.TextProperty : TextBlock.TextProperty, binding);
+            TextBox textBox = valueText as TextBox;
+            if (textBox == null)
+            {
+                valueText.SetBinding(TextBlock.TextProperty, binding);
+                return;
+            }
+            // Typed text reaches the slider when the box loses focus; text set by the code
+            // (a loaded configuration) reaches it at once.
+            binding.UpdateSourceTrigger = UpdateSourceTrigger.LostFocus;
+            textBox.SetBinding(TextBox.TextProperty, binding);
+            textBox.TextChanged += BoundTextBox_TextChanged;
+        }
+
+        private static void BoundTextBox_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            TextBox textBox = (TextBox)sender;
+            if (!textBox.IsKeyboardFocusWithin)
+            {
+                textBox.GetBindingExpression(TextBox.TextProperty).UpdateSource();
+            }
         }
 
         /// <summary>

@@ -754,26 +754,43 @@ namespace IxbeZo
             textblock_BoardVolBase2.Text = m_sMotorParamCfg.m_sShowBASECfg.strHW_Board_Vol_Base2;
             textblock_MotorPowerBase.Text = m_sMotorParamCfg.m_sShowBASECfg.strMotor_Power_Base;
 
-            comboBox_IdleBrakeEn.Items.Add((String)FindResource("Cfg_UserEnable0"));
-            comboBox_IdleBrakeEn.Items.Add((String)FindResource("Cfg_UserEnable1"));
+            // Filled only while empty (Load Default clears them): clearing here on Open would make
+            // their SelectionChanged handlers overwrite the values just loaded.
+            if (comboBox_IdleBrakeEn.Items.Count == 0)
+            {
+                comboBox_IdleBrakeEn.Items.Add((String)FindResource("Cfg_UserEnable0"));
+                comboBox_IdleBrakeEn.Items.Add((String)FindResource("Cfg_UserEnable1"));
+            }
             comboBox_IdleBrakeEn.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byIdleBrakeEn;
 
-            adWindow.comboBox_restaEn.Items.Add((String)FindResource("Cfg_UserRestaEn0"));
-            adWindow.comboBox_restaEn.Items.Add((String)FindResource("Cfg_UserRestaEn1"));
+            if (adWindow.comboBox_restaEn.Items.Count == 0)
+            {
+                adWindow.comboBox_restaEn.Items.Add((String)FindResource("Cfg_UserRestaEn0"));
+                adWindow.comboBox_restaEn.Items.Add((String)FindResource("Cfg_UserRestaEn1"));
+            }
             adWindow.comboBox_restaEn.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byRestaEn;
 
-            adWindow.comboBox_IsdFwMd.Items.Add((String)FindResource("Cfg_UserIsdFwMd0"));
-            adWindow.comboBox_IsdFwMd.Items.Add((String)FindResource("Cfg_UserIsdFwMd1"));
+            if (adWindow.comboBox_IsdFwMd.Items.Count == 0)
+            {
+                adWindow.comboBox_IsdFwMd.Items.Add((String)FindResource("Cfg_UserIsdFwMd0"));
+                adWindow.comboBox_IsdFwMd.Items.Add((String)FindResource("Cfg_UserIsdFwMd1"));
+            }
             adWindow.comboBox_IsdFwMd.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byIsdFwMd;
 
-            adWindow.comboBox_lamd.Items.Add((String)FindResource("Cfg_UserLaMd0"));
-            adWindow.comboBox_lamd.Items.Add((String)FindResource("Cfg_UserLaMd1"));
+            if (adWindow.comboBox_lamd.Items.Count == 0)
+            {
+                adWindow.comboBox_lamd.Items.Add((String)FindResource("Cfg_UserLaMd0"));
+                adWindow.comboBox_lamd.Items.Add((String)FindResource("Cfg_UserLaMd1"));
+            }
             adWindow.comboBox_lamd.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byLaMd;
 
             // In this list position 0 is "Enable" and position 1 is "Disable". That is the reverse
             // of the brake list above, so a byNewFunc of 0 selects "Enable".
-            adWindow.comboBox_newFunc.Items.Add("Enable");
-            adWindow.comboBox_newFunc.Items.Add("Disable");
+            if (adWindow.comboBox_newFunc.Items.Count == 0)
+            {
+                adWindow.comboBox_newFunc.Items.Add("Enable");
+                adWindow.comboBox_newFunc.Items.Add("Disable");
+            }
             adWindow.comboBox_newFunc.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byNewFunc;
 
             return 0;
