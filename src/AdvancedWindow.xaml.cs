@@ -46,8 +46,24 @@ namespace IxbeZo
         /// </summary>
         public void comboBox_newFunc_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Throws if the main window's slave ID text is not a hex value that fits in a byte.
-            byte address = Convert.ToByte(mainWindow.textBox_SlvID.Text, 16);
+            // A slave ID text that is not a hex value fitting in a byte is treated as any other ID.
+            byte address;
+            try
+            {
+                address = Convert.ToByte(mainWindow.textBox_SlvID.Text, 16);
+            }
+            catch (FormatException)
+            {
+                address = 0;
+            }
+            catch (OverflowException)
+            {
+                address = 0;
+            }
+            catch (ArgumentException)
+            {
+                address = 0;
+            }
             if (address == 0x7f)
                 comboBox_newFunc.SelectedIndex = 1;
             else
