@@ -221,7 +221,6 @@ namespace IxbeZo
             mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byOcpDis = mainWindow.commonConfigSetting.m_byOcpDis;
             mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byOcpSel = mainWindow.commonConfigSetting.m_byOcpSel;
             mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byOcpMod = mainWindow.commonConfigSetting.m_byOcpMod;
-            mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byOcpMod = 0;
 
             mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.bySlpDis = mainWindow.commonConfigSetting.m_bySlpDis;
             mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byDirInv = mainWindow.commonConfigSetting.m_byDirInv;
