@@ -30,13 +30,13 @@ namespace IxbeZo
         }
 
         /// <summary>
-        /// The A variant below uses CharSet.Auto, which marshals strings as Unicode on current
-        /// Windows, the same as the W variant.
+        /// The A variant below uses CharSet.Ansi, which marshals strings as ANSI, while the
+        /// W variant marshals them as Unicode.
         /// </summary>
         [DllImport("LRunas.dll", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         public static extern int RunasUserW(string lpwszUserName, string lpwszUserPsw, string lpwszCmdLine, string lpwszParam, bool bAdminPrivilege, bool bRemember, bool bForceDisplayInterface);
 
-        [DllImport("LRunas.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("LRunas.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         public static extern int RunasUserA(string lpwszUserName, string lpwszUserPsw, string lpwszCmdLine, string lpwszParam, bool bAdminPrivilege, bool bRemember, bool bForceDisplayInterface);
 
         [DllImport("LRunas.dll", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
@@ -53,7 +53,7 @@ namespace IxbeZo
         /// The section is returned as key=value strings each ending in a null, with an extra null
         /// after the last, so the byte buffer must be split on nulls.
         /// </summary>
-        [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
+        [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Ansi)]
         public static extern int GetPrivateProfileSection(string lpAppName, byte[] lpReturnedString, uint nSize, string lpFileName);
 
 
