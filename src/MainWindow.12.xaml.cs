@@ -757,10 +757,9 @@ namespace IxbeZo
             dtEndTime = DateTime.Now;
             ts = dtEndTime.Subtract(dtBeginTime);
 
-            string str2 = ts.ToString();
-            // Substring(0, 11) keeps "hh:mm:ss.ff" from TimeSpan.ToString(). It throws if the span
-            // is a whole number of seconds, because the string is then only 8 characters long. It
-            // also throws if the span reaches a full day.
+            string str2 = ts.ToString(@"hh\:mm\:ss\.ff");
+            // The custom format always gives 11 characters, so Substring(0, 11) keeps all of
+            // "hh:mm:ss.ff". Whole days are not shown.
             string str22 = str2.Substring(0, 11);
             TextBlock tbProgTime = new TextBlock();
             tbProgTime.Text = str22;
