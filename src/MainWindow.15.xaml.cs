@@ -958,10 +958,12 @@ namespace IxbeZo
             float bySpdCtrl = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl;
 
             float temp = (float)40.96;
-            // The speed command is scaled by 40.96, so 100 becomes 4096 (a 12-bit range), then
-            // shifted left by 4. For example, 50 gives 2048, then 0x8000, stored high byte first.
-            // Values above 100 overflow the ushort and wrap.
+            // The speed command is scaled by 40.96, so 100 becomes 4096, held at 4095 to fit 12
+            // bits, then shifted left by 4. For example, 50 gives 2048, then 0x8000, stored high
+            // byte first. Values above 100 overflow the ushort and wrap.
             ushort wSpdCtrl = (ushort)(temp * bySpdCtrl);
+            if (wSpdCtrl == 4096)
+                wSpdCtrl = 4095;
 
             wSpdCtrl = (ushort)(wSpdCtrl << 4);
             m_byEfuseArr[nIdx + 52] = (byte)(((wSpdCtrl) >> 8) & 0xFF);
