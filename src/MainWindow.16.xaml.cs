@@ -794,11 +794,11 @@ namespace IxbeZo
                 }
                 else if (m_mousePoint.X > pt1.X && m_mousePoint.X < pt2.X)
                 {
-                    // The pixel and data lengths of the same segment are used to map the mouse's
+                    // The pixel and data widths of the same segment are used to map the mouse's
                     // horizontal pixel offset into data X. Y is then read off the data segment at
                     // that X.
-                    double line = Math.Sqrt(Math.Pow(pt2.X - pt1.X, 2) + Math.Pow(pt2.Y - pt1.Y, 2));
-                    double value = Math.Sqrt(Math.Pow(m_hallLaCurveDataSource[i + 1].X - m_hallLaCurveDataSource[i].X, 2) + Math.Pow(m_hallLaCurveDataSource[i + 1].Y - m_hallLaCurveDataSource[i].Y, 2));
+                    double line = pt2.X - pt1.X;
+                    double value = m_hallLaCurveDataSource[i + 1].X - m_hallLaCurveDataSource[i].X;
                     displayX = (m_mousePoint.X - pt1.X) / line * value;
                     displayX = displayX + m_hallLaCurveDataSource[i].X;
                     displayY = PointYAtOneLine(m_hallLaCurveDataSource[i], m_hallLaCurveDataSource[i + 1], displayX);
