@@ -104,8 +104,8 @@ namespace IxbeZo
         }
 
         /// <summary>
-        /// Copies the slave ID and UID1 from their text boxes into the config. It returns whatever
-        /// InitParamBeforeDebug returned.
+        /// Copies the slave ID and UID1 from their text boxes into the config. It returns 1 when
+        /// either text cannot be parsed, otherwise whatever InitParamBeforeDebug returned.
         /// </summary>
         int CreateDebugOrDwnFile(byte byDebugMode)
         {
@@ -113,14 +113,29 @@ namespace IxbeZo
             ret = InitParamBeforeDebug();
             string txtContent = textBox_SlvID.Text;
             // The text is parsed as hex, for example "5A" gives 0x5A. Text that is empty, not hex,
-            // or above FF throws, and nothing here catches it.
-            byte nval = Convert.ToByte(txtContent, 16);
-            m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = nval;
-            byte i8vSlaveId = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId;
-            byte nDisUvlo = m_sMotorParamCfg.m_sProtectCfg.byUvloDis;
-            txtContent = textBox_UID1.Text;
-            nval = Convert.ToByte(txtContent, 16);
-            m_sMotorParamCfg.m_sUserStatusInfoCfg.UID1 = nval;
+            // or above FF makes this return 1.
+            try
+            {
+                byte nval = Convert.ToByte(txtContent, 16);
+                m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = nval;
+                byte i8vSlaveId = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId;
+                byte nDisUvlo = m_sMotorParamCfg.m_sProtectCfg.byUvloDis;
+                txtContent = textBox_UID1.Text;
+                nval = Convert.ToByte(txtContent, 16);
+                m_sMotorParamCfg.m_sUserStatusInfoCfg.UID1 = nval;
+            }
+            catch (FormatException)
+            {
+                return 1;
+            }
+            catch (OverflowException)
+            {
+                return 1;
+            }
+            catch (ArgumentException)
+            {
+                return 1;
+            }
             int iSize = 0;
             int nFileRealSize = 0;
             iSize = 32;
