@@ -92,8 +92,8 @@ namespace IxbeZo
                 for (i = 0; i < i32RetVal; i++)
                 {
                     // Entries whose work state is not idle are skipped. The ElementAt(i) check
-                    // assumes m_DevList holds at least i+1 entries whenever it is not empty.
-                    if (!(m_DevList.Count > 0 && m_DevList.ElementAt(i).DevWorkState != CDevListItemData.WORKER_STATE.WS_IDLE))
+                    // only reads an entry that m_DevList already holds.
+                    if (!(m_DevList.Count > i && m_DevList.ElementAt(i).DevWorkState != CDevListItemData.WORKER_STATE.WS_IDLE))
                     {
                         CDevListItemData item = new CDevListItemData();
                         try
