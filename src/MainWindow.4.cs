@@ -126,10 +126,10 @@ namespace IxbeZo
             TimeSpan tsElapsed = dtEndTime.Subtract(dtBeginTime);
             string strElapsed = tsElapsed.ToString();
             // TimeSpan.ToString gives "hh:mm:ss" plus ".fffffff" only when fractional seconds are
-            // non-zero, so Substring(0, 11) throws ArgumentOutOfRangeException for an exact
+            // non-zero, so the length is capped at the string's length for an exact
             // whole-second elapsed time (8 chars). It also drops the day part's alignment when the
             // run exceeds a day, since "d.hh:mm:ss..." shifts the fields.
-            string strTime = strElapsed.Substring(0, 11);
+            string strTime = strElapsed.Substring(0, Math.Min(11, strElapsed.Length));
 
             if (e.Error != null)
             {
@@ -250,6 +250,27 @@ namespace IxbeZo
         #endregion
 
         #region //EEPROM 相关的初始化的函数
+        private static bool TryHexToByte(string strText, out byte byVal)
+        {
+            byVal = 0;
+            try
+            {
+                byVal = Convert.ToByte(strText, 16);
+                return true;
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
+            catch (OverflowException)
+            {
+                return false;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+        }
         //写I2C 地址的值
         private int WriteChipIDReg()
         {
@@ -262,8 +283,13 @@ namespace IxbeZo
             sPreReg.byRegisterNum = 1;                                               //reg num
             string strTemp = textBox_SlvID.Text;
             // Convert.ToByte with base 16 throws FormatException on non-hex text and
-            // OverflowException above 0xFF; no check precedes it.
-            byte bySlvId = Convert.ToByte(strTemp, 16);
+            // OverflowException above 0xFF; such text is rejected before use.
+            byte bySlvId;
+            if (!TryHexToByte(strTemp, out bySlvId))
+            {
+                LogCmdErrorInfo("slvid invalid.");
+                return 1;
+            }
             m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = bySlvId;
 
             byte bySlveId = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId;
@@ -271,15 +297,14 @@ namespace IxbeZo
             // The 7-bit slave ID is shifted into bits 7..1 and the UVLO disable flag fills bit 0.
             // Example: ID 0x64, UvloDis 1 gives (0x64<<1)+1 = 0xC9. A slave ID above 0x7F loses
             // its top bit when cast to byte.
-            sPreReg.adwRegVal[1] = (byte)((bySlveId<<1) + (byUvloDis&0x01));                  //0xc9
-            sPreReg.adwRegAdd[1] = 0x88;                           //enter I2C address
+            sPreReg.adwRegVal[0] = (byte)((bySlveId<<1) + (byUvloDis&0x01));                  //0xc9
+            sPreReg.adwRegAdd[0] = 0x88;                           //enter I2C address
 
             // Index 38 holds the shifted address byte; ShowChipIDInfo later shifts it back right
             // by one to show the 7-bit ID.
-            m_byREfuseArr[38] = (byte)sPreReg.adwRegVal[1];
+            m_byREfuseArr[38] = (byte)sPreReg.adwRegVal[0];
 
-            // Only slot 1 is filled although byRegisterNum is 1, so slot 0 is sent as zero address
-            // and value.
+            // Slot 0 carries the single register named by byRegisterNum.
             i32Ret = DllDebuggerAPI.DLL_GPLB32CmdPassThrough(1, ref sPreReg);
             if (0 != i32Ret)
             {
@@ -303,14 +328,19 @@ namespace IxbeZo
             sPreReg.adwRegAdd[0] = 0x36;
             string strSlvAddr = textBox_SetI2CAddr.Text;
             // An empty box is rejected before Convert.ToByte, which would otherwise throw;
-            // whitespace-only text still reaches the conversion and throws.
+            // whitespace-only or non-hex text is rejected at the conversion.
             if ("" == strSlvAddr)
             {
                 LogCmdErrorInfo("slvid empty.");
                 return 1;
             }
             LogCmdErrorInfo("slvid: " + strSlvAddr);
-            byte bySlvId = Convert.ToByte(strSlvAddr, 16);
+            byte bySlvId;
+            if (!TryHexToByte(strSlvAddr, out bySlvId))
+            {
+                LogCmdErrorInfo("slvid invalid.");
+                return 1;
+            }
             sPreReg.adwRegVal[0] = bySlvId;                    //ID
             sPreReg.adwRegAdd[1] = 0x37;                     //set slvid
             sPreReg.adwRegVal[1] = 0x05;                    //enter debug mode
@@ -516,8 +546,8 @@ namespace IxbeZo
                 i32Ret = 2;
                 return;
             }
-            // Status is set to 1 but never refreshed from the reply, so the check below always
-            // takes the fail branch.
+            // Status is set to 1 and then refreshed from the device by GetCommStatusCmd, which
+            // leaves it at 1 on failure.
             m_byCommunicationStatus = 1;
             i32Ret = DllDebuggerAPI.DLL_FT8215CmdPassThrough(4, ref sPreReg);
             if (0 != i32Ret)
@@ -525,6 +555,7 @@ namespace IxbeZo
                 m_byCommunicationStatus = 1;
                 return;
             }
+            i32Ret = GetCommStatusCmd();
 
             byte byNeedWriteReg = 0;
             if (m_byCommunicationStatus == 1)
@@ -680,10 +711,11 @@ namespace IxbeZo
             byNeedVoltage = 5;
             byNeedI2Cdis = 5;
             bValTmp = DllDebuggerAPI.DLL_GPLB32SetOptType(byNeedI2Cdis, byNeedVoltage);
-            // This early return and the two after it skip RestoreReadThread, leaving polling
-            // paused.
+            // This early return and the two after it call RestoreReadThread first, so polling
+            // resumes.
             if (!bValTmp)
             {
+                RestoreReadThread();
                 i32Ret = 2;
                 return;
             }
@@ -695,6 +727,7 @@ namespace IxbeZo
             if (0 != i32Ret)
             {
                 MessageBox.Show("read bflash Fail...");
+                RestoreReadThread();
                 return;
             }
 
@@ -704,6 +737,7 @@ namespace IxbeZo
             {
                 strMsg = "Failed to enter I2C! len:" + sPreReg.adwRegVal[0] + ", snid:" + sPreReg.adwRegVal[111] + ".";
                 MessageBox.Show(strMsg);
+                RestoreReadThread();
                 return;
             }
 
