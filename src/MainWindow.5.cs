@@ -921,6 +921,7 @@ namespace IxbeZo
             if (!bTemp)
             {
                 ret = 2;
+                this.RestoreReadThread();
                 return ret;
             }
             
@@ -1028,12 +1029,14 @@ namespace IxbeZo
             if (!bTemp)
             {
                 ret = 2;
+                this.RestoreReadThread();
                 return ret;   
             }
          
             ret = DllDebuggerAPI.DLL_GPLB32CmdPassThrough(0, ref sPreCcfgReg);
             if (ret != 0)
             {
+                this.RestoreReadThread();
                 return ret;
             }
             else
@@ -1052,7 +1055,7 @@ namespace IxbeZo
                 System.Threading.Thread.Sleep(10);
                 dtEndTime = System.DateTime.Now; //get register read end time
                 TimeSpan spSingleTime = dtEndTime.Subtract(dtBeginTime); //get elaps time
-                string strSinglePeriod = spSingleTime.ToString();
+                string strSinglePeriod = spSingleTime.ToString(@"hh\:mm\:ss\.ff");
                 string strSinglePeriodFormat = strSinglePeriod.Substring(0, 11);
                 TextBlock tbTitle = new TextBlock();
                 tbTitle.Text = strSinglePeriodFormat;
