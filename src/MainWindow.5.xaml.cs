@@ -298,20 +298,23 @@ namespace IxbeZo
         }
         /// <summary>
         /// Returns 1 only when the file version is numerically lower than the current one,
-        /// otherwise 0. The dots are removed and the remaining digits are read as a single integer.
-        /// "1.2.10" becomes 1210 and "1.3.0" becomes 130, so the file counts as newer even though
-        /// its minor part is lower.
+        /// otherwise 0. The dot-separated parts are compared as integers from left to right, a
+        /// missing part counting as 0, so "1.2.10" is lower than "1.3.0".
         /// </summary>
         public byte CompareVersion(string strFileVersion, string strCurVersion)
         {
             byte btCompareResult = 0;//0:filever >= curver 1:filever < curver
-            strFileVersion = strFileVersion.Replace(".", "");
-            strCurVersion = strCurVersion.Replace(".", "");
+            string[] fileParts = strFileVersion.Split('.');
+            string[] curParts = strCurVersion.Split('.');
             // Throws on null, empty or non-digit text, and on digit strings too long for an int.
             // Callers must pass plain dotted numbers.
-            int fileVal = int.Parse(strFileVersion);
-            int curVal = int.Parse(strCurVersion);
-            int difVal = fileVal - curVal;
+            int difVal = 0;
+            for (int i = 0; i < Math.Max(fileParts.Length, curParts.Length) && difVal == 0; i++)
+            {
+                int fileVal = i < fileParts.Length ? int.Parse(fileParts[i]) : 0;
+                int curVal = i < curParts.Length ? int.Parse(curParts[i]) : 0;
+                difVal = fileVal.CompareTo(curVal);
+            }
             if (difVal < 0)
                 btCompareResult = 1;
             else
