@@ -248,10 +248,12 @@ namespace IxbeZo
             if (check == 1)
             {
                 // On bad input the box shows the stored config value when defaults are loaded,
-                // otherwise "0". The config is still written with the local value, which stays 0
-                // after a failed parse, so the shown text and the stored byte can differ.
+                // otherwise "0". The config is then written with the same value the box shows.
                 if (mainWindow.m_byIsLoadDefault == 1)
-                    textBox_OcpDa.Text = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byOcpDa.ToString();
+                {
+                    ocpDa = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byOcpDa;
+                    textBox_OcpDa.Text = ocpDa.ToString();
+                }
                 else 
                     textBox_OcpDa.Text = "0";
             }
