@@ -310,12 +310,15 @@ namespace IxbeZo
             }
 
             // On error the box shows the loaded default when defaults were loaded, else "0".
-            // byOcpDa is still 0 at this point, and that is what is stored below.
+            // byOcpDa then holds that same value, and that is what is stored below.
             if (errFlg != 0)
             {
                 // A value of 1 in this flag selects the configured OCP_DA as the restore value.
                 if (mainWindow.m_byIsLoadDefault == 1)
-                    textBox_OcpDa.Text = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byOcpDa.ToString();
+                {
+                    byOcpDa = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byOcpDa;
+                    textBox_OcpDa.Text = byOcpDa.ToString();
+                }
                 else
                     textBox_OcpDa.Text = "0";
             }
