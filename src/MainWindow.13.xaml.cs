@@ -267,9 +267,9 @@ namespace IxbeZo
 
                         dtEndTime = DateTime.Now;
                         TimeSpan ts = dtEndTime.Subtract(dtBeginTime);
-                        string xxx = ts.ToString();
-                        // TimeSpan.ToString gives "hh:mm:ss.fffffff". Keeping 11 characters turns
-                        // for example "00:00:01.2345678" into "00:00:01.23".
+                        string xxx = ts.ToString(@"hh\:mm\:ss\.ff");
+                        // The custom format always gives 11 characters, for example "00:00:01.23",
+                        // also for a whole number of seconds.
                         string xx = xxx.Substring(0, 11);
 
                         TextBlock textBlockTimer = new TextBlock();
