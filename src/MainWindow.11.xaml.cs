@@ -140,12 +140,18 @@ namespace IxbeZo
             byte I = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl;
             byte j = m_sMotorParamCfg.m_sUserStatusInfoCfg.byMotorDir;
 
+            // A slave ID or UID1 text that is not a hex byte would throw in ConverUIToParam, so
+            // it fails here before anything is read.
+            byte byHexCheck;
+            if (!TryHexToByte(textBox_SlvID.Text, out byHexCheck) || !TryHexToByte(textBox_UID1.Text, out byHexCheck))
+                return 1;
+
             m_blIsSave2HallUC = true;
 
             ConverUIToParam();
 
             // The slave ID box is parsed as hex, so "7F" gives 127 and selects the new-function
-            // mode. Non-hex text or a value above 0xFF throws here, uncaught.
+            // mode. The text was checked above, so this cannot throw.
             byte bySlveID = Convert.ToByte(textBox_SlvID.Text, 16);
             if (bySlveID == 127)
             {
