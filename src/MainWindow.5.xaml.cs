@@ -264,36 +264,36 @@ namespace IxbeZo
             
             return 0;
         }
-        private FileScriptParser je;
+        private FileScriptParser m_commonConfigSetting;
         /// <summary>
-        /// Plain wrapper around je with no checks, so null can be assigned.
+        /// Plain wrapper around m_commonConfigSetting with no checks, so null can be assigned.
         /// </summary>
         public FileScriptParser commonConfigSetting
         {
             get
             {
-                return this.je;
+                return this.m_commonConfigSetting;
             }
             set
             {
-                this.je = value;
+                this.m_commonConfigSetting = value;
             }
         }
         #region  Public Var Def
-        private C_DlgItemSetting45 jf;
+        private C_DlgItemSetting45 m_dlgItemSet45;
         /// <summary>
-        /// Plain wrapper around jf. It must be assigned before Init2DefaultConfig runs, because
-        /// that method calls into it.
+        /// Plain wrapper around m_dlgItemSet45. It must be assigned before Init2DefaultConfig runs,
+        /// because that method calls into it.
         /// </summary>
         public C_DlgItemSetting45 m_clsDlgItemSet45
         {
             get
             {
-                return this.jf;
+                return this.m_dlgItemSet45;
             }
             set
             {
-                this.jf = value;
+                this.m_dlgItemSet45 = value;
             }
         }
         /// <summary>
