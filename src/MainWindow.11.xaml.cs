@@ -550,7 +550,7 @@ namespace IxbeZo
         private void bw_DoWork(object sender, DoWorkEventArgs e)
         {
             var backgroundWorker = sender as BackgroundWorker;
-            e.Result = ComputeFibonacci(backgroundWorker, e);
+            e.Result = PollDeviceStatus(backgroundWorker, e);
         }
 
         private void btnStartBw_Click(object sender, RoutedEventArgs e)

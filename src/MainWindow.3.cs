@@ -716,11 +716,11 @@ namespace IxbeZo
         }
 
         /// <summary>
-        /// Background polling loop despite its name. e.Argument must be an int. Returns 2 if
+        /// Background polling loop. e.Argument must be an int. Returns 2 if
         /// setting the operation type fails, -1 on cancellation, 1 on communication failure, and
         /// otherwise the last status code.
         /// </summary>
-        private int ComputeFibonacci(object sender, DoWorkEventArgs e)
+        private int PollDeviceStatus(object sender, DoWorkEventArgs e)
         {
             int n = (int)e.Argument;
             int num = 0;
@@ -787,7 +787,7 @@ namespace IxbeZo
                         }
                         wAddr = 64;
                         // Up to three read passes. The second pass (j == 1) rescans the I2C
-                        // address when the link is still up, and leaves with num = 1.
+                        // address while the chip reports COMM_FAIL, and leaves with num = 1.
                         for (int j = 0; j < 3; j++)
                         {
                             num = DllDebuggerAPI.DLL_GPLB32DownloaderGetNandID(szSN, wAddr, ref sEntity, 44);
@@ -801,7 +801,7 @@ namespace IxbeZo
                                 break;
                             }
 
-                            m_byCommunicationStatus = (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_ESTABLISHED;
+                            m_byCommunicationStatus = (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL;
                             sReg.byRegisterNum = 2;
                             sReg.adwRegVal[0] = 0;
                             sReg.adwRegVal[1] = 1;
@@ -815,7 +815,7 @@ namespace IxbeZo
                                 break;
                             }
 
-                            if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_ESTABLISHED)
+                            if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)
                             {
                                 if (j == 1)
                                 {
@@ -831,10 +831,11 @@ namespace IxbeZo
                                         break;
                                     }
 
-                                    if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_ESTABLISHED)
+                                    if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)
                                     {
-                                        // A successful scan also sets num = 1, and that too ends
-                                        // the outer loop.
+                                        // A scan that succeeds while the chip still reports
+                                        // COMM_FAIL also sets num = 1, and that too ends the
+                                        // outer loop.
                                         num = 1;
                                         break;
                                     }

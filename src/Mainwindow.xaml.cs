@@ -173,7 +173,7 @@ namespace IxbeZo
 
         public enum COMMUNICATION_STATUS
         {
-            COMM_ESTABLISHED = 1,
+            COMM_FAIL = 1,
         }
 
         /// <summary>
