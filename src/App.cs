@@ -235,14 +235,14 @@ namespace IxbeZo
 
             if (DllDebuggerAPI2.IsUserAdminPrivilege())
             {
-                OutputDebugString((string)("is admin"));
+                OutputDebugString("is admin");
                 IxbeZo.Properties.Settings.Default.RestartCount = 1;
                 IxbeZo.Properties.Settings.Default.Save();
                 ret = 0;
             }
             else
             {
-                OutputDebugString((string)("is not admin, runasu"));
+                OutputDebugString("is not admin, runasu");
 
 
                 if (IxbeZo.Properties.Settings.Default.RestartCount <= 0)
@@ -299,11 +299,11 @@ namespace IxbeZo
                     // Cleared before each read so that text from the previous section cannot
                     // remain.
                     temp2.Remove(0, temp2.Length);
-                    DllDebuggerAPI2.GetPrivateProfileString((string)sectionName, "ExePath", "", temp2, 260u, FTDFgIni);
+                    DllDebuggerAPI2.GetPrivateProfileString(sectionName, "ExePath", "", temp2, 260u, FTDFgIni);
 
                     if ((string.Compare(temp2.ToString(), curPath)) == 0)
                     {
-                        DllDebuggerAPI2.WritePrivateProfileString((string)sectionName, "ExePath", "", FTDFgIni);
+                        DllDebuggerAPI2.WritePrivateProfileString(sectionName, "ExePath", "", FTDFgIni);
                     }
                 }
             }
