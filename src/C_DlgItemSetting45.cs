@@ -537,7 +537,7 @@ namespace IxbeZo
             {
                 mainWindow.m_sMotorParamCfg.m_sHallLAMfpCfg.byMfpEn = 1;
             }
-            mainWindow.m_sMotorParamCfg.m_sHallLAMfpCfg.fMfpEk3 = (float)float.Parse(mainWindow.textBox_MfpEk3.Text);
+            mainWindow.m_sMotorParamCfg.m_sHallLAMfpCfg.fMfpEk3 = float.Parse(mainWindow.textBox_MfpEk3.Text);
 
             if (mainWindow.radioBtn_CarrierSel0.IsChecked == true)
             {
@@ -1239,8 +1239,8 @@ namespace IxbeZo
                 mainWindow.radioBtn_EtcEn1.IsChecked = true;
             }
 
-            string strPreClmpTsdSel = "Cfg_LimitSel";
-            mainWindow.InitSliderTicks(mainWindow.slider_LimitSel, strPreClmpTsdSel);
+            string strPreLimitSel = "Cfg_LimitSel";
+            mainWindow.InitSliderTicks(mainWindow.slider_LimitSel, strPreLimitSel);
             mainWindow.textBlock_LimitSel.Text = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byLimitSel.ToString();
 
             byte byITripEn = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byITripEn;
@@ -1253,11 +1253,11 @@ namespace IxbeZo
                 mainWindow.radioBtn_ITripEn1.IsChecked = true;
             }
 
-            string strPreS5ClmpTh = "Cfg_S5LimitTrip";
-            mainWindow.InitSliderTicks(mainWindow.slider_LimitITrip, strPreS5ClmpTh);
+            string strPreS5LimitTrip = "Cfg_S5LimitTrip";
+            mainWindow.InitSliderTicks(mainWindow.slider_LimitITrip, strPreS5LimitTrip);
             mainWindow.textBox_LimitITrip.Text = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byLimitITrip.ToString();
-            string strPreIsdThr = "Cfg_PwrAmpSel";
-            mainWindow.InitSliderTicks(mainWindow.slider_IsdMd2Time, strPreIsdThr);
+            string strPreIsdMd2Time = "Cfg_PwrAmpSel";
+            mainWindow.InitSliderTicks(mainWindow.slider_IsdMd2Time, strPreIsdMd2Time);
             mainWindow.textBlock_IsdMd2Time.Text = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byIsdMd2Time.ToString();
 
             byte byIsdFltSel = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byIsdFltSel;
@@ -1457,32 +1457,32 @@ namespace IxbeZo
         /// </summary>
         private byte GetHallSwiMdByName(string strTxt)
         {
-            byte byHallSidMdSel = 0;
+            byte byHallSwiMd = 0;
             if(strTxt.CompareTo("ABC")==0)
             {
-                byHallSidMdSel = 0;
+                byHallSwiMd = 0;
             }
             else if (strTxt.CompareTo("BAC") == 0)
             {
-                byHallSidMdSel = 1;
+                byHallSwiMd = 1;
             }
             else if (strTxt.CompareTo("CBA") == 0)
             {
-                byHallSidMdSel = 2;
+                byHallSwiMd = 2;
             }
             else if (strTxt.CompareTo("ACB") == 0)
             {
-                byHallSidMdSel = 3;
+                byHallSwiMd = 3;
             }
             else if (strTxt.CompareTo("BCA") == 0)
             {
-                byHallSidMdSel = 4;
+                byHallSwiMd = 4;
             }
             else
             {
-                byHallSidMdSel = 5;
+                byHallSwiMd = 5;
             }
-            return byHallSidMdSel;
+            return byHallSwiMd;
         }
 
         /// <summary>
@@ -1490,29 +1490,29 @@ namespace IxbeZo
         /// </summary>
         public string GetHallSwiStrByIdx(byte byHallSwiMd)
         {
-            string m_hallSwiMd = "";
+            string strHallSwiMd = "";
             switch (byHallSwiMd)
             {
                 case 0:
-                    m_hallSwiMd = "ABC";
+                    strHallSwiMd = "ABC";
                     break;
                 case 1:
-                    m_hallSwiMd = "BAC";
+                    strHallSwiMd = "BAC";
                     break;
                 case 2:
-                    m_hallSwiMd = "CBA";
+                    strHallSwiMd = "CBA";
                     break;
                 case 3:
-                    m_hallSwiMd = "ACB";
+                    strHallSwiMd = "ACB";
                     break;
                 case 4:
-                    m_hallSwiMd = "BCA";
+                    strHallSwiMd = "BCA";
                     break;
                 case 5:
-                    m_hallSwiMd = "CAB";
+                    strHallSwiMd = "CAB";
                     break;
             }
-            return m_hallSwiMd;
+            return strHallSwiMd;
         }
 
         /// <summary>
@@ -1523,33 +1523,32 @@ namespace IxbeZo
         /// </summary>
         public byte GetHallLockSelByIdx(float fHallLockSel)
         {
-            float byHallLockSel = fHallLockSel;
             byte nRetVal = 0;
-            if(byHallLockSel==0f)
+            if(fHallLockSel==0f)
             {
                 nRetVal = 0;
             }
-            else if (byHallLockSel == 1.6f)
+            else if (fHallLockSel == 1.6f)
             {
                 nRetVal = 1;
             }
-            else if (byHallLockSel == 2.4f)
+            else if (fHallLockSel == 2.4f)
             {
                 nRetVal = 2;
             }
-            else if (byHallLockSel == 3.2f)
+            else if (fHallLockSel == 3.2f)
             {
                 nRetVal = 3;
             }
-            else if (byHallLockSel == 4.1f)
+            else if (fHallLockSel == 4.1f)
             {
                 nRetVal = 4;
             }
-            else if (byHallLockSel == 4.9f)
+            else if (fHallLockSel == 4.9f)
             {
                 nRetVal = 5;
             }
-            else if (byHallLockSel == 5.7f)
+            else if (fHallLockSel == 5.7f)
             {
                 nRetVal = 6;
             }

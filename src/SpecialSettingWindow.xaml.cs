@@ -403,10 +403,10 @@ namespace IxbeZo
         /// </summary>
         private void btn_ReadReg_Click(object sender, RoutedEventArgs e)
         {
-            int Index = 0;
+            int i32Ret = 0;
             label_RegStatus.Content = "Status2: 0%";
-            Index = mainWindow.ReadRegister();
-            if (Index == 0) label_RegStatus.Content = "Status2:100%...read register successfully";
+            i32Ret = mainWindow.ReadRegister();
+            if (i32Ret == 0) label_RegStatus.Content = "Status2:100%...read register successfully";
             else label_RegStatus.Content = "Status2:80%...read register fail";
         }
 
@@ -436,7 +436,7 @@ namespace IxbeZo
         /// </summary>
         private void btn_ReadEfuse_Click(object sender, RoutedEventArgs e)
         {
-            int Index = 0;
+            int i32Ret = 0;
             // Only an empty path is refused here. Whether the path can be written is left to
             // LogEfuse2Bin.
             if (textBox_ReadEfuse.Text.Length == 0)
@@ -446,8 +446,8 @@ namespace IxbeZo
             }
             //Step 1.download data
             label_EfuseStatus.Content = "Status1:20%...";
-            Index = mainWindow.HandleVerifyFlow();
-            if (Index != 0)
+            i32Ret = mainWindow.HandleVerifyFlow();
+            if (i32Ret != 0)
             {
                 label_EfuseStatus.Content = "Status1:30%...Read efuse fail";
                 return;
@@ -458,8 +458,8 @@ namespace IxbeZo
             string tmpStr = textBox_ReadEfuse.Text;
             // Step 2 runs only after step 1 returned 0, so the file is never written from a failed
             // read.
-            Index = mainWindow.LogEfuse2Bin(tmpStr);
-            if (Index != 0)
+            i32Ret = mainWindow.LogEfuse2Bin(tmpStr);
+            if (i32Ret != 0)
             {
                 label_EfuseStatus.Content = "Status1:70%...Log efuse fail";
                 return;
@@ -487,10 +487,10 @@ namespace IxbeZo
         /// </summary>
         private void btn_ReadReg_Click_1(object sender, RoutedEventArgs e)
         {
-            int Index = 0;
+            int i32Ret = 0;
             label_RegStatus.Content = "Status2: 0%";
-            Index = mainWindow.ReadRegister();
-            if (Index == 0) label_RegStatus.Content = "Status2:100%...read register successfully";
+            i32Ret = mainWindow.ReadRegister();
+            if (i32Ret == 0) label_RegStatus.Content = "Status2:100%...read register successfully";
             else label_RegStatus.Content = "Status2:80%...read register fail";
         }
 

@@ -206,14 +206,14 @@ namespace IxbeZo
             // code below 255 would show 0.000.
             double voltage = ocpDa / 255.0 * 5.0;
 
-            Span Span1 = new Span() { FontSize = 10 };
-            Span1.Inlines.Add(new Run("voltage: ") { Foreground = Brushes.Gray });
-            Span1.Inlines.Add(new Run(voltage.ToString("0.000")) { Foreground = Brushes.Chocolate });
-            Span1.Inlines.Add(new Run(" v") { Foreground = Brushes.Gray });
+            Span spanOcpDaVoltage = new Span() { FontSize = 10 };
+            spanOcpDaVoltage.Inlines.Add(new Run("voltage: ") { Foreground = Brushes.Gray });
+            spanOcpDaVoltage.Inlines.Add(new Run(voltage.ToString("0.000")) { Foreground = Brushes.Chocolate });
+            spanOcpDaVoltage.Inlines.Add(new Run(" v") { Foreground = Brushes.Gray });
             // The old inlines are cleared first so each call replaces the readout instead of
             // adding a second one next to it.
             textBlock_OcpDa_Voltage.Inlines.Clear();
-            textBlock_OcpDa_Voltage.Inlines.Add(Span1);
+            textBlock_OcpDa_Voltage.Inlines.Add(spanOcpDaVoltage);
         }
 
         /// <summary>
@@ -226,13 +226,13 @@ namespace IxbeZo
             int check = 0;
             byte ocpDa = 0;
 
-            string strTextBox2 = textBox_OcpDa.Text;
+            string strOcpDa = textBox_OcpDa.Text;
             try
             {
                 // Byte.Parse throws on empty text, non-digits and values above 255, so the catch
                 // below handles every bad entry; a byte can never exceed 255, so the test under it
                 // never succeeds.
-                ocpDa = Byte.Parse(strTextBox2);
+                ocpDa = Byte.Parse(strOcpDa);
                 if (ocpDa > 255)
                 {
                     MessageBox.Show("invalid value, please input decimal integer between 0 and 255.");

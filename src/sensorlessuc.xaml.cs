@@ -268,7 +268,7 @@ namespace IxbeZo
         /// </summary>
         public void CheckOcpDaInputValid()
         {
-            int iInputIsValid = 0;
+            int iInputIsInvalid = 0;
             byte ocpDaValue = 0;
             string inputStr = textBox_OcpDa.Text;
             try
@@ -279,18 +279,18 @@ namespace IxbeZo
                 if (ocpDaValue > 255)
                 {
                     MessageBox.Show("invalid value, please input decimal integer between 0 and 255.");
-                    iInputIsValid = 1;
+                    iInputIsInvalid = 1;
                 }
             }
             catch
             {
                 MessageBox.Show("invalid value, please input decimal integer between 0 and 255.");
-                iInputIsValid = 1;
+                iInputIsInvalid = 1;
             }
 
             // On invalid input the box is reset to the value stored in the loaded configuration
             // when one has been loaded (m_byIsLoadDefault == 1), or to "0" otherwise.
-            if (iInputIsValid != 0)
+            if (iInputIsInvalid != 0)
             {
                 if (mainWindow.m_byIsLoadDefault == 1)
                     textBox_OcpDa.Text = mainWindow.m_sMotorParamCfg.m_sOtherParamS5Cfg.byOcpDa.ToString();
