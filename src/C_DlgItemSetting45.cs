@@ -1024,7 +1024,7 @@ namespace IxbeZo
             // later needs no reload.
             if(mainWindow.radioBtn_HallStaOpEn.IsChecked!=true&&mainWindow.radioBtn_HallSvMdEn.IsChecked!=true)
             {
-                mainWindow.label25.Visibility = Visibility.Visible;
+                mainWindow.label_StartCurrent.Visibility = Visibility.Visible;
                 mainWindow.textBox_StartCurrent.Visibility = Visibility.Visible;
                 mainWindow.textBox_StartCurrent.Text = mainWindow.m_sMotorParamCfg.m_sStartCfg.fStartCurrent.ToString();
 
@@ -1037,7 +1037,7 @@ namespace IxbeZo
             }
             else
             {
-                mainWindow.label25.Visibility = Visibility.Hidden;
+                mainWindow.label_StartCurrent.Visibility = Visibility.Hidden;
                 mainWindow.textBox_StartCurrent.Visibility = Visibility.Hidden;
                 mainWindow.textBox_StartCurrent.Text = mainWindow.m_sMotorParamCfg.m_sStartCfg.fStartCurrent.ToString();
                 

@@ -749,7 +749,7 @@ namespace IxbeZo
 
         private void MenuStop_Click(object sender, RoutedEventArgs e)
         {
-            if (btnStartBw.IsEnabled == false)
+            if (btnStop.IsEnabled == false)
             {
                 MessageBox.Show("please connect device...", "Warning", MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
             }

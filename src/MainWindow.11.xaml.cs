@@ -509,14 +509,14 @@ namespace IxbeZo
                 // flag.
                 if (m_sMotorParamCfg.m_sOtherParamS5Cfg.byIdleTime != 0)
                     m_byStartTimeDelay = 1;
-                da = new DoubleAnimation(1.0, 0.0, new Duration(TimeSpan.FromSeconds(0.5)));
-                da.Name = "ani";
-                da.AutoReverse = true;
-                da.RepeatBehavior = System.Windows.Media.Animation.RepeatBehavior.Forever;
+                daFlagEllipse = new DoubleAnimation(1.0, 0.0, new Duration(TimeSpan.FromSeconds(0.5)));
+                daFlagEllipse.Name = "ani";
+                daFlagEllipse.AutoReverse = true;
+                daFlagEllipse.RepeatBehavior = System.Windows.Media.Animation.RepeatBehavior.Forever;
                 myStoryboard = new System.Windows.Media.Animation.Storyboard();
-                myStoryboard.Children.Add(da);
-                System.Windows.Media.Animation.Storyboard.SetTargetName(da, flagEllipse.Name);
-                System.Windows.Media.Animation.Storyboard.SetTargetProperty(da,
+                myStoryboard.Children.Add(daFlagEllipse);
+                System.Windows.Media.Animation.Storyboard.SetTargetName(daFlagEllipse, flagEllipse.Name);
+                System.Windows.Media.Animation.Storyboard.SetTargetProperty(daFlagEllipse,
                        new PropertyPath(System.Windows.Shapes.Ellipse.OpacityProperty));
                 myStoryboard.Begin(flagEllipse, System.Windows.Media.Animation.HandoffBehavior.SnapshotAndReplace, true);
 
@@ -553,7 +553,7 @@ namespace IxbeZo
             e.Result = PollDeviceStatus(backgroundWorker, e);
         }
 
-        private void btnStartBw_Click(object sender, RoutedEventArgs e)
+        private void btnStop_Click(object sender, RoutedEventArgs e)
         {
             m_eBtnOptType = E_BtnOptType.eBtn_OPT_STOP;
             ExecuteStopOperation();
@@ -584,7 +584,7 @@ namespace IxbeZo
             {
                 btn_OnOffTest.IsEnabled = !bFlags;
                 btnDebug.IsEnabled = bFlags;
-                btnStartBw.IsEnabled = bFlags;
+                btnStop.IsEnabled = bFlags;
             }
 
             m_bCanceled = true;
@@ -619,13 +619,13 @@ namespace IxbeZo
             {
                 btn_OnOffTest.IsEnabled = true;
                 btnDebug.IsEnabled = false;
-                btnStartBw.IsEnabled = false;
+                btnStop.IsEnabled = false;
             }
             else
             {
                 btn_OnOffTest.IsEnabled = false;
                 btnDebug.IsEnabled = m_bFindDev;
-                btnStartBw.IsEnabled = m_bFindDev;
+                btnStop.IsEnabled = m_bFindDev;
             }
             return true;
         }
@@ -641,7 +641,7 @@ namespace IxbeZo
             byOnOffTestEn = m_sMotorParamCfg.m_sOnOffTestCfg.byOnOffTestEn;
             if (byOnOffTestEn == 0x01)
             {
-                btnStartBw.IsEnabled = !bCtrlShow;
+                btnStop.IsEnabled = !bCtrlShow;
                 btnDebug.IsEnabled = bCtrlShow;
             }
             return true;

@@ -281,7 +281,7 @@ namespace IxbeZo
             // open-start radio button once hall SV mode is off.
             if (radioBtn_HallStaOpEn.IsChecked == true)
             {
-                label25.Visibility = Visibility.Hidden;
+                label_StartCurrent.Visibility = Visibility.Hidden;
                 textBox_StartCurrent.Visibility = Visibility.Hidden;
                 label_StartDuty30.Visibility = Visibility.Visible;
                 textBox_StartDuty30.Visibility = Visibility.Visible;
@@ -289,7 +289,7 @@ namespace IxbeZo
             }
             else
             {
-                label25.Visibility = Visibility.Visible;
+                label_StartCurrent.Visibility = Visibility.Visible;
                 textBox_StartCurrent.Visibility = Visibility.Visible;
                 label_StartDuty30.Visibility = Visibility.Hidden;
                 textBox_StartDuty30.Visibility = Visibility.Hidden;
@@ -327,7 +327,7 @@ namespace IxbeZo
             // replaces start current here. There is no else branch that shows start current again.
             if (radioBtn_HallStaOpEn.IsChecked == true || radioBtn_HallSvMdEn.IsChecked == true)
             {
-                label25.Visibility = Visibility.Hidden;
+                label_StartCurrent.Visibility = Visibility.Hidden;
                 textBox_StartCurrent.Visibility = Visibility.Hidden;
                 label_StartDuty30.Visibility = Visibility.Visible;
                 textBox_StartDuty30.Visibility = Visibility.Visible;

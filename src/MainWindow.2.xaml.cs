@@ -182,7 +182,7 @@ namespace IxbeZo
 		public int m_i32FailCnt;
 
 		bool m_isInCommand;
-		private DoubleAnimation da;
+		private DoubleAnimation daFlagEllipse;
 		private DoubleAnimation daStatusLed;
 		public int i32OptVal;
 		public ushort m_wTgtSrcVal;

@@ -278,7 +278,7 @@ namespace IxbeZo
                     }
                 }
                 this.btnDebug.IsEnabled = false;
-                this.btnStartBw.IsEnabled = false;
+                this.btnStop.IsEnabled = false;
                 this.btn_ReadID.IsEnabled = false;
                 this.btn_WriteID.IsEnabled = false;
                 this.btn_OnOffTest.IsEnabled = false;
@@ -850,14 +850,14 @@ namespace IxbeZo
                     if (num == 0)
                     {
                         num = 0;
-                        i32Test = 1;
+                        i32PollOk = 1;
                     }
                     else
                     {
 
                         OutputDebugString("While--ret!=0--3\r\n");
                         num = 1;
-                        i32Test = 0;
+                        i32PollOk = 0;
                         break;
                     }
                    

@@ -79,7 +79,7 @@ namespace IxbeZo
 
         #region 运行状态
         private byte m_byPreCtrlMode = 2;
-        private int i32Test = 0;
+        private int i32PollOk = 0;
         private byte m_byMotorStatus = 0;
         private byte m_byFaultStatus = 0;
         public ushort m_wRunningSpeed = 0;
@@ -274,7 +274,7 @@ namespace IxbeZo
                 }
             }
             //展现版本信息           
-            label1.Content = "ET8132 EVM GUI";
+            label_Title.Content = "ET8132 EVM GUI";
             Title = TITLE_STRING;
         }
         public void SetLossPhaseEn()
@@ -301,7 +301,7 @@ namespace IxbeZo
         public void InitUserControl()
         {
             btnDebug.IsEnabled = false;
-            btnStartBw.IsEnabled = false;
+            btnStop.IsEnabled = false;
             btn_ReadID.IsEnabled = false;
             btn_WriteID.IsEnabled = false;
             m_i32TotalCnt = 0;

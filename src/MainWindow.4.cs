@@ -172,7 +172,7 @@ namespace IxbeZo
                 ellFlag.Width = 12;
                 ellFlag.Height = 12;
                 ellFlag.Fill = flagEllipse.Fill;
-                da.AutoReverse = false;
+                daFlagEllipse.AutoReverse = false;
                 statusBar1.Items.Add(ellFlag);
                 TextBlock txtMessage = new TextBlock();
                 txtMessage.Text = lblMessage.Content.ToString();
@@ -185,7 +185,7 @@ namespace IxbeZo
                 // any other value as a fail.
                 if (0 == (int)e.Result)
                 {
-                    da.AutoReverse = false;
+                    daFlagEllipse.AutoReverse = false;
                     Color clrOk = Color.FromRgb(0, 255, 0);
                     Brush brOk = new SolidColorBrush(clrOk);
                     flagEllipse.Fill = brOk;
@@ -229,7 +229,7 @@ namespace IxbeZo
                 // The dot copies the brush chosen above, so the fill must be set before this point
                 // for the status bar to match the flag colour.
                 ellFlag.Fill = flagEllipse.Fill;
-                da.AutoReverse = false;
+                daFlagEllipse.AutoReverse = false;
                 statusBar1.Items.Add(ellFlag);
                 TextBlock txtMessage = new TextBlock();
                 txtMessage.Width = 80;
@@ -775,7 +775,7 @@ namespace IxbeZo
         {
             bool bEn = bParamEn;
             btnDebug.IsEnabled = bEn;
-            btnStartBw.IsEnabled = bEn;
+            btnStop.IsEnabled = bEn;
 
             return 0;
         }
@@ -819,7 +819,7 @@ namespace IxbeZo
         {
             int i32Ret = 0;
             btnDebug.Visibility = Visibility.Visible;
-            btnStartBw.Visibility = Visibility.Visible;
+            btnStop.Visibility = Visibility.Visible;
             textBox_SlvID.IsEnabled = true;
             textBox_UID1.IsEnabled = true;
             btn_WriteID.IsEnabled = btn_ReadID.IsEnabled;
@@ -829,7 +829,7 @@ namespace IxbeZo
             if (byTabIndex == 6)
             {
                 btnDebug.Visibility = Visibility.Hidden;
-                btnStartBw.Visibility = Visibility.Hidden;
+                btnStop.Visibility = Visibility.Hidden;
                 textBox_SlvID.IsEnabled = false;
                 textBox_UID1.IsEnabled = false;
                 btn_WriteID.IsEnabled = false;

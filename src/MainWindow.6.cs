@@ -561,7 +561,7 @@ namespace IxbeZo
         {
             if (this.radioBtn_HallSvMdEn.IsChecked == true)
             {
-                label25.Visibility = Visibility.Hidden;
+                label_StartCurrent.Visibility = Visibility.Hidden;
                 textBox_StartCurrent.Visibility = Visibility.Hidden;
                 label_StartDuty30.Visibility = Visibility.Visible;
                 textBox_StartDuty30.Visibility = Visibility.Visible;
@@ -569,7 +569,7 @@ namespace IxbeZo
             }
             else
             {
-                label25.Visibility = Visibility.Visible;
+                label_StartCurrent.Visibility = Visibility.Visible;
                 textBox_StartCurrent.Visibility = Visibility.Visible;
                 label_StartDuty30.Visibility = Visibility.Hidden;
                 textBox_StartDuty30.Visibility = Visibility.Hidden;
@@ -583,7 +583,7 @@ namespace IxbeZo
             // enabled. The Dis handler only checks sensor mode.
             if (this.radioBtn_HallStaOpEn.IsChecked == true || this.radioBtn_HallSvMdEn.IsChecked == true)
             {
-                label25.Visibility = Visibility.Hidden;
+                label_StartCurrent.Visibility = Visibility.Hidden;
                 textBox_StartCurrent.Visibility = Visibility.Hidden;
                 label_StartDuty30.Visibility = Visibility.Visible;
                 textBox_StartDuty30.Visibility = Visibility.Visible;

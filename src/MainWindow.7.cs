@@ -22,7 +22,7 @@ namespace IxbeZo
         internal MenuItem menuOpen;
         internal MenuItem menuAbout;
         internal Grid grid1;
-        internal Label label1;
+        internal Label label_Title;
         internal CheckBox checkBox_SimulateComm;
         /// <summary>
         /// This is added last to the left DockPanel, so it fills the height left between the label
@@ -210,7 +210,7 @@ namespace IxbeZo
         internal TextBox textBox_AtoBw;
         internal GroupBox groupBox_StartConfig;
         internal Label label24;
-        internal Label label25;
+        internal Label label_StartCurrent;
         internal Label label26;
         internal Label label27;
         internal Label label28;
@@ -716,7 +716,7 @@ namespace IxbeZo
         /// panel.
         /// </summary>
         internal Button btnDebug;
-        internal Button btnStartBw;
+        internal Button btnStop;
         internal Button btn_OnOffTest;
 
         /// <summary>
@@ -781,9 +781,9 @@ namespace IxbeZo
             root.Children.Add(grid1);
 
             DockPanel leftPanel = new DockPanel();
-            label1 = new Label();
-            DockPanel.SetDock(label1, Dock.Top);
-            leftPanel.Children.Add(label1);
+            label_Title = new Label();
+            DockPanel.SetDock(label_Title, Dock.Top);
+            leftPanel.Children.Add(label_Title);
             checkBox_SimulateComm = new CheckBox();
             DockPanel.SetDock(checkBox_SimulateComm, Dock.Top);
             leftPanel.Children.Add(checkBox_SimulateComm);
@@ -880,7 +880,7 @@ namespace IxbeZo
                 slider_TSMIN = new Slider(), slider_DTSEL = new Slider(), slider_KSILDE = new Slider(),
                 textBox_EBw = new TextBox(), textBox_AtoBw = new TextBox());
             Fill(groupBox_StartConfig = new GroupBox(),
-                label24 = new Label(), label25 = new Label(), label26 = new Label(), label27 = new Label(),
+                label24 = new Label(), label_StartCurrent = new Label(), label26 = new Label(), label27 = new Label(),
                 label28 = new Label(), label29 = new Label(), label_StartDuty30 = new Label(),
                 comboBox_ContrlMode = new ComboBox(), textBox_StartCurrent = new TextBox(),
                 textBox_StartDuty30 = new TextBox(), label_StartDutyUnit = new Label(),
@@ -1133,7 +1133,7 @@ namespace IxbeZo
             StackPanel actionPanel = new StackPanel();
             actionPanel.Orientation = Orientation.Horizontal;
             AddAll(actionPanel,
-                btnDebug = Command("Debug"), btnStartBw = Command("Stop"), btn_OnOffTest = Command("On/Off Test"));
+                btnDebug = Command("Debug"), btnStop = Command("Stop"), btn_OnOffTest = Command("On/Off Test"));
             Grid.SetColumn(actionPanel, 1);
             Grid.SetRow(actionPanel, 1);
             grid1.Children.Add(actionPanel);
@@ -1350,7 +1350,7 @@ namespace IxbeZo
             checkBox_EnableWritingMode.Click += checkBox_EnableWritingMode_Click;
             checkBox_EnableChangeVdc.Click += checkBox_EnableChangeVdc_Click;
             btnDebug.Click += btnDebug_Click;
-            btnStartBw.Click += btnStartBw_Click;
+            btnStop.Click += btnStop_Click;
             btn_OnOffTest.Click += btn_OnOffTest_Click;
         }
 
