@@ -80,19 +80,19 @@ namespace IxbeZo
         /// <summary>
         /// Decodes the fault_sta byte one bit per fault, lowest bit first. Each set bit appends its
         /// name to strBuildTmp with no separator and turns its lamp red. Example: 0x21 sets bits 0
-        /// and 5, so "StallOCP" is appended and the stall and over-current lamps go red. str1 is
+        /// and 5, so "StallOCP" is appended and the stall and over-current lamps go red. strFaultNames is
         /// only a local copy and is not returned.
         /// </summary>
-        private bool GetFaultStringByIndex(StringBuilder strBuildTmp, Byte byIndex)
+        private bool GetFaultStringByIndex(StringBuilder strBuildTmp, Byte byFaultSta)
         {
-            string str1 = strBuildTmp.ToString();
+            string strFaultNames = strBuildTmp.ToString();
             int i = 0;
             Byte byBitXVal = 0;
 
             InitStautsDisplay();
             // A zero fault byte leaves every lamp grey and appends nothing. InitStautsDisplay must
             // run first so lamps lit by an earlier call are cleared.
-            if (byIndex == 0)
+            if (byFaultSta == 0)
                 return true;
 
             //fault_sta[7:0]: 	{...，IREF_ERR，OCP，TSD，UVOL，OVOL, LOSSPHASE，STALL}                  
@@ -101,7 +101,7 @@ namespace IxbeZo
             {
                 // Masks bit i of the fault byte. Bit 7 gives 0x80, which still fits in a byte and
                 // stays positive, so the test below works for all eight bits.
-                byBitXVal = (byte)(byIndex & (1 << i));
+                byBitXVal = (byte)(byFaultSta & (1 << i));
                 if (byBitXVal <= 0)
                     continue;
 
@@ -109,49 +109,49 @@ namespace IxbeZo
                 {
                     case 0:
                         {
-                            str1 = str1 + "Stall";
+                            strFaultNames = strFaultNames + "Stall";
                             strBuildTmp.Append("Stall");
                             ellipse_DuZhan.Fill = Brushes.Red;
                         }
                         break;
                     case 1:
                         {
-                            str1 = str1 + "LossPhase";
+                            strFaultNames = strFaultNames + "LossPhase";
                             strBuildTmp.Append("LossPhase");
                             ellipse_LossPhase.Fill = Brushes.Red;
                         }
                         break;
                     case 2:
                         {
-                            str1 = str1 + "OVOL";
+                            strFaultNames = strFaultNames + "OVOL";
                             strBuildTmp.Append("OVOL");
                             ellipse_OverVoltage.Fill = Brushes.Red;
                         }
                         break;
                     case 3:
                         {
-                            str1 = str1 + "UVOL";
+                            strFaultNames = strFaultNames + "UVOL";
                             strBuildTmp.Append("UVOL");
                             ellipse_UnderVoltage.Fill = Brushes.Red;
                         }
                         break;
                     case 4:
                         {
-                            str1 = str1 + "TSD";
+                            strFaultNames = strFaultNames + "TSD";
                             strBuildTmp.Append("TSD");
                             ellipse_OverTemp.Fill = Brushes.Red;
                         }
                         break;
                     case 5:
                         {
-                            str1 = str1 + "OCP";
+                            strFaultNames = strFaultNames + "OCP";
                             strBuildTmp.Append("OCP");
                             ellipse_OverCurrent.Fill = Brushes.Red;
                         }
                         break;
                     case 6:
                         {
-                            str1 = str1 + "IREF_ERR";
+                            strFaultNames = strFaultNames + "IREF_ERR";
                             strBuildTmp.Append("IREF_ERR");
                             ellipse_IrefErr.Fill = Brushes.Red;
 
@@ -159,7 +159,7 @@ namespace IxbeZo
                         break;
                     case 7:
                         {
-                            str1 = str1 + "hall_abn";
+                            strFaultNames = strFaultNames + "hall_abn";
                             strBuildTmp.Append("hall_abn");
                             ellipse_HallAbn.Fill = Brushes.Red;
                         }
@@ -174,7 +174,7 @@ namespace IxbeZo
         /// </summary>
         private bool GetMotorStatusByIndex(StringBuilder strBuildTmp, Byte byIndex)
         {
-            string sFinalStr1 = strBuildTmp.ToString();
+            string strPrevText = strBuildTmp.ToString();
             string str = strBuildTmp.ToString();
 
             // Only the low nibble selects the state, so 0x14 reads as 4, "RUN". Values 10 to 15
@@ -209,7 +209,7 @@ namespace IxbeZo
 
             // The builder is cleared first and the state name written in, so on return it holds
             // only the name and no prior text.
-            int iLen = sFinalStr1.Length;
+            int iLen = strPrevText.Length;
 
             if (iLen > 0)
                 strBuildTmp.Remove(0, iLen);
@@ -233,7 +233,7 @@ namespace IxbeZo
             strTmp.Capacity = 30;
             // The label is always built from state 0, so it shows "IDLE" whatever m_byMotorStatus
             // holds.
-            GetMotorStatusByIndex(strTmp, (byte)0);
+            GetMotorStatusByIndex(strTmp, (byte)CDevListItemData.MOTOR_STATE.MS_IDLE);
             this.lblMessage.Content = strTmp.ToString();
 
             textBox_TargetSpeed.Text = m_wRunningSpeed.ToString();
@@ -513,14 +513,12 @@ namespace IxbeZo
             if (commonConfigSetting == null)
                 return 1;
 
-            string strFilePath = filename;
-
             // Stores the title text from one character before its first '.', for example "FT8215
             // V1.2" gives "1.2". If the title has no '.', IndexOf returns -1 and Substring(-2)
             // throws.
             commonConfigSetting.m_sAppVersion = Title.Substring(Title.IndexOf(".")-1);
 
-            iRet = commonConfigSetting.SaveConfig(strFilePath); //保存配置文件			
+            iRet = commonConfigSetting.SaveConfig(filename); //保存配置文件			
             if (0 != iRet)
             {
                 return iRet;
@@ -859,8 +857,7 @@ namespace IxbeZo
                 // struct; otherwise it is the resource default.
                 if (m_byIsLoadDefault == 1)
                 {
-                    byte byValue = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId;
-                    string sValue = string.Format("0x{0:X2}", byValue);
+                    string sValue = string.Format("0x{0:X2}", m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId);
                     textBox_SlvID.Text = sValue;
                 }
                 else
@@ -909,8 +906,8 @@ namespace IxbeZo
             DllDebuggerAPI.S_PreReg sPreRegTmp;
             sPreRegTmp = new DllDebuggerAPI.S_PreReg();
 
-            sPreRegTmp.adwRegAdd = new UInt32[384];
-            sPreRegTmp.adwRegVal = new UInt32[384];
+            sPreRegTmp.adwRegAdd = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
+            sPreRegTmp.adwRegVal = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
 
             int m = 0;
             sPreRegTmp.byRegisterNum = sPreReg.byRegisterNum;
@@ -936,8 +933,8 @@ namespace IxbeZo
 
             DllDebuggerAPI.S_PreReg sPreRegTmp = new DllDebuggerAPI.S_PreReg();
 
-            sPreRegTmp.adwRegAdd = new UInt32[384];
-            sPreRegTmp.adwRegVal = new UInt32[384];
+            sPreRegTmp.adwRegAdd = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
+            sPreRegTmp.adwRegVal = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
 
             int m = 0;
             sPreRegTmp.byRegisterNum = sPreReg.byRegisterNum;
@@ -964,8 +961,8 @@ namespace IxbeZo
 
             DllDebuggerAPI.S_PreReg sPreRegTmp = new DllDebuggerAPI.S_PreReg();
 
-            sPreRegTmp.adwRegAdd = new UInt32[384];
-            sPreRegTmp.adwRegVal = new UInt32[384];
+            sPreRegTmp.adwRegAdd = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
+            sPreRegTmp.adwRegVal = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
 
             int m = 0;
             sPreRegTmp.byRegisterNum = sPreRReg.byRegisterNum;
@@ -991,8 +988,8 @@ namespace IxbeZo
 
             DllDebuggerAPI.S_PreReg sPreRegTmp = new DllDebuggerAPI.S_PreReg();
 
-            sPreRegTmp.adwRegAdd = new UInt32[384];
-            sPreRegTmp.adwRegVal = new UInt32[384];
+            sPreRegTmp.adwRegAdd = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
+            sPreRegTmp.adwRegVal = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
 
             int m = 0;
             sPreRegTmp.byRegisterNum = sPreRReg.byRegisterNum;
@@ -1052,14 +1049,14 @@ namespace IxbeZo
             }
             try
             {
-                string pInf = "";
+                string strFileData = "";
                 StreamReader SR = new StreamReader(path);
-                pInf = SR.ReadToEnd();
+                strFileData = SR.ReadToEnd();
                 SR.Close();
                 // Inverse of ArrayToTxt: "a|b" gives {"a","b"}. An element that itself contained
                 // '|' comes back split in two, and an empty file gives a one-element array holding
                 // "".
-                string[] strArr = pInf.Split('|');
+                string[] strArr = strFileData.Split('|');
                 return strArr;
             }
             catch (System.Exception)
