@@ -23,7 +23,7 @@ namespace IxbeZo
     {
         private bool WriteArrayToTxt(DllDebuggerAPI.S_PreReg sPregParm, string path)
         {
-            uint dwRegByte = 0;
+            uint dwRegAddr = 0;
             uint dwRegVal = 0;
 
             string strLineMsg = "";
@@ -40,7 +40,7 @@ namespace IxbeZo
             }
             try
             {
-                dwRegByte = 0;
+                dwRegAddr = 0;
                 dwRegVal = 0;
                 strLineMsg = "";
                 strReg = "";
@@ -61,20 +61,17 @@ namespace IxbeZo
                 for (int i = 0; i < sPregParm.byRegisterNum; i++)
                 {
                     byte byWriteData = 0;
-                    string strTemp = "";
-                    dwRegByte = sPregParm.adwRegAdd[i];
+                    dwRegAddr = sPregParm.adwRegAdd[i];
                     dwRegVal = sPregParm.adwRegVal[i];
 
                     // Address and value are both cut to their low byte for the dump. A register
                     // number or value above 0xFF is written truncated, so the file cannot
                     // round-trip wider values.
-                    byWriteData = (byte)(dwRegByte);
-                    strTemp = String.Format("   Reg[0x{0:X2}]", byWriteData);
-                    strReg = strTemp;
+                    byWriteData = (byte)(dwRegAddr);
+                    strReg = String.Format("   Reg[0x{0:X2}]", byWriteData);
 
                     byWriteData = (byte)(dwRegVal);
-                    strTemp = String.Format(" 0x{0:X2}", byWriteData);
-                    strVal = strTemp;
+                    strVal = String.Format(" 0x{0:X2}", byWriteData);
 
                     strLineMsg += strReg;
                     strLineMsg += " = ";
@@ -112,9 +109,9 @@ namespace IxbeZo
                 string strFileData = "";
                 // Any read failure, including a missing file, is swallowed and returns null, so
                 // callers must null-check the result.
-                StreamReader strRea = new StreamReader(path);
-                strFileData = strRea.ReadToEnd();
-                strRea.Close();
+                StreamReader srFile = new StreamReader(path);
+                strFileData = srFile.ReadToEnd();
+                srFile.Close();
                 string strTemp = strFileData;
                 // The whole file is split on '|'. A file written by WriteArrayToTxt contains no
                 // '|', so it comes back as a single element.
@@ -137,8 +134,8 @@ namespace IxbeZo
             // Speed control and direction are captured before ConverUIToParam overwrites them from
             // the UI. They are put back below when an on/off test or stop operation owns these
             // values.
-            byte I = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl;
-            byte j = m_sMotorParamCfg.m_sUserStatusInfoCfg.byMotorDir;
+            byte bySavedSpdCtrl = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl;
+            byte bySavedMotorDir = m_sMotorParamCfg.m_sUserStatusInfoCfg.byMotorDir;
 
             // A slave ID or UID1 text that is not a hex byte would throw in ConverUIToParam, so
             // it fails here before anything is read.
@@ -168,9 +165,9 @@ namespace IxbeZo
             // value.
             if (m_sMotorParamCfg.m_sOnOffTestCfg.byOnOffTestEn == 1 || m_eBtnOptType == E_BtnOptType.eBtn_OPT_STOP)
             {
-                m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl = I;
+                m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl = bySavedSpdCtrl;
                 if (true == checkBox_DirSwitch.IsChecked)
-                    m_sMotorParamCfg.m_sUserStatusInfoCfg.byMotorDir = j;
+                    m_sMotorParamCfg.m_sUserStatusInfoCfg.byMotorDir = bySavedMotorDir;
             }
             bool bRet = false;
             bRet = CalculateParam();
@@ -181,21 +178,21 @@ namespace IxbeZo
             // Entries 0..51 map to consecutive chip addresses starting at 134 (0x86), so entry 51
             // is address 185. Entries 52..56 instead go to the fixed addresses 4, 6, 2, 3 and
             // 0xF2. ExecuteDebugOpt writes these two groups separately.
-            for (int i = 0, byGpio2Hall = 0; i < sPreReg.byRegisterNum; i++)
+            for (int i = 0, iSpecialRegAddr = 0; i < sPreReg.byRegisterNum; i++)
             {
                 if (i > 51)
                 {
                     if (i == 52)
-                        byGpio2Hall = 4;
+                        iSpecialRegAddr = 4;
                     else if (i == 53)
-                        byGpio2Hall = 6;
+                        iSpecialRegAddr = 6;
                     else if (i == 54)
-                        byGpio2Hall = 2;
+                        iSpecialRegAddr = 2;
                     else if (i == 55)
-                        byGpio2Hall = 3;
+                        iSpecialRegAddr = 3;
                     else
-                        byGpio2Hall = 0xF2;
-                    sPreReg.adwRegAdd[i] = (uint)byGpio2Hall;
+                        iSpecialRegAddr = 0xF2;
+                    sPreReg.adwRegAdd[i] = (uint)iSpecialRegAddr;
                     // The value array is indexed by list position, not by chip address, so
                     // m_byEfuseArr must hold at least 57 entries in this order.
                     sPreReg.adwRegVal[i] = m_byEfuseArr[i];
@@ -257,7 +254,7 @@ namespace IxbeZo
             TextBlock tbStatusMessage = new TextBlock();
             StringBuilder strBus = new StringBuilder();
             strBus.Capacity = 30;
-            GetMotorStatusByIndex(strBus, 4);
+            GetMotorStatusByIndex(strBus, (byte)CDevListItemData.MOTOR_STATE.MS_RUN);
             tbStatusMessage.Text = strBus.ToString();
             tbStatusMessage.Width = 80;
             statusBar1.Items.Add(tbStatusMessage);
@@ -352,7 +349,7 @@ namespace IxbeZo
                         }
                         return ret;
                     }
-                    if (m_byCommunicationStatus == 1)
+                    if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)
                     {
                         LogCmdErrorInfo(@"get comm status fail after reading breg.");
                         // scan
@@ -376,7 +373,7 @@ namespace IxbeZo
                             }
                             else
                             {
-                                if (m_byCommunicationStatus == 1)
+                                if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)
                                 {
                                     // The rescan succeeded but the chip still reports a
                                     // communication fault, so the operation ends with ret 0
@@ -391,11 +388,10 @@ namespace IxbeZo
                 }
                 // after success to connect to ic.
 
-                ProgressBar progBarEndValue = new ProgressBar();
                 // The progress bar is found by position 6 in the status bar. That is the order in
                 // which the items were added above: Device, tip, elapsed label, time, ellipse,
                 // status text, progress bar. Inserting an item earlier breaks this cast.
-                progBarEndValue = (ProgressBar)statusBar1.Items.GetItemAt(6);
+                ProgressBar progBarEndValue = (ProgressBar)statusBar1.Items.GetItemAt(6);
                 Duration durationEndVal1 = new Duration(TimeSpan.FromSeconds(1));
                 DoubleAnimation daEndVal1 = new DoubleAnimation(70, durationEndVal1);
                 progBarEndValue.BeginAnimation(ProgressBar.ValueProperty, daEndVal1);
@@ -437,8 +433,7 @@ namespace IxbeZo
                 if (ret != 0)
                     break;
 
-                ProgressBar progBarEndValue1 = new ProgressBar();
-                progBarEndValue1 = (ProgressBar)statusBar1.Items.GetItemAt(6);
+                ProgressBar progBarEndValue1 = (ProgressBar)statusBar1.Items.GetItemAt(6);
                 Duration durationEndVal2 = new Duration(TimeSpan.FromSeconds(1));
                 DoubleAnimation daEndVal2 = new DoubleAnimation(90, durationEndVal2);
                 progBarEndValue1.BeginAnimation(ProgressBar.ValueProperty, daEndVal2);
@@ -447,11 +442,11 @@ namespace IxbeZo
                 progBarEndValue1.ToolTip = toolTip2;
                 statusBar1.Items.Refresh();
                 byte status = 1;
-                byte byMotorFG = m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd;
+                byte bySpdCtrlMd = m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd;
                 // Unless speed-control mode 2 is selected, bit 0 of register 0x04 is cleared by
                 // read-modify-write. Only that bit changes: a read of 0x05 is written back as
                 // 0x04.
-                if (byMotorFG != 0x02)
+                if (bySpdCtrlMd != 0x02)
                 {
                     //clear bit[0] of reg[0x04]=0
                     sPreCcfgReg.byRegisterNum = 1;
@@ -480,8 +475,7 @@ namespace IxbeZo
                     }
                 }
 
-                ProgressBar progBarEndValue2 = new ProgressBar();
-                progBarEndValue2 = (ProgressBar)statusBar1.Items.GetItemAt(6);
+                ProgressBar progBarEndValue2 = (ProgressBar)statusBar1.Items.GetItemAt(6);
                 Duration durationEndVal3 = new Duration(TimeSpan.FromSeconds(1));
                 DoubleAnimation daEndVal3 = new DoubleAnimation(100, durationEndVal3);
                 progBarEndValue2.BeginAnimation(ProgressBar.ValueProperty, daEndVal3);
@@ -615,7 +609,7 @@ namespace IxbeZo
             textBox_StartDurationTime.IsEnabled = bChecked;
             textBox_StopDurationTime.IsEnabled = bChecked;
             textBox_TotalOnOffCnt.IsEnabled = bChecked;
-            if (m_bFindDev == true && (bool)bChecked)
+            if (m_bFindDev == true && bChecked)
             {
                 btn_OnOffTest.IsEnabled = true;
                 btnDebug.IsEnabled = false;
@@ -701,13 +695,13 @@ namespace IxbeZo
             OnTimer.Interval = TimeSpan.FromSeconds(byStartDurationTime);
             OffTimer.Interval = TimeSpan.FromSeconds(byStopDurationTime);
             int online_num = 0;
-            int j = 0;
+            int iRet = 0;
             byTempVal = m_sMotorParamCfg.m_sOnOffTestCfg.byStartDuty;
             // The start duty is placed in bySpdCtrl before the write. InitParamBeforeDebug keeps
             // this value because the operation type is on/off test.
             m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl = byTempVal;
 
-            j = ExecuteDebugOperation();
+            iRet = ExecuteDebugOperation();
             if (true == checkBox_SimulateComm.IsChecked)
             {
                 LogWriteDataToTxt();
@@ -729,13 +723,13 @@ namespace IxbeZo
         {
             int ret = 0;
             string txtJiduishu = textBox_JiDuiShu.Text;
-            byte test;
+            byte byJiDuiShu;
             try
             {
-                test = byte.Parse(txtJiduishu);
+                byJiDuiShu = byte.Parse(txtJiduishu);
                 // Pole-pair count must be 1..20. On failure the box reverts to the loaded value,
                 // or to the resource default when no configuration was loaded.
-                if ((test < 1) || (test > 20))
+                if ((byJiDuiShu < 1) || (byJiDuiShu > 20))
                 {
                     MessageBox.Show("invalid value, please input decimal integer between 1 and 20.");
                     ret = 1;
@@ -811,13 +805,13 @@ namespace IxbeZo
         {
             int ret = 0;
             string txtDianzu = textBox_DianZu.Text;
-            float test;
+            float fDianZu;
             try
             {
-                test = float.Parse(txtDianzu);
+                fDianZu = float.Parse(txtDianzu);
                 // Resistance is accepted from 0 to 200 inclusive. An invalid entry reverts the
                 // text but does not block focus leaving the box.
-                if ((test > 200.000) || (test < 0))
+                if ((fDianZu > 200.000) || (fDianZu < 0))
                 {
                     MessageBox.Show("invalid value, please input float between 0.0 and 200.00");
                     ret = 1;
@@ -841,13 +835,13 @@ namespace IxbeZo
         {
             string txtDiangan = textBox_DianGan.Text;
             int ret = 0;
-            float test;
+            float fDianGan;
             try
             {
-                test = float.Parse(txtDiangan);
+                fDianGan = float.Parse(txtDiangan);
                 // Inductance is accepted from 0 to 1 inclusive. Parsing follows the current
                 // culture, so the decimal separator depends on locale.
-                if ((test > 1) || (test < 0))
+                if ((fDianGan > 1) || (fDianGan < 0))
                 {
                     MessageBox.Show("invalid value, please input float data between 0.00000 and 1.00000.");
                     ret = 1;
