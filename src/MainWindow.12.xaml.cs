@@ -97,7 +97,7 @@ namespace IxbeZo
             bool bRet;
             try
             {
-                dwTemp = (int)int.Parse(str);
+                dwTemp = int.Parse(str);
                 // Only whole numbers from 1 to 200 are accepted. Text like "12.5" fails to parse
                 // and is reverted.
                 bRet = (dwTemp >= 1) && (dwTemp <= 200);
@@ -204,14 +204,14 @@ namespace IxbeZo
         {
             int varRet = 0xff;
             int i;
-            byte pTryCnt = 0x03;    
+            byte byTryCnt = 0x03;    
             int deviceCount;
             bool bRet;
-            StringBuilder str1 = new StringBuilder();
+            StringBuilder strBuildSN = new StringBuilder();
 
             // Up to 3 tries. Each try enumerates devices again, and an empty list waits one second
             // before the next try.
-            while (pTryCnt-- > 0)
+            while (byTryCnt-- > 0)
             {
                 bRet = DllDebuggerAPI.DLL_GPL32DownloaderEnumerateDevices();
                 if (!bRet)
@@ -234,11 +234,11 @@ namespace IxbeZo
 
                 for (i = 0; i < deviceCount; i++)
                 {
-                    varRet = DllDebuggerAPI.DLL_GPL32DownloaderGetDeviceSerial(i, str1);
+                    varRet = DllDebuggerAPI.DLL_GPL32DownloaderGetDeviceSerial(i, strBuildSN);
                     // A missing earlier serial counts as a mismatch. This triggers a new
                     // enumeration and an I2C address scan.
                     string SNBefore = arrDeviceSN.Count > i ? arrDeviceSN[i] : string.Empty;
-                    string SNAfter = str1.ToString();
+                    string SNAfter = strBuildSN.ToString();
 
                     bRet = (arrDeviceSN.Count > i) && (string.Compare(SNBefore, SNAfter, true) == 0);
                     if (!bRet)
@@ -310,8 +310,8 @@ namespace IxbeZo
             varRet = DeviceChangeCheck();
 
             sPreReg = new DllDebuggerAPI.S_PreReg();
-            sPreReg.adwRegAdd = new UInt32[384];
-            sPreReg.adwRegVal = new UInt32[384];
+            sPreReg.adwRegAdd = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
 
             byInCmd = 0x02;
             byDataLen = 0x31;       
@@ -373,46 +373,46 @@ namespace IxbeZo
             tbDevice.HorizontalAlignment = HorizontalAlignment.Left;
             statusBar1.Items.Add(tbDevice);
 
-            TextBlock tbEpAddr = new TextBlock();
-            tbEpAddr.Text = "downloading...";
-            tbEpAddr.Width = 80;
-            tbEpAddr.HorizontalAlignment = HorizontalAlignment.Left;
-            tbEpAddr.VerticalAlignment = VerticalAlignment.Stretch;
-            statusBar1.Items.Add(tbEpAddr);
+            TextBlock tbProgramTip = new TextBlock();
+            tbProgramTip.Text = "downloading...";
+            tbProgramTip.Width = 80;
+            tbProgramTip.HorizontalAlignment = HorizontalAlignment.Left;
+            tbProgramTip.VerticalAlignment = VerticalAlignment.Stretch;
+            statusBar1.Items.Add(tbProgramTip);
 
-            TextBlock CPUUnderUsageStatusBarItem = new TextBlock();
-            CPUUnderUsageStatusBarItem.Text = "Elaps Time:";
-            CPUUnderUsageStatusBarItem.Width = 80;
-            statusBar1.Items.Add(CPUUnderUsageStatusBarItem);
+            TextBlock tbElapsTip = new TextBlock();
+            tbElapsTip.Text = "Elaps Time:";
+            tbElapsTip.Width = 80;
+            statusBar1.Items.Add(tbElapsTip);
 
-            TextBlock tbEpFileSum = new TextBlock();
-            tbEpFileSum.Text = "00:00:00";
-            tbEpFileSum.Width = 80;
-            statusBar1.Items.Add(tbEpFileSum);
+            TextBlock tbElapsTime = new TextBlock();
+            tbElapsTime.Text = "00:00:00";
+            tbElapsTime.Width = 80;
+            statusBar1.Items.Add(tbElapsTime);
 
-            Ellipse ep = new Ellipse();
-            ep.HorizontalAlignment = HorizontalAlignment.Right;
-            ep.VerticalAlignment = VerticalAlignment.Center;
-            ep.Width = 12;
-            ep.Height = 12;
-            ep.Fill = flagEllipse.Fill;
-            statusBar1.Items.Add(ep);
+            Ellipse statusEllipse = new Ellipse();
+            statusEllipse.HorizontalAlignment = HorizontalAlignment.Right;
+            statusEllipse.VerticalAlignment = VerticalAlignment.Center;
+            statusEllipse.Width = 12;
+            statusEllipse.Height = 12;
+            statusEllipse.Fill = flagEllipse.Fill;
+            statusBar1.Items.Add(statusEllipse);
 
             TextBlock tbLogMessage = new TextBlock();
             tbLogMessage.Text = lblMessage.Content.ToString();
             tbLogMessage.Width = 80;
             statusBar1.Items.Add(tbLogMessage);
 
-            ProgressBar CPUUnderUsageBar = new ProgressBar();
-            CPUUnderUsageBar.Width = 480;
-            CPUUnderUsageBar.Height = 20;
-            Duration underUsageBarDuration = new Duration(TimeSpan.FromSeconds(1));
-            DoubleAnimation underUsageBarAnimation = new DoubleAnimation(20, underUsageBarDuration);
-            CPUUnderUsageBar.BeginAnimation(ProgressBar.ValueProperty, underUsageBarAnimation);
+            ProgressBar progBar = new ProgressBar();
+            progBar.Width = 480;
+            progBar.Height = 20;
+            Duration duration = new Duration(TimeSpan.FromSeconds(1));
+            DoubleAnimation daStart = new DoubleAnimation(20, duration);
+            progBar.BeginAnimation(ProgressBar.ValueProperty, daStart);
             ToolTip tip = new ToolTip();
             tip.Content = "write efs: 20%";
-            CPUUnderUsageBar.ToolTip = tip;
-            statusBar1.Items.Add(CPUUnderUsageBar);
+            progBar.ToolTip = tip;
+            statusBar1.Items.Add(progBar);
             dtBeginTime = DateTime.Now;
 
             int addrIndex = 0;
@@ -426,16 +426,15 @@ namespace IxbeZo
                 sPreReg.adwRegVal[addrIndex] = 0;
             }
 
-            ProgressBar cpuUnderUsagebar = new ProgressBar();
             // Index 6 is the ProgressBar added last above. The order of the seven status bar items
             // must stay as built, or this cast and the one at index 3 will fail.
-            cpuUnderUsagebar = (ProgressBar)statusBar1.Items.GetItemAt(6);
-            Duration underUsageBarDuration2 = new Duration(TimeSpan.FromSeconds(1));
-            DoubleAnimation underUsageBarAnimation2 = new DoubleAnimation(60.00, underUsageBarDuration2);
-            cpuUnderUsagebar.BeginAnimation(ProgressBar.ValueProperty, underUsageBarAnimation2);
+            ProgressBar progBarEndValue = (ProgressBar)statusBar1.Items.GetItemAt(6);
+            Duration durationEndVal2 = new Duration(TimeSpan.FromSeconds(1));
+            DoubleAnimation daEndVal2 = new DoubleAnimation(60.00, durationEndVal2);
+            progBarEndValue.BeginAnimation(ProgressBar.ValueProperty, daEndVal2);
             ToolTip tip2 = new ToolTip();
             tip2.Content = "writing efs:60%";
-            cpuUnderUsagebar.ToolTip = tip2;
+            progBarEndValue.ToolTip = tip2;
             statusBar1.Items.Refresh();
 
             LogCmdErrorInfo("comm status before prog: " + m_byCommunicationStatus);
@@ -462,12 +461,12 @@ namespace IxbeZo
                 return;
             }
 
-            UInt16 bFlashElfAddr = 0x006E;  
-            UInt16 bFlashElfSize = 0;       
-            UInt16 bFlashTypeAddr = 0x0380;  
+            UInt16 wBflashLen = 0x006E;  
+            UInt16 wLenFlash = 0;       
+            UInt16 wBackflashAdd = 0x0380;  
 
             sPreReg.adwRegAdd[0] = 0x0000;
-            sPreReg.adwRegVal[0] = bFlashElfAddr;
+            sPreReg.adwRegVal[0] = wBflashLen;
             varRet = DllDebuggerAPI.DLL_FT8215CmdPassThrough(0, ref sPreReg);
             bRet = varRet != 0;
             if (bRet)
@@ -489,14 +488,14 @@ namespace IxbeZo
             bRet = m_byWriteBufSrcMode == 1;
             if (bRet)
             {
-                // The first bFlashElfAddr (0x6E = 110) entries read back are stored twice: once at
+                // The first wBflashLen (0x6E = 110) entries read back are stored twice: once at
                 // offset 0 and once at offset 0x380. This keeps the two copies in the buffer the
                 // same.
-                for (i = 0; i < bFlashElfAddr; i++)
+                for (i = 0; i < wBflashLen; i++)
                 {
                     m_byWEfuseBitArr[i] = (byte)sPreReg.adwRegVal[1 + i];
 
-                    m_byWEfuseBitArr[i + bFlashTypeAddr] = (byte)sPreReg.adwRegVal[1 + i];
+                    m_byWEfuseBitArr[i + wBackflashAdd] = (byte)sPreReg.adwRegVal[1 + i];
 
                 }
             }
@@ -505,11 +504,11 @@ namespace IxbeZo
                 bRet = m_byWriteBufSrcMode == 2;
                 if (bRet)
                 {
-                    for (i = 0; i < bFlashElfAddr; i++)
+                    for (i = 0; i < wBflashLen; i++)
                     {
                         m_byREfuseBitArr[i] = (byte)sPreReg.adwRegVal[1 + i];
 
-                        m_byREfuseBitArr[i + bFlashTypeAddr] = (byte)sPreReg.adwRegVal[1 + i];
+                        m_byREfuseBitArr[i + wBackflashAdd] = (byte)sPreReg.adwRegVal[1 + i];
 
                     }
                 }
@@ -541,7 +540,7 @@ namespace IxbeZo
             byDataLen = 0x05;       
             bRet = DllDebuggerAPI.DLL_GPLB32SetOptType(byInCmd, byDataLen);
             sPreReg.adwRegAdd[0] = 0x0000;
-            sPreReg.adwRegVal[0] = bFlashElfAddr;
+            sPreReg.adwRegVal[0] = wBflashLen;
             varRet = DllDebuggerAPI.DLL_FT8215CmdPassThrough(1, ref sPreReg);
             bRet = varRet != 0;
             if (bRet)
@@ -586,15 +585,15 @@ namespace IxbeZo
             byInCmd = 0x85;
             byDataLen = 0x05;       
             bRet = DllDebuggerAPI.DLL_GPLB32SetOptType(byInCmd, byDataLen);
-            sPreReg.adwRegAdd[0] = (UInt32)bFlashTypeAddr;
-            sPreReg.adwRegVal[0] = bFlashElfAddr;
+            sPreReg.adwRegAdd[0] = (UInt32)wBackflashAdd;
+            sPreReg.adwRegVal[0] = wBflashLen;
 
             bRet = m_byWriteBufSrcMode == 1;
             if (bRet)
             {
                 // Only the first 110 entries go to address 0x380 here, the copy kept at offset 0.
                 // The mirror at 0x380 in the buffer is not the source.
-                for (i = 0; i < bFlashElfAddr; i++)
+                for (i = 0; i < wBflashLen; i++)
                 {
                     sPreReg.adwRegVal[1 + i] = m_byWEfuseBitArr[i];
                 }
@@ -604,7 +603,7 @@ namespace IxbeZo
                 bRet = m_byWriteBufSrcMode == 2;
                 if (bRet)
                 {
-                    for (i = 0; i < bFlashElfAddr; i++)
+                    for (i = 0; i < wBflashLen; i++)
                     {
                         sPreReg.adwRegVal[1 + i] = m_byREfuseBitArr[i];
                     }
@@ -644,15 +643,15 @@ namespace IxbeZo
 
             sPreReg.adwRegAdd[0] = wElfAddr;
             // 0x176 is 374 entries per chunk. Two chunks starting at wElfAddr 0x80 cover entries
-            // 0x80..0x36B. The last one stops just before the copy kept at bFlashTypeAddr 0x380.
-            bFlashElfSize = 0x176;
-            sPreReg.adwRegVal[0] = bFlashElfSize;
+            // 0x80..0x36B. The last one stops just before the copy kept at wBackflashAdd 0x380.
+            wLenFlash = 0x176;
+            sPreReg.adwRegVal[0] = wLenFlash;
             bRet = m_byWriteBufSrcMode == 1;
             if (bRet)
             {
                 // adwRegVal has 384 slots: slot 0 holds the length and slots 1..374 hold the data.
                 // A chunk larger than 383 would overrun the array.
-                for (i = 0; i < bFlashElfSize; i++)
+                for (i = 0; i < wLenFlash; i++)
                 {
                     sPreReg.adwRegVal[1 + i] = m_byWEfuseBitArr[i + wElfAddr];
                 }
@@ -662,7 +661,7 @@ namespace IxbeZo
                 bRet = m_byWriteBufSrcMode == 2;
                 if (bRet)
                 {
-                    for (i = 0; i < bFlashElfSize; i++)
+                    for (i = 0; i < wLenFlash; i++)
                     {
                         sPreReg.adwRegVal[1 + i] = m_byREfuseBitArr[i + wElfAddr];
                     }
@@ -690,14 +689,14 @@ namespace IxbeZo
 
             // The second chunk continues right where the first one ended, at 0x80 + 0x176 = 0x1F6.
             // It takes the next 374 buffer entries.
-            sPreReg.adwRegAdd[0] = (UInt32)(wElfAddr + bFlashElfSize);
-            sPreReg.adwRegVal[0] = bFlashElfSize;
+            sPreReg.adwRegAdd[0] = (UInt32)(wElfAddr + wLenFlash);
+            sPreReg.adwRegVal[0] = wLenFlash;
             bRet = m_byWriteBufSrcMode == 1;
             if (bRet)
             {
-                for (i = 0; i < bFlashElfSize; i++)
+                for (i = 0; i < wLenFlash; i++)
                 {
-                    sPreReg.adwRegVal[1 + i] = m_byWEfuseBitArr[i + wElfAddr + bFlashElfSize];
+                    sPreReg.adwRegVal[1 + i] = m_byWEfuseBitArr[i + wElfAddr + wLenFlash];
                 }
             }
             else
@@ -705,9 +704,9 @@ namespace IxbeZo
                 bRet = m_byWriteBufSrcMode == 2;
                 if (bRet)
                 {
-                    for (i = 0; i < bFlashElfSize; i++)
+                    for (i = 0; i < wLenFlash; i++)
                     {
-                        sPreReg.adwRegVal[1 + i] = m_byREfuseBitArr[i + wElfAddr + bFlashElfSize];
+                        sPreReg.adwRegVal[1 + i] = m_byREfuseBitArr[i + wElfAddr + wLenFlash];
                     }
                 }
             }
@@ -760,22 +759,19 @@ namespace IxbeZo
             string str2 = ts.ToString(@"hh\:mm\:ss\.ff");
             // The custom format always gives 11 characters, so Substring(0, 11) keeps all of
             // "hh:mm:ss.ff". Whole days are not shown.
-            string str22 = str2.Substring(0, 11);
-            TextBlock tbProgTime = new TextBlock();
-            tbProgTime.Text = str22;
+            string strElapsTime = str2.Substring(0, 11);
 
             // Index 3 is the "00:00:00" elapsed time text block added above.
-            tbProgTime = (TextBlock)statusBar1.Items.GetItemAt(3);
-            tbProgTime.Text = str22;
+            TextBlock tbProgTime = (TextBlock)statusBar1.Items.GetItemAt(3);
+            tbProgTime.Text = strElapsTime;
             statusBar1.Items.Refresh();
-            ProgressBar cpuUnderUsagebar4 = new ProgressBar();
-            cpuUnderUsagebar4 = (ProgressBar)statusBar1.Items.GetItemAt(6);
-            Duration underUsageBarDuration4 = new Duration(TimeSpan.FromSeconds(1));
-            DoubleAnimation underUsageBarAnimation4 = new DoubleAnimation(80.00, underUsageBarDuration4);
-            cpuUnderUsagebar4.BeginAnimation(ProgressBar.ValueProperty, underUsageBarAnimation4);
+            ProgressBar progBarEndValue4 = (ProgressBar)statusBar1.Items.GetItemAt(6);
+            Duration durationEndVal4 = new Duration(TimeSpan.FromSeconds(1));
+            DoubleAnimation daEndVal4 = new DoubleAnimation(80.00, durationEndVal4);
+            progBarEndValue4.BeginAnimation(ProgressBar.ValueProperty, daEndVal4);
             ToolTip tip4 = new ToolTip();
             tip4.Content = "downloading:80%";
-            cpuUnderUsagebar4.ToolTip = tip4;
+            progBarEndValue4.ToolTip = tip4;
             statusBar1.Items.Refresh();
 
             ////////////////Verify Write result//////////////////
@@ -812,14 +808,13 @@ namespace IxbeZo
                 m_dwPassCnt++;
                 m_wDownloadFlag = 1;
                 textBox_PassedCnt.Text = m_dwPassCnt.ToString();
-                ProgressBar cpuUnderUsagebar3 = new ProgressBar();
-                cpuUnderUsagebar3 = (ProgressBar)statusBar1.Items.GetItemAt(6);
-                Duration underUsageBarDuration3 = new Duration(TimeSpan.FromSeconds(1));
-                DoubleAnimation underUsageBarAnimation3 = new DoubleAnimation(100.00, underUsageBarDuration3);
-                cpuUnderUsagebar3.BeginAnimation(ProgressBar.ValueProperty, underUsageBarAnimation3);
+                ProgressBar progBarEndValue3 = (ProgressBar)statusBar1.Items.GetItemAt(6);
+                Duration durationEndVal3 = new Duration(TimeSpan.FromSeconds(1));
+                DoubleAnimation daEndVal3 = new DoubleAnimation(100.00, durationEndVal3);
+                progBarEndValue3.BeginAnimation(ProgressBar.ValueProperty, daEndVal3);
                 ToolTip tip3 = new ToolTip();
                 tip3.Content = "downloading:100%";
-                cpuUnderUsagebar3.ToolTip = tip3;
+                progBarEndValue3.ToolTip = tip3;
                 statusBar1.Items.Refresh();
             }
             // The total is always worked out again from the pass and fail counts, never counted up
