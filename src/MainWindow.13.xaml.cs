@@ -43,14 +43,14 @@ namespace IxbeZo
             {
                 DllDebuggerAPI.S_PreReg sPreReg;
                 sPreReg = new DllDebuggerAPI.S_PreReg();
-                sPreReg.adwRegAdd = new uint[384];
-                sPreReg.adwRegVal = new uint[384];
+                sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+                sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
 
                 /////device exit read mode
-                byte wDataType = 2;
-                byte wAdminStart = 49;
+                byte byDataType = 2;
+                byte byAdminStart = 49;
                 bool bCmdSucceed = false;
-                bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(wAdminStart, wDataType);
+                bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(byAdminStart, byDataType);
                 sPreReg.byRegisterNum = 1;
                 sPreReg.adwRegAdd[0] = 0;
                 sPreReg.adwRegVal[0] = 0;
@@ -152,11 +152,10 @@ namespace IxbeZo
                 dtBeginTime = DateTime.Now;
 
                 //Update Status
-                ProgressBar progressBarx = new ProgressBar();
                 // Index 6 is the progress bar because of the order the items were added above: 0
                 // device label, 1 state, 2 time label, 3 timer, 4 light, 5 motor text, 6 progress
                 // bar. Reordering those additions breaks this cast and the ones below.
-                progressBarx = (ProgressBar)statusBar1.Items.GetItemAt(6);
+                ProgressBar progressBarx = (ProgressBar)statusBar1.Items.GetItemAt(6);
                 Duration duration2 = new Duration(TimeSpan.FromSeconds(1));
                 DoubleAnimation animation2 = new DoubleAnimation(40, duration2);
                 progressBarx.BeginAnimation(ProgressBar.ValueProperty, animation2);
@@ -177,19 +176,19 @@ namespace IxbeZo
                 }
 
                 ////device exit blash reading mode
-                wDataType = 2;
-                wAdminStart = 1;
-                bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(wAdminStart, wDataType);
+                byDataType = 2;
+                byAdminStart = 1;
+                bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(byAdminStart, byDataType);
                 sPreReg.byRegisterNum = 1;
                 sPreReg.adwRegAdd[0] = 0xF4;/////0xF4--cfs; 0xF6--calw; 0xF8---CRC
                 sPreReg.adwRegVal[0] = 0;
                 nRst = DllDebuggerAPI.DLL_FT8215CmdPassThrough(0, ref sPreReg);
-                byte wBackLight = (byte)(sPreReg.adwRegVal[0]);
+                byte byBackupF4 = (byte)(sPreReg.adwRegVal[0]);
 
                 //device enter admin read mode
-                wDataType = 5;
-                wAdminStart = 5;
-                bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(wAdminStart, wDataType);
+                byDataType = 5;
+                byAdminStart = 5;
+                bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(byAdminStart, byDataType);
 
                 if (bCmdSucceed == false)
                 {
@@ -197,22 +196,22 @@ namespace IxbeZo
                 }
                 else
                 {
-                    UInt16 wBflashAdd = 110;///
+                    UInt16 wBflashLen = 110;///
                     UInt16 wBflashAddMsw = 0;
                     UInt16 wBackflashAdd = 896;///b08(224+108)--2K
                     ////send cmd--read bflash
                     sPreReg.adwRegAdd[0] = 0;
                     // The high word of the value holds the address MSW and the low word the
                     // length. With an MSW of 0 this requests 110 bytes.
-                    sPreReg.adwRegVal[0] = (uint)((wBflashAddMsw << 16) + wBflashAdd);
+                    sPreReg.adwRegVal[0] = (uint)((wBflashAddMsw << 16) + wBflashLen);
                     nRst = DllDebuggerAPI.DLL_FT8215CmdPassThrough(0, ref sPreReg);
                     if (nRst != 0)
                     {
-                        string strTmpx = "Read bflash Fail...";
-                        LogCmdErrorInfo(strTmpx);
+                        string strErrMsg = "Read bflash Fail...";
+                        LogCmdErrorInfo(strErrMsg);
                         if (m_isQuietMode == false)
                         {
-                            MessageBox.Show(strTmpx, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                            MessageBox.Show(strErrMsg, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                         return;
                     }
@@ -221,7 +220,7 @@ namespace IxbeZo
                     // backup slot at 896 of the buffer the mode selects.
                     if (m_byWriteBufSrcMode == 1)
                     {
-                        for (i = 0; i < wBflashAdd; i++)
+                        for (i = 0; i < wBflashLen; i++)
                         {
                             this.m_byWEfuseBitArr[i] = (byte)(sPreReg.adwRegVal[i + 1]);
                             this.m_byWEfuseBitArr[i + wBackflashAdd] = (byte)(sPreReg.adwRegVal[i + 1]);
@@ -229,7 +228,7 @@ namespace IxbeZo
                     }
                     else if (m_byWriteBufSrcMode == 2)
                     {
-                        for (i = 0; i < wBflashAdd; i++)
+                        for (i = 0; i < wBflashLen; i++)
                         {
                             this.m_byREfuseBitArr[i] = (byte)(sPreReg.adwRegVal[i + 1]);
                             this.m_byREfuseBitArr[i + wBackflashAdd] = (byte)(sPreReg.adwRegVal[i + 1]);
@@ -240,11 +239,11 @@ namespace IxbeZo
 
                     if (nRst != 0)
                     {
-                        string strTmpy = "Read efuse fail";
-                        LogCmdErrorInfo(strTmpy);
+                        string strErrMsg = "Read efuse fail";
+                        LogCmdErrorInfo(strErrMsg);
                         if (m_isQuietMode == false)
                         {
-                            MessageBox.Show(strTmpy, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                            MessageBox.Show(strErrMsg, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                         return;
                     }
@@ -270,19 +269,16 @@ namespace IxbeZo
                         string xxx = ts.ToString(@"hh\:mm\:ss\.ff");
                         // The custom format always gives 11 characters, for example "00:00:01.23",
                         // also for a whole number of seconds.
-                        string xx = xxx.Substring(0, 11);
+                        string strElapsTime = xxx.Substring(0, 11);
 
-                        TextBlock textBlockTimer = new TextBlock();
-                        textBlockTimer.Text = xx;
-                        // Index 3 is the timer text block added above. The new TextBlock is
-                        // replaced by this lookup, so only the existing item is updated.
-                        textBlockTimer = (TextBlock)statusBar1.Items.GetItemAt(3);
-                        textBlockTimer.Text = xx;
+                        // Index 3 is the timer text block added above, so only that existing item
+                        // is updated.
+                        TextBlock textBlockTimer = (TextBlock)statusBar1.Items.GetItemAt(3);
+                        textBlockTimer.Text = strElapsTime;
                         statusBar1.Items.Refresh();
 
                         //Reading efuse Status
-                        ProgressBar progressBarx1 = new ProgressBar();
-                        progressBarx1 = (ProgressBar)statusBar1.Items.GetItemAt(6);
+                        ProgressBar progressBarx1 = (ProgressBar)statusBar1.Items.GetItemAt(6);
                         Duration duration3 = new Duration(TimeSpan.FromSeconds(1));
                         DoubleAnimation animation3 = new DoubleAnimation(100, duration3);
                         progressBarx1.BeginAnimation(ProgressBar.ValueProperty, animation3);
@@ -311,13 +307,12 @@ namespace IxbeZo
             this.m_wTgtSrcVal = 0;
             DllDebuggerAPI.S_PreReg sPreReg;
             sPreReg = new DllDebuggerAPI.S_PreReg();
-            sPreReg.adwRegAdd = new uint[384];
-            sPreReg.adwRegVal = new uint[384];
+            sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
 
-            byte wDataType;
-            byte wAdminStart;
+            byte byDataType;
+            byte byAdminStart;
             bool bCmdSucceed;
-            UInt16 wTgtSrcVal = 0;
             int i, j;
 
             ////read admin flash area---104 /////all exchanged in c code
@@ -336,19 +331,19 @@ namespace IxbeZo
                 m_byAdminREfuseBitArr[i] = 0;
             }
 
-            UInt16 wSrcVal = 65535;////65535
+            UInt16 wSrcVal = CRC_SEED;////65535
             UInt16 wBlashAdd = 128;
             UInt16 wBlashLen = 748;
-            UInt16 wBflashAdd = 110;///110
+            UInt16 wBflashLen = 110;///110
             UInt16 wAbflashAdd = 0;///68--43+8
             UInt16 wBackflashAdd = 896;///b08(224+108)--2K
-            wDataType = 5;
-            wAdminStart = 5;
-            bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(wDataType, wAdminStart);
+            byDataType = 5;
+            byAdminStart = 5;
+            bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(byDataType, byAdminStart);
 
             /////send cmd--read abflash
             sPreReg.adwRegAdd[0] = 0;
-            sPreReg.adwRegVal[0] = wBflashAdd;
+            sPreReg.adwRegVal[0] = wBflashLen;
             // The pass-through call takes the start address in adwRegAdd[0] and the byte count in
             // adwRegVal[0]. The data comes back from adwRegVal[1] onward, which is why every copy
             // loop below reads index j + 1.
@@ -359,14 +354,14 @@ namespace IxbeZo
                 LogCmdErrorInfo("read abflash fail...");
                 return nRst;
             }
-            for (j = 0; j < wBflashAdd; j++)
+            for (j = 0; j < wBflashLen; j++)
             {
                 m_byAdminREfuseBitArr[j] = (byte)(sPreReg.adwRegVal[j + 1]);
             }
 
             ////send cmd--read bkflash
             sPreReg.adwRegAdd[0] = wBackflashAdd;
-            sPreReg.adwRegVal[0] = wBflashAdd;
+            sPreReg.adwRegVal[0] = wBflashLen;
             nRst = DllDebuggerAPI.DLL_FT8215CmdPassThrough(0, ref sPreReg);
             if (nRst != 0)
             {
@@ -380,7 +375,7 @@ namespace IxbeZo
             // message strings are built, but nothing here logs or displays them.
             if (m_byWriteBufSrcMode == 1)
             {
-                for (j = 0; j < wBflashAdd; j++)
+                for (j = 0; j < wBflashLen; j++)
                 {
                     if (m_byWEfuseBitArr[wAbflashAdd + j] != sPreReg.adwRegVal[1 + j])
                     {
@@ -390,7 +385,7 @@ namespace IxbeZo
             }
             else if (m_byWriteBufSrcMode == 2)
             {
-                for (j = 0; j < wBflashAdd; j++)
+                for (j = 0; j < wBflashLen; j++)
                 {
                     if (m_byREfuseBitArr[wAbflashAdd + j] != sPreReg.adwRegVal[1 + j])
                     {
@@ -400,7 +395,7 @@ namespace IxbeZo
             }
 
 
-            for (j = 0; j < wBflashAdd; j++)
+            for (j = 0; j < wBflashLen; j++)
             {
                 // The backup copy overwrites the same 110-byte range that the block at offset 0
                 // would occupy at 896. The buffer layout keeps the primary at 0 and the backup at
@@ -409,9 +404,9 @@ namespace IxbeZo
             }
 
             ///read flash parts
-            wDataType = 6;
-            wAdminStart = 5;
-            bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(wDataType, wAdminStart);
+            byDataType = 6;
+            byAdminStart = 5;
+            bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(byDataType, byAdminStart);
 
             sPreReg.adwRegAdd[0] = wBlashAdd;
             // The first half of the main flash window. The reply fills adwRegVal[1..374], which
@@ -493,8 +488,7 @@ namespace IxbeZo
             }
 
             /////show the CRC,the first is right
-            wTgtSrcVal = crc16(m_byAdminREfuseBitArr, wBlashAdd, wBlashLen, wSrcVal);
-            this.m_wTgtSrcVal = wTgtSrcVal;
+            this.m_wTgtSrcVal = crc16(m_byAdminREfuseBitArr, wBlashAdd, wBlashLen, wSrcVal);
             return nRst;
         }
         /// <summary>
@@ -519,14 +513,14 @@ namespace IxbeZo
             {
                 DllDebuggerAPI.S_PreReg sPreReg;
                 sPreReg = new DllDebuggerAPI.S_PreReg();
-                sPreReg.adwRegAdd = new uint[384];
-                sPreReg.adwRegVal = new uint[384];
+                sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+                sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
 
                 //device exit read admin mode
-                byte wDataType = 2;
-                byte wAdminStart = 49;
+                byte byDataType = 2;
+                byte byAdminStart = 49;
                 bool bCmdSucceed;
-                bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(wAdminStart, wDataType);
+                bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(byAdminStart, byDataType);
                 sPreReg.byRegisterNum = 1;
                 sPreReg.adwRegAdd[0] = 0;
                 sPreReg.adwRegVal[0] = 0;
@@ -584,8 +578,8 @@ namespace IxbeZo
         {
             int nRst = 0;
             bool bCmdSucceed = false;
-            byte wDataType = 0;
-            byte wAdminStart = 0;
+            byte byDataType = 0;
+            byte byAdminStart = 0;
 
             UInt16 wBlashAdd = 128;
             UInt16 wBlashLen = 748;
@@ -600,12 +594,12 @@ namespace IxbeZo
                 return 1;
             }
 
-            sPreReg.adwRegAdd = new uint[384];
-            sPreReg.adwRegVal = new uint[384];
+            sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
 
-            wDataType = 40;
-            wAdminStart = 5;
-            bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(wDataType, wAdminStart);
+            byDataType = 40;
+            byAdminStart = 5;
+            bCmdSucceed = DllDebuggerAPI.DLL_GPLB32SetOptType(byDataType, byAdminStart);
 
             /////send cmd--erase flash
             sPreReg.adwRegAdd[0] = wBlashAdd;
@@ -741,7 +735,7 @@ namespace IxbeZo
         }
         private int DoOpenOperation(string strTmp)
         {
-            UInt16 WTgtTmpVal = 0;
+            UInt16 wSrcCrcVal = 0;
             int nRst = 0;
             string filepath = strTmp;
 
@@ -754,29 +748,29 @@ namespace IxbeZo
                 textBox_CodeFile.ToolTip = filepath;
                 m_strWriteBinFile = filepath;
 
-                byte wUserType = 7;
+                byte byUserType = 7;
 
-                if (wUserType == 7) ///write efuse fcfg&rcfg&cal by binfiles
+                if (byUserType == 7) ///write efuse fcfg&rcfg&cal by binfiles
                 {
-                    UInt16 wsrcVal = 65535;////65535
+                    UInt16 wsrcVal = CRC_SEED;////65535
                     UInt16 wBlashAdd = 128;
                     UInt16 wBlashLen = 748;
 
-                    WTgtTmpVal = crc16(m_byREfuseBitArr, wBlashAdd, wBlashLen, wsrcVal);
+                    wSrcCrcVal = crc16(m_byREfuseBitArr, wBlashAdd, wBlashLen, wsrcVal);
 
                     UInt16 wOffsetTemp = wBlashAdd;
                     // Bytes 129 to 131 are weighted by 2, 4 and 8, then shifted right by one for
                     // display. For example, all three bytes set to 1 give 2 + 4 + 8 = 14, and 14
                     // >> 1 = 7, shown as "0x07". The byte cast drops anything above bit 7.
-                    byte wBackLightTmp = (byte)(((m_byREfuseBitArr[wOffsetTemp + 3] << 3) + (m_byREfuseBitArr[wOffsetTemp + 2] << 2) +
+                    byte byBinI2CAddr = (byte)(((m_byREfuseBitArr[wOffsetTemp + 3] << 3) + (m_byREfuseBitArr[wOffsetTemp + 2] << 2) +
                                         (m_byREfuseBitArr[wOffsetTemp + 1] << 1)));
-                    string strBackLightTmp = String.Format("0x{0:X2}", (int)(wBackLightTmp >> 1));
-                    label_Bin_I2CAddr.Content = strBackLightTmp;
+                    string strBinI2CAddr = String.Format("0x{0:X2}", (int)(byBinI2CAddr >> 1));
+                    label_Bin_I2CAddr.Content = strBinI2CAddr;
                 }
 
                 // This checksum string is what CompreCrcVal later parses back, so its "0x" plus
                 // four hex digits format must stay.
-                string strTmpxx = String.Format("0x{0:X4}", (int)(WTgtTmpVal));
+                string strTmpxx = String.Format("0x{0:X4}", (int)(wSrcCrcVal));
                 label_SrcCrc.Content = strTmpxx;
 
 
@@ -836,18 +830,18 @@ namespace IxbeZo
             return 0;
         }
         /// <summary>
-        /// CRC-16 with polynomial 0x1021, processed most-significant bit first, with u16shift as
+        /// CRC-16 with polynomial 0x1021, processed most-significant bit first, with wCrcInit as
         /// the starting value. It reads length bytes from buf beginning at wStartAddr, so buf must
         /// hold at least wStartAddr + length bytes. For the calls here that is 128 + 748 = 876
         /// bytes.
         /// </summary>
-        private UInt16 crc16(byte[] buf, UInt16 wStartAddr, UInt16 length, UInt16 u16shift)
+        private UInt16 crc16(byte[] buf, UInt16 wStartAddr, UInt16 length, UInt16 wCrcInit)
         {
-            UInt16 n;
+            UInt16 wCrc;
             UInt16 tmp;
             UInt16 short_c = 0;
             int i = wStartAddr;
-            n = u16shift;
+            wCrc = wCrcInit;
             for (int p = 0; p < length * 8; p++)
             {
                 // Every 8 bits the next byte is loaded into the high half of short_c. Its bits are
@@ -857,13 +851,13 @@ namespace IxbeZo
 
                 // The top bit of this XOR decides whether the polynomial is applied after the
                 // shift. This makes the loop a bitwise CRC without a lookup table.
-                tmp = (UInt16)(n ^ short_c);
-                n = (UInt16)(n << 1);
+                tmp = (UInt16)(wCrc ^ short_c);
+                wCrc = (UInt16)(wCrc << 1);
                 short_c = (UInt16)(short_c << 1);
                 if ((tmp & 0x8000) != 0)
-                    n = (UInt16)(n ^ 0x1021);
+                    wCrc = (UInt16)(wCrc ^ POLY16);
             }
-            return n;
+            return wCrc;
         }
 
     }
