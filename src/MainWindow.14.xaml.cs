@@ -14,11 +14,11 @@ namespace IxbeZo
             byte byVrefSel = m_sMotorParamCfg.m_sExtendCfg.byVRefSel;
             float fRefVoltage = GetAdcRefVoltage(byVrefSel);
             //1.732是变形系数
-            float m_RV = m_sMotorParamCfg.m_sMotorParamHwCfg.fRV;
+            float fRV = m_sMotorParamCfg.m_sMotorParamHwCfg.fRV;
             // Dividing by 1.732 (about the square root of 3) turns the scaled reference into a
             // phase value, e.g. 3.3 V reference with ratio 10 gives 19.05.
-            float m_fMotorVoltageBaseTemp = (float)(fRefVoltage * m_RV / 1.732);
-            m_fMotorVoltageBase = m_fMotorVoltageBaseTemp;//电机相电压[16,776]
+            float fMotorVoltageBaseTemp = (float)(fRefVoltage * fRV / 1.732);
+            m_fMotorVoltageBase = fMotorVoltageBaseTemp;//电机相电压[16,776]
             //0-->20  1-->40  2-->80 3-->160,4-->320, 5-->640, 6-->1280 
             byte byGain = m_sMotorParamCfg.m_sMotorParamHwCfg.byFanDaBeiShu;
             float fsGain = GetAmpGain(byGain);
@@ -26,20 +26,20 @@ namespace IxbeZo
             // Current base is reference voltage over amplifier gain over sense resistor, e.g. 3.3
             // / 20 / 0.01 = 16.5. A zero resistor gives infinity, not an exception, because this
             // is float division.
-            float fMotorCurrentBaseTemp = (float)((fRefVoltage) / fsGain / fResistor_Data);
+            float fMotorCurrentBaseTemp = (fRefVoltage) / fsGain / fResistor_Data;
             m_fMotorCurrentBase = fMotorCurrentBaseTemp;
-            ushort wRd = m_sMotorParamCfg.m_sFocParamCfg.wFreqBase;// 15=1920hz
+            ushort wFreqBase = m_sMotorParamCfg.m_sFocParamCfg.wFreqBase;// 15=1920hz
             byte byPolePairNum = m_sMotorParamCfg.m_sMotorParamHwCfg.byJiDuiShu;
-            // Integer arithmetic: 60 * wRd is divided by the pole-pair count before the float
-            // conversion, so the fraction is dropped (e.g. wRd 100, 3 pole pairs gives 2000, not
+            // Integer arithmetic: 60 * wFreqBase is divided by the pole-pair count before the float
+            // conversion, so the fraction is dropped (e.g. wFreqBase 100, 3 pole pairs gives 2000, not
             // 2000.67). A pole-pair count of 0 throws DivideByZeroException.
-            float fMotorSpeedBase = 60 * wRd / byPolePairNum;
+            float fMotorSpeedBase = 60 * wFreqBase / byPolePairNum;
             m_fMotorSpeedBase = fMotorSpeedBase;
             //判断
             byte byControlMode = m_sMotorParamCfg.m_sStartCfg.byControlMode;
             // Speed-range hints are refreshed only in control mode 2; other modes keep whatever
             // tooltip was set before.
-            if (byControlMode == 2)
+            if (byControlMode == (byte)ControlMode.ControlMode_Speed)
             {
                 textBox_MinSpeed.ToolTip = string.Format("range:0-{0:d} integer", (int)(m_fMotorSpeedBase / 2));
                 textBox_MaxSpeed.ToolTip = string.Format("range:0-{0:d} integer", (int)(m_fMotorSpeedBase));
@@ -77,32 +77,30 @@ namespace IxbeZo
         //刹车强度
         private byte GetRevBrakeSpeed(byte byRevBrakeSpeed)
         {
-            byte byBrkTrack = 0;
-            byBrkTrack = byRevBrakeSpeed;
-            return byBrkTrack;
+            return byRevBrakeSpeed;
         }
         //静止判断时间
         private byte GetStaticSpeed(double isdStaTime)
         {
-            byte pbyStaticSpeed = 0;
+            byte byStaticSpeed = 0;
             // Unlisted times return code 0, the same code as 28, 100 and 0.5.
             if (isdStaTime == 28 || isdStaTime == 100 || isdStaTime == 0.5)
-                pbyStaticSpeed = 0;
+                byStaticSpeed = 0;
             else if (isdStaTime == 24 || isdStaTime == 64 || isdStaTime == 0.25)
-                pbyStaticSpeed = 1;
+                byStaticSpeed = 1;
             else if (isdStaTime == 20 || isdStaTime == 32 || isdStaTime == 0.167)
-                pbyStaticSpeed = 2;
+                byStaticSpeed = 2;
             else if (isdStaTime == 16)
-                pbyStaticSpeed = 3;
+                byStaticSpeed = 3;
             else if (isdStaTime == 8)
-                pbyStaticSpeed = 4;
+                byStaticSpeed = 4;
             else if (isdStaTime == 4)
-                pbyStaticSpeed = 5;
+                byStaticSpeed = 5;
             else if (isdStaTime == 2)
-                pbyStaticSpeed = 6;
+                byStaticSpeed = 6;
             else if (isdStaTime == 1)
-                pbyStaticSpeed = 7;
-            return pbyStaticSpeed;
+                byStaticSpeed = 7;
+            return byStaticSpeed;
         }
         //强拖电频下限
         private byte GetFocEFreqMinVal(float fFocEFreqMin)
@@ -149,18 +147,17 @@ namespace IxbeZo
 
         private ushort GetLockMinSpeedValue()
         {
-            ushort wMinSpeed = 0;
-            return wMinSpeed;
+            return 0;
         }
 
         private float GetMotorSpeedBase()
         {
-            UInt16 wRd = m_sMotorParamCfg.m_sFocParamCfg.wFreqBase;// 15=1920hz
+            UInt16 wFreqBase = m_sMotorParamCfg.m_sFocParamCfg.wFreqBase;// 15=1920hz
             byte byPolePairNum = m_sMotorParamCfg.m_sMotorParamHwCfg.byJiDuiShu;
             // Same integer division as in CacluCurrenAndSpeedBase, and it throws when the
             // pole-pair count is 0; the two formulas must stay identical so the hint and this
             // value agree.
-            float fMotorSpeedBase = 60 * wRd / byPolePairNum;
+            float fMotorSpeedBase = 60 * wFreqBase / byPolePairNum;
             return fMotorSpeedBase;
         }
     }
