@@ -86,14 +86,14 @@ namespace IxbeZo
             // per-winding voltage. For example, a 5 V reference with fRV 20 gives about 57.7 V.
             float fWindingEffectiveVol = (float)(fAdcRefVoltage * fRV / 1.732);
             byte byFanDaBeiShu = m_sMotorParamCfg.m_sMotorParamHwCfg.byFanDaBeiShu;
-            float AmpGain = GetAmpGain(byFanDaBeiShu);
+            float fAmpGain = GetAmpGain(byFanDaBeiShu);
             float fCaiYangDDianZu = m_sMotorParamCfg.m_sMotorParamHwCfg.fCaiYangDDianZu;
             // Current base equals the ADC reference divided by amplifier gain and shunt
             // resistance. For example, 5 V / 10 / 0.1 ohm gives 5 A. A zero shunt or gain yields
             // infinity, and that carries into every value derived from this one.
-            float fNorhmalCurre = fAdcRefVoltage / AmpGain / fCaiYangDDianZu;
+            float fNorhmalCurre = fAdcRefVoltage / fAmpGain / fCaiYangDDianZu;
             m_fHW_RSHUNT = fCaiYangDDianZu;
-            m_fHW_AMPGAIN = AmpGain;
+            m_fHW_AMPGAIN = fAmpGain;
             m_fHW_ADC_REF = fAdcRefVoltage;
             // Bytes 0 and 1 are packed before nIdx is set. Every other register byte is addressed
             // as nIdx plus an offset, so changing nIdx shifts all of those bytes but not these
@@ -178,7 +178,7 @@ namespace IxbeZo
             else
             {
                 float fStartCurrent = m_sMotorParamCfg.m_sStartCfg.fStartCurrent;
-                float fTempVa = fStartCurrent * fCaiYangDDianZu * AmpGain / fAdcRefVoltage * 2.0f;
+                float fTempVa = fStartCurrent * fCaiYangDDianZu * fAmpGain / fAdcRefVoltage * 2.0f;
                 uint wTempVa = GetQFamatVal(fTempVa, 15);
                 uint wTempIVa = GetIValue(fStartCurrent, 15);
                 byStartDuty = (byte)((wTempIVa >> 9) & 0x1F);
@@ -321,7 +321,7 @@ namespace IxbeZo
                 // period. For example, L = 1 mH, R = 1 ohm and Ts = 40 us give about 0.9615.
                 float fTag = m_sMotorParamCfg.m_sMotorParamHwCfg.fDianGan /
                     (m_sMotorParamCfg.m_sMotorParamHwCfg.fDianGan + m_sMotorParamCfg.m_sMotorParamHwCfg.fDianZu * fPwmTime);
-                fEmf_K1 = (float)(fTag);
+                fEmf_K1 = fTag;
                 BEMF_Q12 = GetQFamatVal(fEmf_K1, 15);
             }
             else
@@ -341,15 +341,15 @@ namespace IxbeZo
             uint BEMF_DIV_Q11 = 0;
             if (byMfpEn == 0)
             {
-                fEmf_K2 = (float)((fPwmTime / (
+                fEmf_K2 = (fPwmTime / (
                     m_sMotorParamCfg.m_sMotorParamHwCfg.fDianGan
                     + m_sMotorParamCfg.m_sMotorParamHwCfg.fDianZu * fPwmTime
-                    )) * (fWindingEffectiveVol / fNorhmalCurre));
+                    )) * (fWindingEffectiveVol / fNorhmalCurre);
                 BEMF_DIV_Q11 = GetQFamatVal(fEmf_K2, 13);
             }
             else
             {
-                fEmf_K2 = (float)(m_sMotorParamCfg.m_sMotorParamHwCfg.fDianZu * fNorhmalCurre / fWindingEffectiveVol);
+                fEmf_K2 = m_sMotorParamCfg.m_sMotorParamHwCfg.fDianZu * fNorhmalCurre / fWindingEffectiveVol;
                 BEMF_DIV_Q11 = GetQFamatVal(fEmf_K2, 11);
             }
             if (BEMF_DIV_Q11 < 16)
@@ -363,19 +363,19 @@ namespace IxbeZo
             float fFanDianDongShi = m_sMotorParamCfg.m_sMotorParamHwCfg.fFanDianDongShi;
             // The back EMF constant, given per 1000 rpm, is scaled to the speed base. For example,
             // 3000 rpm with 10 V/krpm gives 30.
-            float fMotorFanDianJi = (float)(fMotorSpeedDiv * fFanDianDongShi / 1000);
+            float fMotorFanDianJi = fMotorSpeedDiv * fFanDianDongShi / 1000;
             uint BEMF_Idx_Q12 = 0;
             if (byMfpEn == 0)
             {
-                fEmf_K2 = (float)((fPwmTime / (
+                fEmf_K2 = (fPwmTime / (
                     m_sMotorParamCfg.m_sMotorParamHwCfg.fDianGan
                     + m_sMotorParamCfg.m_sMotorParamHwCfg.fDianZu * fPwmTime
-                    )) * (fMotorFanDianJi / fNorhmalCurre));
+                    )) * (fMotorFanDianJi / fNorhmalCurre);
                 BEMF_Idx_Q12 = GetQFamatVal(fEmf_K2, 15);
             }
             else
             {
-                fEmf_K2 = (float)m_sMotorParamCfg.m_sHallLAMfpCfg.fMfpEk3;
+                fEmf_K2 = m_sMotorParamCfg.m_sHallLAMfpCfg.fMfpEk3;
                 BEMF_Idx_Q12 = GetQFamatVal(fEmf_K2, 8);
             }
             if (BEMF_Idx_Q12 < 16)
@@ -388,7 +388,7 @@ namespace IxbeZo
             }
             byte bySampleTime = m_sMotorParamCfg.m_sFocParamCfg.bySampleTime;
             byte byPwmOnoffhysClk = 0;
-            if (bySpdCtrlMd == 3)
+            if (bySpdCtrlMd == (byte)SpdCtrlMode.ClkSpdCtrlMode)
                 byPwmOnoffhysClk = m_sMotorParamCfg.m_sRunCfg.byPwmOnoffhysClk;
             else
                 byPwmOnoffhysClk = m_sMotorParamCfg.m_sRunCfg.byPwmOnoffhys;
@@ -554,13 +554,13 @@ namespace IxbeZo
             // reaches 256, which would wrap to 0 in a byte.
             if (wLimitSpeed >= fMotorSpeedDiv)
                 wLimitSpeed = (UInt32)(fMotorSpeedDiv - 1);
-            byte bLimitSpeed = (byte)(256 * (float)((float)(wLimitSpeed) / fMotorSpeedDiv));
+            byte bLimitSpeed = (byte)(256 * ((float)(wLimitSpeed) / fMotorSpeedDiv));
             m_byEfuseArr[nIdx + 22] = bLimitSpeed;
 
             float fAtoBw = m_sMotorParamCfg.m_sFocParamCfg.fAtoBw;
             // The bandwidth code uses a float-like scale. Values 0 to 63 are kept as is, and each
             // higher range adds 64 with a coarser step of 8, 64 or 512. The minimum is 1 and the
-            // maximum is 255. The same scheme is used for bSmcGain, bWKiUpLim and byOcpTest.
+            // maximum is 255. The same scheme is used for bSmcGain, bSmcEk0 and bSmcSpdSlp.
             uint wAModeEctrlBw = (uint)(43751.073828125 * fAtoBw / wFreqBase);
             byte bAModeEctrlBw = 0;
             if (wAModeEctrlBw <= 1)
@@ -587,7 +587,7 @@ namespace IxbeZo
             {
                 bAModeEctrlBw = (byte)(255);
             }
-            float fSmcTemp = (float)(cst_2PI * fAtoBw * fAtoBw * fPwmTime / wFreqBase);
+            float fSmcTemp = cst_2PI * fAtoBw * fAtoBw * fPwmTime / wFreqBase;
 
             uint wSmcGain = GetQFamatVal(fSmcTemp, 15);
             byte bSmcGain = 0;
@@ -623,61 +623,61 @@ namespace IxbeZo
             float fSmcEk0 = (float)((10.68141450881958 * wEbw * fDianGan - fDianZu) * fNorhmalCurre / fWindingEffectiveVol);
             uint wMI_SMC_EK0 = GetQFamatVal(fSmcEk0, 11);
 
-            float fSmcSpdSlp = (float)(cst_2PI * wEbw * cst_2PI * wEbw * fDianGan * fPwmTime * fNorhmalCurre / fWindingEffectiveVol);
+            float fSmcSpdSlp = cst_2PI * wEbw * cst_2PI * wEbw * fDianGan * fPwmTime * fNorhmalCurre / fWindingEffectiveVol;
             uint wMI_SMC_SPD_SLP = GetQFamatVal(fSmcSpdSlp, 11);
 
-            // Despite their names, bWKiUpLim and byOcpTest hold the encoded SMC EK0 and speed
+            // bSmcEk0 and bSmcSpdSlp hold the encoded SMC EK0 and speed
             // slope values. They are written to nIdx+25 and nIdx+26 only in the non-Hall, non-MFP
             // case.
-            byte bWKiUpLim = 0;
+            byte bSmcEk0 = 0;
             if (wMI_SMC_EK0 < 1)
             {
-                bWKiUpLim = (byte)1;
+                bSmcEk0 = (byte)1;
             }
             else if (wMI_SMC_EK0 < 64)
             {
-                bWKiUpLim = (byte)(wMI_SMC_EK0 & 0x3F);
+                bSmcEk0 = (byte)(wMI_SMC_EK0 & 0x3F);
             }
             else if (wMI_SMC_EK0 < 0x200)
             {
-                bWKiUpLim = (byte)(64 + ((wMI_SMC_EK0 >> 3) & 0x3F));
+                bSmcEk0 = (byte)(64 + ((wMI_SMC_EK0 >> 3) & 0x3F));
             }
             else if (wMI_SMC_EK0 < 0x1000)
             {
-                bWKiUpLim = (byte)(128 + ((wMI_SMC_EK0 >> 6) & 0x3F));
+                bSmcEk0 = (byte)(128 + ((wMI_SMC_EK0 >> 6) & 0x3F));
             }
             else if (wMI_SMC_EK0 < 32768)
             {
-                bWKiUpLim = (byte)(192 + ((wMI_SMC_EK0 >> 9) & 0x3F));
+                bSmcEk0 = (byte)(192 + ((wMI_SMC_EK0 >> 9) & 0x3F));
             }
             else
             {
-                bWKiUpLim = (byte)(255);
+                bSmcEk0 = (byte)(255);
             }
-            byte byOcpTest = 0;
+            byte bSmcSpdSlp = 0;
             if (wMI_SMC_SPD_SLP < 1)
             {
-                byOcpTest = (byte)1;
+                bSmcSpdSlp = (byte)1;
             }
             else if (wMI_SMC_SPD_SLP < 64)
             {
-                byOcpTest = (byte)(wMI_SMC_SPD_SLP & 0x3F);
+                bSmcSpdSlp = (byte)(wMI_SMC_SPD_SLP & 0x3F);
             }
             else if (wMI_SMC_SPD_SLP < 0x200)
             {
-                byOcpTest = (byte)(64 + ((wMI_SMC_SPD_SLP >> 3) & 0x3F));
+                bSmcSpdSlp = (byte)(64 + ((wMI_SMC_SPD_SLP >> 3) & 0x3F));
             }
             else if (wMI_SMC_SPD_SLP < 0x1000)
             {
-                byOcpTest = (byte)(128 + ((wMI_SMC_SPD_SLP >> 6) & 0x3F));
+                bSmcSpdSlp = (byte)(128 + ((wMI_SMC_SPD_SLP >> 6) & 0x3F));
             }
             else if (wMI_SMC_SPD_SLP < 32768)
             {
-                byOcpTest = (byte)(192 + ((wMI_SMC_SPD_SLP >> 9) & 0x3F));
+                bSmcSpdSlp = (byte)(192 + ((wMI_SMC_SPD_SLP >> 9) & 0x3F));
             }
             else
             {
-                byOcpTest = (byte)(255);
+                bSmcSpdSlp = (byte)(255);
             }
             byte byHallLA625 = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA625;
             byte byHallLA750 = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA750;
@@ -692,8 +692,8 @@ namespace IxbeZo
             {
                 if (byMfpEn == 0)
                 {
-                    m_byEfuseArr[nIdx + 25] = (byte)(bWKiUpLim);
-                    m_byEfuseArr[nIdx + 26] = (byte)(byOcpTest);
+                    m_byEfuseArr[nIdx + 25] = bSmcEk0;
+                    m_byEfuseArr[nIdx + 26] = bSmcSpdSlp;
                 }
                 else
                 {
@@ -713,27 +713,27 @@ namespace IxbeZo
             uint wMaxCurrent = GetIValue(fMaxCurrent, 17);
             float fMinPower = 0;
             float fMaxPower = 0;
-            float pIqPu = 0;
+            float fIqPu = 0;
             ushort wPowerBase = 0;
             ushort wWoutMax = 0;
-            float pPowerBase = 0;
-            float pUq_Ref = 0;
+            float fPowerBase = 0;
+            float fUqRef = 0;
             // The power base is computed only in power control mode (byControlMode 3). In other
             // modes the displayed voltage and power bases stay 0. A zero fMaxPower makes
             // wPowerBase come from an infinite quotient.
-            if (byControlMode == 3)
+            if (byControlMode == (byte)ControlMode.ControlMode_Power)
             {
                 fMinPower = m_sMotorParamCfg.m_sTargetSpdCurve.fMinPower;
                 fMaxPower = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxPower;
-                pUq_Ref = (float)(fAdcRefVoltage * fRV);
-                pIqPu = fNorhmalCurre * 2.0f * pUq_Ref;
-                wPowerBase = (ushort)(pIqPu / fMaxPower);
+                fUqRef = fAdcRefVoltage * fRV;
+                fIqPu = fNorhmalCurre * 2.0f * fUqRef;
+                wPowerBase = (ushort)(fIqPu / fMaxPower);
                 wWoutMax = GetPowerExponent(wPowerBase);
-                pPowerBase = pIqPu / wWoutMax;
+                fPowerBase = fIqPu / wWoutMax;
             }
             m_sMotorParamCfg.m_sShowBASECfg.strHW_Board_Curr_Base = fNorhmalCurre.ToString();
-            m_sMotorParamCfg.m_sShowBASECfg.strHW_Board_Vol_Base2 = pUq_Ref.ToString();
-            m_sMotorParamCfg.m_sShowBASECfg.strMotor_Power_Base = pPowerBase.ToString();
+            m_sMotorParamCfg.m_sShowBASECfg.strHW_Board_Vol_Base2 = fUqRef.ToString();
+            m_sMotorParamCfg.m_sShowBASECfg.strMotor_Power_Base = fPowerBase.ToString();
             textblock_BoardCurrBase.Text = m_sMotorParamCfg.m_sShowBASECfg.strHW_Board_Curr_Base;
             textblock_BoardVolBase2.Text = m_sMotorParamCfg.m_sShowBASECfg.strHW_Board_Vol_Base2;
             textblock_MotorPowerBase.Text = m_sMotorParamCfg.m_sShowBASECfg.strMotor_Power_Base;
@@ -749,23 +749,23 @@ namespace IxbeZo
             // Bytes nIdx+28 to nIdx+31 hold the target curve. In mode 0 it is a table of Y points.
             // In modes 1 to 3 it is a 12-bit maximum and an 11-bit minimum in units of 1/4095 of
             // speed, power or current full scale.
-            if (byControlMode == 0)
+            if (byControlMode == (byte)ControlMode.ControlMode_OutDuty)
             {
                 m_byEfuseArr[nIdx + 28] = (byte)((byY_ON << 4) + ((byX_ON >> 2) & 15));
                 m_byEfuseArr[nIdx + 29] = (byte)((byY_25 << 3) + ((byY_ON >> 4) & 7));
                 m_byEfuseArr[nIdx + 30] = (byte)((byY_50 << 2) + ((byY_25 >> 5) & 3));
                 m_byEfuseArr[nIdx + 31] = (byte)((byY_75 << 1) + ((byY_50 >> 6) & 1));
             }
-            else if (byControlMode == 2 || byControlMode == 3)
+            else if (byControlMode == (byte)ControlMode.ControlMode_Speed || byControlMode == (byte)ControlMode.ControlMode_Power)
             {
-                if (byControlMode == 2)
+                if (byControlMode == (byte)ControlMode.ControlMode_Speed)
                 {
-                    wMaxValue = (ushort)(4095 * (float)((float)(wMaxSpeed) / fMotorSpeedDiv));
+                    wMaxValue = (ushort)(4095 * ((float)(wMaxSpeed) / fMotorSpeedDiv));
                     if (wMaxValue > 4095)
                     {
                         wMaxValue = (ushort)4095;
                     }
-                    wMinValue = (ushort)(4095 * (float)((float)(wMinSpeed) / fMotorSpeedDiv));
+                    wMinValue = (ushort)(4095 * ((float)(wMinSpeed) / fMotorSpeedDiv));
                     if (wMinValue > 2047)
                     {
                         wMinValue = (ushort)2047;
@@ -773,12 +773,12 @@ namespace IxbeZo
                 }
                 else
                 {
-                    wMaxValue = (ushort)(4095 * (float)((float)(fMaxPower) / pPowerBase));
+                    wMaxValue = (ushort)(4095 * (fMaxPower / fPowerBase));
                     if (wMaxValue > 4095)
                     {
                         wMaxValue = (ushort)4095;
                     }
-                    wMinValue = (ushort)(4095 * (float)((float)(fMinPower) / pPowerBase));
+                    wMinValue = (ushort)(4095 * (fMinPower / fPowerBase));
                     if (wMinValue > 2047)
                     {
                         wMinValue = (ushort)2047;
@@ -788,7 +788,7 @@ namespace IxbeZo
                 byte byYMin = 10;
                 // With bySpdCtrlMd 3, nIdx+28 holds the start clock and a fixed YMin of 10 instead
                 // of the XON0 and X_ON bits.
-                if (bySpdCtrlMd == 3)
+                if (bySpdCtrlMd == (byte)SpdCtrlMode.ClkSpdCtrlMode)
                     m_byEfuseArr[nIdx + 28] = (byte)(((byStartClk & 3) << 6) + (byYMin & 0x3F));
                 else
                     m_byEfuseArr[nIdx + 28] = (byte)((byXON0 << 4) + ((byX_ON >> 2) & 15));
@@ -800,7 +800,7 @@ namespace IxbeZo
                 m_byEfuseArr[nIdx + 30] = (byte)((wMaxValue << 4) + ((wMinValue >> 7) & 15));
                 m_byEfuseArr[nIdx + 31] = (byte)((wMaxValue >> 4) & 0xFF);
             }
-            else if (byControlMode == 1)
+            else if (byControlMode == (byte)ControlMode.ControlMode_Curr)
             {
                 wMaxValue = (ushort)(4095 * (float)(wMaxCurrent / 32767.0));
                 if (wMaxValue > 4095)
@@ -945,23 +945,23 @@ namespace IxbeZo
             m_byEfuseArr[nIdx + 49] = (byte)((((byYMaxSel >> 3) & 0x03) << 6) + ((byLimitSel & 0x03) << 4) + (byTsdSel & 0x0F));
             byte byUserSetBit = 0;
             byte byMotorDir = m_sMotorParamCfg.m_sUserStatusInfoCfg.byMotorDir;
-            byte bit = m_sMotorParamCfg.m_sUserStatusInfoCfg.byPwmEn;
+            byte byPwmEn = m_sMotorParamCfg.m_sUserStatusInfoCfg.byPwmEn;
             byte byTestMode = m_sMotorParamCfg.m_eSpecialRegCfg.byTestMode;
             byte byDbgMd = m_sMotorParamCfg.m_sUserStatusInfoCfg.byDbgMd;
             // The lowest bit of nIdx+50 is always set, and the user set bit is always 0.
             byte byNSET = 1;
-            m_byEfuseArr[nIdx + 50] = (byte)(((byDbgMd & 0x03) << 6) + ((bit & 0x01) << 4) + ((byTestMode & 0x01) << 3) + ((byUserSetBit & 0x01) << 2) + ((byMotorDir & 0x01) << 1) + ((byNSET & 0x01) << 0));
+            m_byEfuseArr[nIdx + 50] = (byte)(((byDbgMd & 0x03) << 6) + ((byPwmEn & 0x01) << 4) + ((byTestMode & 0x01) << 3) + ((byUserSetBit & 0x01) << 2) + ((byMotorDir & 0x01) << 1) + ((byNSET & 0x01) << 0));
             byte byFDS0 = m_sMotorParamCfg.m_sUserStatusInfoCfg.byFDS0;
             byte byFDS1 = m_sMotorParamCfg.m_sUserStatusInfoCfg.byFDS1;
             byte byBufFDS = (byte)(((byFDS1 & 0x0F) << 4) + (byFDS0 & 0x0F));
             m_byEfuseArr[nIdx + 51] = byBufFDS;
-            float bySpdCtrl = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl;
+            float fSpdCtrl = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl;
 
             float temp = (float)40.96;
             // The speed command is scaled by 40.96, so 100 becomes 4096, held at 4095 to fit 12
             // bits, then shifted left by 4. For example, 50 gives 2048, then 0x8000, stored high
             // byte first. Values above 100 overflow the ushort and wrap.
-            ushort wSpdCtrl = (ushort)(temp * bySpdCtrl);
+            ushort wSpdCtrl = (ushort)(temp * fSpdCtrl);
             if (wSpdCtrl == 4096)
                 wSpdCtrl = 4095;
 
