@@ -122,10 +122,10 @@ namespace IxbeZo
             m_fMotorSpeedBase = 0.0f;
             CacluCurrenAndSpeedBase();
             int nInvalidFlag = 0;
-            UInt32 lMotorSpeedBaseTmp = 0;
+            UInt32 dwMotorSpeedBaseTmp = 0;
             // The minimum lock speed is capped at a quarter of the speed base. A base of 4000
             // allows 0 to 1000.
-            lMotorSpeedBaseTmp = (UInt32)(m_fMotorSpeedBase / 4);
+            dwMotorSpeedBaseTmp = (UInt32)(m_fMotorSpeedBase / 4);
             string sTmp = textBox_LockMinSpeed.Text;
 
             UInt32 dwTmp = 0;
@@ -134,15 +134,15 @@ namespace IxbeZo
                 // UInt32.Parse rejects negative, fractional and empty input by throwing. Those
                 // cases fall into the catch and reuse the same message.
                 dwTmp = UInt32.Parse(sTmp);
-                if (dwTmp > lMotorSpeedBaseTmp)
+                if (dwTmp > dwMotorSpeedBaseTmp)
                 {
-                    MessageBox.Show("invalid value, please input decimal integer between 0 and " + lMotorSpeedBaseTmp.ToString());
+                    MessageBox.Show("invalid value, please input decimal integer between 0 and " + dwMotorSpeedBaseTmp.ToString());
                     nInvalidFlag = 1;
                 }
             }
             catch (Exception)
             {
-                MessageBox.Show("invalid value, please input decimal integer between 0 and " + lMotorSpeedBaseTmp.ToString());
+                MessageBox.Show("invalid value, please input decimal integer between 0 and " + dwMotorSpeedBaseTmp.ToString());
                 nInvalidFlag = 1;
             }
 
@@ -165,25 +165,25 @@ namespace IxbeZo
             m_fMotorSpeedBase = 0.0f;
             CacluCurrenAndSpeedBase();
             int nInvalidFlag = 0;
-            UInt32 lMotorSpeedBaseTmp = 0;
+            UInt32 dwMotorSpeedBaseTmp = 0;
             // The maximum lock speed may go up to the full speed base, which is four times the
             // limit allowed for the minimum.
-            lMotorSpeedBaseTmp = (UInt32)m_fMotorSpeedBase;
+            dwMotorSpeedBaseTmp = (UInt32)m_fMotorSpeedBase;
             string sTmp = textBox_LockMaxSpeed.Text;
 
             UInt32 dwTmp = 0;
             try
             {
                 dwTmp = UInt32.Parse(sTmp);
-                if (dwTmp > lMotorSpeedBaseTmp)
+                if (dwTmp > dwMotorSpeedBaseTmp)
                 {
-                    MessageBox.Show("invalid value, please input decimal integer between 0 and " + lMotorSpeedBaseTmp.ToString());
+                    MessageBox.Show("invalid value, please input decimal integer between 0 and " + dwMotorSpeedBaseTmp.ToString());
                     nInvalidFlag = 1;
                 }
             }
             catch (Exception)
             {
-                MessageBox.Show("invalid value, please input decimal integer between 0 and " + lMotorSpeedBaseTmp.ToString());
+                MessageBox.Show("invalid value, please input decimal integer between 0 and " + dwMotorSpeedBaseTmp.ToString());
                 nInvalidFlag = 1;
             }
 
@@ -517,15 +517,15 @@ namespace IxbeZo
             string sTmp =textBox_SpdCtrl.Text;
 
             // 行内变量定义
-            byte nSpdCtrl = 0;
+            byte bySpdCtrl = 0;
 
             try
             {
                 // byte.Parse throws for anything above 255 or below 0. Values from 101 to 255 are
                 // caught by the range check below.
-                nSpdCtrl = byte.Parse(sTmp);
+                bySpdCtrl = byte.Parse(sTmp);
 
-                if (nSpdCtrl > 100)
+                if (bySpdCtrl > 100)
                 {
 
                     MessageBox.Show("invalid value, please input decimal integer between 0 and 100.");
@@ -580,7 +580,7 @@ namespace IxbeZo
             {
                 // The selected text is matched against the resources Cfg_WindRSDMode0 to 3. The
                 // matching index becomes the mode. If nothing matches, byValue stays 0.
-                sItemValue = (String)comboBox.SelectedValue.ToString();
+                sItemValue = comboBox.SelectedValue.ToString();
 
                 // 遍历角度控制类型type0-3
                 int nIndex;
@@ -635,11 +635,11 @@ namespace IxbeZo
         // 定位方式配置，定位时间（ALIGNTIME）
         public void slider_AlignTime_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            byte inpdN = (byte)slider_AlignTime.Value;
-            m_sMotorParamCfg.m_sIpdAlignCfg.byAlignTime = inpdN;
+            byte byAlignTime = (byte)slider_AlignTime.Value;
+            m_sMotorParamCfg.m_sIpdAlignCfg.byAlignTime = byAlignTime;
 
             // 定位时间显示
-            HandleAlignTimeDisplay(inpdN);
+            HandleAlignTimeDisplay(byAlignTime);
         }
 
         // 霍尔匹配失效
@@ -671,9 +671,9 @@ namespace IxbeZo
         // 霍尔换向模块使能配置
         public void slider_HallSwiMd_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            ushort byHallSwiMd = (ushort)slider_HallSwiMd.Value;
+            ushort wHallSwiMd = (ushort)slider_HallSwiMd.Value;
             // The value is narrowed to a byte, so the slider range must stay within 0 to 255.
-            m_sMotorParamCfg.m_sHallParamCfg.byHallSwiMd = (byte)byHallSwiMd;
+            m_sMotorParamCfg.m_sHallParamCfg.byHallSwiMd = (byte)wHallSwiMd;
             // 显示更改后滑动条的值
             textBlock_HallSwiMd.Text = m_clsDlgItemSet45.GetHallSwiStrByIdx(m_sMotorParamCfg.m_sHallParamCfg.byHallSwiMd); // 匹配方式获取显示表示更改滑动条的值
         }
@@ -763,7 +763,7 @@ namespace IxbeZo
 
             // The position is taken relative to the curve's content control, so it is in the same
             // space as the points from GetCurvePoints.
-            Point m_mousePoint = e.GetPosition(contentCtrl_HallLaCurve);
+            Point ptMouse = e.GetPosition(contentCtrl_HallLaCurve);
 
             // 确定鼠标落在哪个Curve区间，以此确定占空比与角度
             PointCollection lst_PC_DataSource = m_hallLaCurveDpl.GetCurvePoints();
@@ -780,26 +780,26 @@ namespace IxbeZo
 
                 // Exact hits on a vertex are checked first, so the vertex's data value is shown
                 // without interpolation.
-                if (m_mousePoint.X == pt1.X)
+                if (ptMouse.X == pt1.X)
                 {
                     displayX = m_hallLaCurveDataSource[i].X;
                     displayY = m_hallLaCurveDataSource[i].Y;
                     break;
                 }
-                else if (m_mousePoint.X == pt2.X)
+                else if (ptMouse.X == pt2.X)
                 {
                     displayX = m_hallLaCurveDataSource[i + 1].X;
                     displayY = m_hallLaCurveDataSource[i + 1].Y;
                     break;
                 }
-                else if (m_mousePoint.X > pt1.X && m_mousePoint.X < pt2.X)
+                else if (ptMouse.X > pt1.X && ptMouse.X < pt2.X)
                 {
                     // The pixel and data widths of the same segment are used to map the mouse's
                     // horizontal pixel offset into data X. Y is then read off the data segment at
                     // that X.
                     double line = pt2.X - pt1.X;
                     double value = m_hallLaCurveDataSource[i + 1].X - m_hallLaCurveDataSource[i].X;
-                    displayX = (m_mousePoint.X - pt1.X) / line * value;
+                    displayX = (ptMouse.X - pt1.X) / line * value;
                     displayX = displayX + m_hallLaCurveDataSource[i].X;
                     displayY = PointYAtOneLine(m_hallLaCurveDataSource[i], m_hallLaCurveDataSource[i + 1], displayX);
                     break;
@@ -818,49 +818,49 @@ namespace IxbeZo
             if (m_sMotorParamCfg == null)
                 return;
 
-            int wDutyArrWidth = 9; // 波形列数
-            float[] fDutyArr = new float[wDutyArrWidth];
-            float[] wLAArr = new float[wDutyArrWidth];
-            float[] iStepRecord = new float[wDutyArrWidth];
+            int nDutyArrWidth = 9; // 波形列数
+            float[] fDutyArr = new float[nDutyArrWidth];
+            float[] fLAArr = new float[nDutyArrWidth];
+            float[] fStepRecord = new float[nDutyArrWidth];
 
             // 读取配置的集合
-            wLAArr[0] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA0;
-            wLAArr[1] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA125;
-            wLAArr[2] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA250;
-            wLAArr[3] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA375;
-            wLAArr[4] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA500;
-            wLAArr[5] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA625;
-            wLAArr[6] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA750;
-            wLAArr[7] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA875;
-            wLAArr[8] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA999;
+            fLAArr[0] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA0;
+            fLAArr[1] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA125;
+            fLAArr[2] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA250;
+            fLAArr[3] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA375;
+            fLAArr[4] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA500;
+            fLAArr[5] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA625;
+            fLAArr[6] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA750;
+            fLAArr[7] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA875;
+            fLAArr[8] = m_sMotorParamCfg.m_sHallLAMfpCfg.byHallLA999;
 
             // 计算一次查表PWM步进值
-            for (int i = 0; i < wDutyArrWidth; i++)
+            for (int i = 0; i < nDutyArrWidth; i++)
             {
                 // X runs in 12.5 % steps, so the nine points sit at 0, 12.5, 25 … 100 % duty,
                 // matching the slider names LA0 … LA999.
                 fDutyArr[i] = (float)(i * 12.5);
                 // Each slider value is scaled to degrees in units of 11.25/16. A value of 16 adds
                 // 11.25°, and 32 adds 22.5°.
-                iStepRecord[i] = (float)((wLAArr[i] / 16.0) * 11.25);
+                fStepRecord[i] = (float)((fLAArr[i] / 16.0) * 11.25);
             }
 
             // 计算一次查表后的PWM值
-            for (int i = 0; i < wLAArr.Length; i++)
+            for (int i = 0; i < fLAArr.Length; i++)
             {
                 // start point
                 if (i != 0)
-                    wLAArr[i] = (float)(wLAArr[i - 1] + iStepRecord[i]);
+                    fLAArr[i] = fLAArr[i - 1] + fStepRecord[i];
                 else
-                    wLAArr[i] = iStepRecord[i];
+                    fLAArr[i] = fStepRecord[i];
             }
 
             // The points keep the data units (duty %, degrees). Pixel coordinates come from
             // DrawPolyLine.GetCurvePoints.
             PointCollection laDataPoints = new PointCollection();
-            for (int i = 0; i < wDutyArrWidth; i++)
+            for (int i = 0; i < nDutyArrWidth; i++)
             {
-                Point newPoint = new Point(fDutyArr[i], wLAArr[i]);
+                Point newPoint = new Point(fDutyArr[i], fLAArr[i]);
                 laDataPoints.Add(newPoint);
             }
 
@@ -932,8 +932,8 @@ namespace IxbeZo
         // slider_IsdMd2Time
         private void slider_IsdMd2Time_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            ushort byTmpVal = (ushort)slider_IsdMd2Time.Value;
-            m_sMotorParamCfg.m_sOtherParamS5Cfg.byIsdMd2Time = (byte)byTmpVal;
+            ushort wTmpVal = (ushort)slider_IsdMd2Time.Value;
+            m_sMotorParamCfg.m_sOtherParamS5Cfg.byIsdMd2Time = (byte)wTmpVal;
         }
 
         // slider_TsdSel_ValueChanged
@@ -944,8 +944,8 @@ namespace IxbeZo
         // slider_OvpThr_ValueChanged
         public void slider_OvpThr_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            ushort byTmpVal = (ushort)slider_OvpThr.Value;
-            m_sMotorParamCfg.m_sOtherParamS5Cfg.byOvpThr = (byte)byTmpVal;
+            ushort wTmpVal = (ushort)slider_OvpThr.Value;
+            m_sMotorParamCfg.m_sOtherParamS5Cfg.byOvpThr = (byte)wTmpVal;
             // 显示OVP值
             ShowOvpThrText();
         }
@@ -958,23 +958,23 @@ namespace IxbeZo
 
             // 计算电压值
             float fAdcRefVoltage = GetAdcRefVoltage(m_sMotorParamCfg.m_sExtendCfg.byVRefSel);
-            float iVoltage = 0;
+            float fVoltage = 0;
 
             // A threshold code of 0 maps to 0 V. Any other code n maps to (n+1)·1024/32768 of the
             // reference. For example, n = 3 gives 4·1024/32768 = 0.125, times the ADC reference
             // voltage, times fRV.
             if (byOvpThrVal == 0)
-                iVoltage = (float)((byOvpThrVal * 1024 / 32768.0) * fAdcRefVoltage * fRV);
+                fVoltage = (float)((byOvpThrVal * 1024 / 32768.0) * fAdcRefVoltage * fRV);
             else
-                iVoltage = (float)(((byOvpThrVal + 1) * 1024 / 32768.0) * fAdcRefVoltage * fRV);
+                fVoltage = (float)(((byOvpThrVal + 1) * 1024 / 32768.0) * fAdcRefVoltage * fRV);
 
-            textBox_OvpThr.Text = iVoltage.ToString("0.000");
+            textBox_OvpThr.Text = fVoltage.ToString("0.000");
         }
         
         public void slider_UvpThr_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            ushort byTmpVal = (ushort)slider_UvpThr.Value;
-            m_sMotorParamCfg.m_sOtherParamS5Cfg.byUvpThr = (byte)byTmpVal;
+            ushort wTmpVal = (ushort)slider_UvpThr.Value;
+            m_sMotorParamCfg.m_sOtherParamS5Cfg.byUvpThr = (byte)wTmpVal;
             // 显示UVP值
             ShowUvpThrText();
         }
@@ -989,9 +989,9 @@ namespace IxbeZo
             float fAdcRefVoltage = GetAdcRefVoltage(m_sMotorParamCfg.m_sExtendCfg.byVRefSel);
             // Unlike the OVP display, the code is used as is. For example, n = 3 gives
             // 3·1024/32768 = 0.09375 of the reference voltage, times fRV.
-            float iVoltage = (float)((byUvpThrVal * 1024 / 32768.0) * fAdcRefVoltage * fRV);
+            float fVoltage = (float)((byUvpThrVal * 1024 / 32768.0) * fAdcRefVoltage * fRV);
 
-            textBox_UvpThr.Text = iVoltage.ToString("0.000");
+            textBox_UvpThr.Text = fVoltage.ToString("0.000");
         }
         
         // slider_Cmp0CkSel_ValueChanged
@@ -1002,17 +1002,17 @@ namespace IxbeZo
         // slider_TheCompSel_ValueChanged
         public void slider_TheCompSel_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            ushort byTmpVal = (ushort)slider_TheCompSel.Value;
-            m_sMotorParamCfg.m_sOtherParamS5Cfg.byTheCompSel = (byte)byTmpVal;
+            ushort wTmpVal = (ushort)slider_TheCompSel.Value;
+            m_sMotorParamCfg.m_sOtherParamS5Cfg.byTheCompSel = (byte)wTmpVal;
         }
         
         // slider_LimitITrip_ValueChanged
         private void slider_LimitITrip_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            ushort byTmpVal = (ushort)slider_LimitITrip.Value;
-            m_sMotorParamCfg.m_sOtherParamS5Cfg.byLimitITrip = (byte)byTmpVal;
+            ushort wTmpVal = (ushort)slider_LimitITrip.Value;
+            m_sMotorParamCfg.m_sOtherParamS5Cfg.byLimitITrip = (byte)wTmpVal;
             // 更新限流值显示
-            UpdateLimitItrip((byte)byTmpVal);
+            UpdateLimitItrip((byte)wTmpVal);
         }
     }
 }
