@@ -31,7 +31,7 @@ namespace IxbeZo
         /// </summary>
         private void UpdateLimitItrip(byte value)
         {
-            if(m_i16SensorMode == 1)
+            if(m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_HALLPW)
             {
                 if (m_nPreviousValueDict.Keys.Contains("LimtiItrip_SVPWM"))
                 {
@@ -56,19 +56,19 @@ namespace IxbeZo
         {
             // tmp starts at 0, so an unmatched selection falls back to the Disable code.
             byte tmp = (byte)0;
-            string hmd;
+            string strHallMd;
             if (comboBox_HallMode.SelectedValue == null)
             {
                 return;
             }
-            hmd = comboBox_HallMode.SelectedValue.ToString();
+            strHallMd = comboBox_HallMode.SelectedValue.ToString();
             // In sensor modes 1 and 2, the code is chosen from the item text, so it stays correct
             // if items are removed or reordered. Other modes use the raw index, which assumes the
             // item order matches the codes. Text that matches no case leaves tmp at 0, which is
             // the Disable code.
-            if (m_i16SensorMode == 1 || m_i16SensorMode == 2)
+            if (m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_HALLPW || m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_SPWMPHASE)
             {
-                switch (hmd)
+                switch (strHallMd)
                 {
                     case "Disable":
                         tmp = (byte)0;
@@ -95,7 +95,7 @@ namespace IxbeZo
             // The single-hall and two-hall modes force hall PLL on and lock both PLL radio
             // buttons. Nothing here unlocks them again when switching back to Disable or 3-hall;
             // that is done elsewhere, if at all.
-            switch (hmd)
+            switch (strHallMd)
             {
                 case "Disable":
                     break;
@@ -205,17 +205,17 @@ namespace IxbeZo
             EnableHallStaMd(true);
             EnableCurveSpdDis(true);
 
-            int curveSpdMode;
+            int nWOutMax;
 
-            if (m_i16SensorMode == 1)
+            if (m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_HALLPW)
             {
-                curveSpdMode = 0;
+                nWOutMax = 0;
 
-                // curveSpdMode is reused as the out parameter for the remembered FOC WOutMax
+                // nWOutMax is the out parameter for the remembered FOC WOutMax
                 // value. When no value is remembered, the slider falls back to the loaded
                 // configuration.
-                if (m_nPreviousValueDict.TryGetValue("WOutMax_FOC", out curveSpdMode))
-                    slider_WOutMax.Value = curveSpdMode;
+                if (m_nPreviousValueDict.TryGetValue("WOutMax_FOC", out nWOutMax))
+                    slider_WOutMax.Value = nWOutMax;
                 else
                     slider_WOutMax.Value = m_sMotorParamCfg.m_sRunCfg.byWoutMax;
 
@@ -270,7 +270,7 @@ namespace IxbeZo
                 slider_HallLa999.Value = 0;
                 slider_HallLa999.IsEnabled = false;
             }
-            else if (m_i16SensorMode == 2)
+            else if (m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_SPWMPHASE)
             {
                 slider_LimitITrip.Value = 0;
                 slider_LimitITrip.IsEnabled = false;
@@ -334,16 +334,16 @@ namespace IxbeZo
                 label_StartDutyUnit.Visibility = Visibility.Visible;
             }
 
-            if (m_i16SensorMode == 1)
+            if (m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_HALLPW)
             {
                 slider_WOutMax.Value = 0;
                 slider_WOutMax.IsEnabled = false;
                 textBox_WOutMax.IsEnabled = false;
-                int cur;
+                int nLimitITrip;
                 // This restores the LimitITrip value that UpdateLimitItrip remembered for SVPWM.
                 // It falls back to the configured byte if nothing has been remembered yet.
-                if (m_nPreviousValueDict.TryGetValue("LimtiItrip_SVPWM", out cur))
-                    slider_LimitITrip.Value = cur;
+                if (m_nPreviousValueDict.TryGetValue("LimtiItrip_SVPWM", out nLimitITrip))
+                    slider_LimitITrip.Value = nLimitITrip;
                 else
                     slider_LimitITrip.Value = m_sMotorParamCfg.m_sOtherParamS5Cfg.byLimitITrip;
 
