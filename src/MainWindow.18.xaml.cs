@@ -36,7 +36,7 @@ namespace IxbeZo
         /// </summary>
         private void CheckSpdBlkWidInputValid()
         {
-            int isInputValid = 0;
+            int nInvalidFlag = 0;
             string text = null;
             byte value = 0;
 
@@ -50,16 +50,16 @@ namespace IxbeZo
                 if (value > 15)
                 {
                     MessageBox.Show("invalid value, please input decimal integer between 0 and 15.");
-                    isInputValid = 1;
+                    nInvalidFlag = 1;
                 }
             }
             catch
             {
                 MessageBox.Show("invalid value, please input decimal integer between 0 and 15.");
-                isInputValid = 1;
+                nInvalidFlag = 1;
             }
 
-            if (isInputValid == 1)
+            if (nInvalidFlag == 1)
             {
                 // When a default config is loaded, bad input is undone by redisplaying the stored
                 // setting, and the stored setting is left alone. Otherwise the field and the
@@ -75,7 +75,7 @@ namespace IxbeZo
 
             // This stores the parsed value when it is valid, or the forced 0 when no default is
             // loaded. Bad input with a default loaded changes nothing here.
-            if (isInputValid == 0 || m_byIsLoadDefault != 1)
+            if (nInvalidFlag == 0 || m_byIsLoadDefault != 1)
                 m_sMotorParamCfg.m_sOtherParamS5Cfg.wSpdBlkWid = value;
 
             // The rpm readout is refreshed on every commit, including rejected input, so it always
@@ -113,17 +113,17 @@ namespace IxbeZo
         {
             float fHallLock;
             byte byHallCorMd;
-            float fCurMtrSpd;
+            float fMotorSpeedBase;
             double speed;
 
             fHallLock = m_sMotorParamCfg.m_sHallParamCfg.fHallLockSel;
             byHallCorMd = m_sMotorParamCfg.m_sHallParamCfg.byHallCorMd;
-            fCurMtrSpd = GetMotorSpeedBase();
+            fMotorSpeedBase = GetMotorSpeedBase();
 
             // Lock minimum speed is (fHallLockSel + byHallCorMd) * 0.9370 * motor speed base. For
             // example, 2 + 0 with a base of 1000 gives 1874. The field is display only; nothing is
             // written back here.
-            speed = (fHallLock + byHallCorMd) * 0.9370 * fCurMtrSpd;
+            speed = (fHallLock + byHallCorMd) * 0.9370 * fMotorSpeedBase;
             textBox_LockMinSpeed.Text = speed.ToString("0");
         }
 
@@ -184,7 +184,7 @@ namespace IxbeZo
             // Each mode branch first empties tabControl1. It then inserts its own first tab(s)
             // followed by the shared Curve, Display and Download tabs at fixed indexes, so these
             // insert positions must stay consecutive.
-            if (m_i16SensorMode == 4)
+            if (m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_SENSORLESS_ROVERCLEANER)
             {
                 //TabControl
                 tabControl1.Items.Clear();
@@ -213,7 +213,7 @@ namespace IxbeZo
                 //
                 ShowTreeView_RoboticVacuum();
             }
-            else if (m_i16SensorMode == 3)
+            else if (m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_2HALLIC_COOLFAN)
             {
                 //TabControl
                 tabControl1.Items.Clear();
@@ -262,7 +262,7 @@ namespace IxbeZo
                     comboBox_SMPMode.SelectedIndex = 1;
             }
             #endregion
-            else if (((App)Application.Current).eArgsLen > 1 && m_i16SensorMode == 2)
+            else if (((App)Application.Current).eArgsLen > 1 && m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_SPWMPHASE)
             {
 
                 //TabControl
@@ -306,15 +306,15 @@ namespace IxbeZo
                 //TabControl
                 tabControl1.Items.Clear();
                 //TabItem_basic
-                TabItem sensorlessFnTab = new TabItem
+                TabItem sensorFnTab = new TabItem
                 {
                     Header = "Sensor Function",
                     Background = Brushes.LightSeaGreen,
                     Width = 150,
                 };
                 m_2Hall_sensor_2Res_FOC_ASUC = new UC_2Hall_sensor_2Res_FOC_AS();
-                sensorlessFnTab.Content = m_2Hall_sensor_2Res_FOC_ASUC;
-                tabControl1.Items.Insert(0, sensorlessFnTab);
+                sensorFnTab.Content = m_2Hall_sensor_2Res_FOC_ASUC;
+                tabControl1.Items.Insert(0, sensorFnTab);
                 tabControl1.SelectedIndex = 0;
                 //TabItem_curve
                 tabItem_Curve.Width = 150;
@@ -354,7 +354,7 @@ namespace IxbeZo
                     m_bReload = false;
                 }
                 //Add Item: 验证模式（速度/电流）
-                if (m_sMotorParamCfg.m_sStartCfg.byControlMode == 3)
+                if (m_sMotorParamCfg.m_sStartCfg.byControlMode == (byte)ControlMode.ControlMode_Power)
                 {
                     comboBox_SpdCtrlMD.Items.Remove((string)this.FindResource("Cfg_OtherSpdCtrlMD0"));
                     SetSpdCtrlModeSelectedIndex(m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd);
@@ -366,11 +366,11 @@ namespace IxbeZo
                 {
                     return;
                 }
-                else if (sensorMode == 1) //Sensor FOC 模式
+                else if (sensorMode == (Int16)E_SensorMode.SENSORMODE_HALLPW) //Sensor FOC 模式
                 {
                     ParamDisplayInSensorMode(CircuitType);
                 }
-                else if (sensorMode == 2) //Sensorless FOC 模式
+                else if (sensorMode == (Int16)E_SensorMode.SENSORMODE_SPWMPHASE) //Sensorless FOC 模式
                 {
                     ParamDisplayInSensorlessMode(CircuitType);
                 }
@@ -558,16 +558,16 @@ namespace IxbeZo
                         break;
                     }
             }
-            bool bIsDispalyCurveSpdAdj;
+            bool bLockCurveSpdDis;
             // Curve speed is forced off and locked only when the control mode text is "SpeedLoop"
             // and Hall SV mode is enabled. In every other case it is unlocked but its value is
             // left as is.
             if (comboBox_ContrlMode.SelectedValue.ToString() == "SpeedLoop" && radioBtn_HallSvMdEn.IsChecked == true)
-                bIsDispalyCurveSpdAdj = true;
+                bLockCurveSpdDis = true;
             else
-                bIsDispalyCurveSpdAdj = false;
+                bLockCurveSpdDis = false;
 
-            if (bIsDispalyCurveSpdAdj)
+            if (bLockCurveSpdDis)
             {
                 CheckedeCurveSpdDis(0);
                 EnableCurveSpdDis(false);
@@ -748,7 +748,7 @@ namespace IxbeZo
 
             // A disabled control is also dimmed to CTRL_DIS_OPACITY, together with its label, so
             // the locked state is visible. Enabling restores full opacity.
-            double op = isEnabled ? 1 : CTRL_DIS_OPACITY;
+            double op = isEnabled ? CTRL_EN_OPACITY : CTRL_DIS_OPACITY;
             radioButton_PllSmo_Dis.Opacity = op;
             radioButton_PllSmo_En.Opacity = op;
             label_PllSmo.Opacity = op;
@@ -758,7 +758,7 @@ namespace IxbeZo
         {
             radioBtn_MfpDis.IsEnabled = isEnabled;
             radioBtn_MfpEn.IsEnabled = isEnabled;
-            double op = isEnabled ? 1 : CTRL_DIS_OPACITY;
+            double op = isEnabled ? CTRL_EN_OPACITY : CTRL_DIS_OPACITY;
             radioBtn_MfpDis.Opacity = op;
             radioBtn_MfpEn.Opacity = op;
             label_AOEN.Opacity = op;
@@ -767,7 +767,7 @@ namespace IxbeZo
         private void EnableAOEK3(bool isEnabled)
         {
             textBox_MfpEk3.IsEnabled = isEnabled;
-            double op = isEnabled ? 1 : CTRL_DIS_OPACITY;
+            double op = isEnabled ? CTRL_EN_OPACITY : CTRL_DIS_OPACITY;
             textBox_MfpEk3.Opacity = op;
             label_AOEK3.Opacity = op;
         }
@@ -783,7 +783,7 @@ namespace IxbeZo
             radioButton_Atan_Dis.IsEnabled = isEnabled;
             radioButton_Atan_En.IsEnabled = isEnabled;
 
-            double op = isEnabled ? 1 : CTRL_DIS_OPACITY;
+            double op = isEnabled ? CTRL_EN_OPACITY : CTRL_DIS_OPACITY;
             radioButton_Atan_Dis.Opacity = op;
             radioButton_Atan_En.Opacity = op;
             label_SinAtan.Opacity = op;
@@ -810,7 +810,7 @@ namespace IxbeZo
             // Unlike most helpers, the label here is disabled along with the text box, not only
             // dimmed.
             label_EBW.IsEnabled = isEnabled;
-            double op = isEnabled ? 1 : CTRL_DIS_OPACITY;
+            double op = isEnabled ? CTRL_EN_OPACITY : CTRL_DIS_OPACITY;
             label_EBW.Opacity = op;
             textBox_EBw.Opacity = op;
         }
@@ -819,7 +819,7 @@ namespace IxbeZo
         {
             slider_EBWMode.IsEnabled = isEnabled;
 
-            double op = isEnabled ? 1 : CTRL_DIS_OPACITY;
+            double op = isEnabled ? CTRL_EN_OPACITY : CTRL_DIS_OPACITY;
             slider_EBWMode.Opacity = op;
             label_EBWMode.Opacity = op;
             txtBlock_EBwMode.Opacity = op;
