@@ -75,10 +75,9 @@ namespace IxbeZo
                     BinaryReader breader = new BinaryReader(fs);
                     if (fs.Length == 1024)
                     {
-                        byte[] pbyBuffer = pbyDataBuf;
                         // pbyDataBuf must hold at least 1024 bytes, or Read throws and this
                         // returns 1.
-                        breader.Read(pbyBuffer, 0, (int)fs.Length);
+                        breader.Read(pbyDataBuf, 0, (int)fs.Length);
                         ret = 0;
                     }
                     else
@@ -149,24 +148,24 @@ namespace IxbeZo
         /// Fills the check bits of every 22-bit group from that group's 16 data bits. It returns 0
         /// whatever the input.
         /// </summary>
-        ushort calcECC(byte[] dwBuf, UInt16 i32Len)
+        ushort calcECC(byte[] pbyBitBuf, UInt16 wLen)
         {
             int i = 128;
             // The image is handled in 22-bit groups starting at bit 128. Each group has 16 data
-            // bits at offsets 0..15 and 6 check bits at offsets 16..21. With i32Len 748 that makes
+            // bits at offsets 0..15 and 6 check bits at offsets 16..21. With wLen 748 that makes
             // 34 groups, so i runs 128, 150, …, 854 and the last write lands at index 875. The
             // buffer must be at least that long. Every element must already be 0 or 1, because
             // only bit 0 of each XOR is kept.
-            for (i = 128; i < i32Len + 128; i += 22)
+            for (i = 128; i < wLen + 128; i += 22)
             {
-                dwBuf[16 + i] = (byte)((dwBuf[1 + i] ^ dwBuf[2 + i] ^ dwBuf[3 + i] ^ dwBuf[5 + i] ^ dwBuf[8 + i] ^ dwBuf[9 + i] ^ dwBuf[11 + i] ^ dwBuf[14 + i]) & (byte)1);
-                dwBuf[17 + i] = (byte)((dwBuf[i] ^ dwBuf[1 + i] ^ dwBuf[2 + i] ^ dwBuf[4 + i] ^ dwBuf[6 + i] ^ dwBuf[8 + i] ^ dwBuf[10 + i] ^ dwBuf[12 + i]) & (byte)1);
+                pbyBitBuf[16 + i] = (byte)((pbyBitBuf[1 + i] ^ pbyBitBuf[2 + i] ^ pbyBitBuf[3 + i] ^ pbyBitBuf[5 + i] ^ pbyBitBuf[8 + i] ^ pbyBitBuf[9 + i] ^ pbyBitBuf[11 + i] ^ pbyBitBuf[14 + i]) & (byte)1);
+                pbyBitBuf[17 + i] = (byte)((pbyBitBuf[i] ^ pbyBitBuf[1 + i] ^ pbyBitBuf[2 + i] ^ pbyBitBuf[4 + i] ^ pbyBitBuf[6 + i] ^ pbyBitBuf[8 + i] ^ pbyBitBuf[10 + i] ^ pbyBitBuf[12 + i]) & (byte)1);
                 // Check bits 18 and 19 are stored inverted, unlike the other four. Reading the
                 // image back must apply the same inversion, or these two bits will never match.
-                dwBuf[18 + i] = (byte)(~(dwBuf[i] ^ dwBuf[3 + i] ^ dwBuf[4 + i] ^ dwBuf[7 + i] ^ dwBuf[9 + i] ^ dwBuf[10 + i] ^ dwBuf[13 + i] ^ dwBuf[15 + i]) & (byte)1);
-                dwBuf[19 + i] = (byte)(~(dwBuf[i] ^ dwBuf[1 + i] ^ dwBuf[5 + i] ^ dwBuf[6 + i] ^ dwBuf[7 + i] ^ dwBuf[11 + i] ^ dwBuf[12 + i] ^ dwBuf[13 + i]) & (byte)1);
-                dwBuf[20 + i] = (byte)((dwBuf[2 + i] ^ dwBuf[3 + i] ^ dwBuf[4 + i] ^ dwBuf[5 + i] ^ dwBuf[6 + i] ^ dwBuf[7 + i] ^ dwBuf[14 + i] ^ dwBuf[15 + i]) & (byte)1);
-                dwBuf[21 + i] = (byte)((dwBuf[8 + i] ^ dwBuf[9 + i] ^ dwBuf[10 + i] ^ dwBuf[11 + i] ^ dwBuf[12 + i] ^ dwBuf[13 + i] ^ dwBuf[14 + i] ^ dwBuf[15 + i]) & (byte)1);
+                pbyBitBuf[18 + i] = (byte)(~(pbyBitBuf[i] ^ pbyBitBuf[3 + i] ^ pbyBitBuf[4 + i] ^ pbyBitBuf[7 + i] ^ pbyBitBuf[9 + i] ^ pbyBitBuf[10 + i] ^ pbyBitBuf[13 + i] ^ pbyBitBuf[15 + i]) & (byte)1);
+                pbyBitBuf[19 + i] = (byte)(~(pbyBitBuf[i] ^ pbyBitBuf[1 + i] ^ pbyBitBuf[5 + i] ^ pbyBitBuf[6 + i] ^ pbyBitBuf[7 + i] ^ pbyBitBuf[11 + i] ^ pbyBitBuf[12 + i] ^ pbyBitBuf[13 + i]) & (byte)1);
+                pbyBitBuf[20 + i] = (byte)((pbyBitBuf[2 + i] ^ pbyBitBuf[3 + i] ^ pbyBitBuf[4 + i] ^ pbyBitBuf[5 + i] ^ pbyBitBuf[6 + i] ^ pbyBitBuf[7 + i] ^ pbyBitBuf[14 + i] ^ pbyBitBuf[15 + i]) & (byte)1);
+                pbyBitBuf[21 + i] = (byte)((pbyBitBuf[8 + i] ^ pbyBitBuf[9 + i] ^ pbyBitBuf[10 + i] ^ pbyBitBuf[11 + i] ^ pbyBitBuf[12 + i] ^ pbyBitBuf[13 + i] ^ pbyBitBuf[14 + i] ^ pbyBitBuf[15 + i]) & (byte)1);
             }
             return 0;
         }
@@ -250,10 +249,9 @@ namespace IxbeZo
                     m_byEfuseArr[i] = (byte)sPreReg.adwRegVal[2 + i];
 
                 ushort crcVal = 0;
-                ushort evenVal = 0xffff;
                 // The CRC covers 66 bytes, but only the first 50 were filled. The rest are zero
                 // from the loop above, so they still count toward the CRC.
-                crcVal = crc16(m_byEfuseArr, 0, 66, evenVal);
+                crcVal = crc16(m_byEfuseArr, 0, 66, CRC_SEED);
                 byte sImageCrcStart = 128;
                 // This runs after Array.Clear at the start of the method, so any bit not written
                 // here or below stays 0 in the file.
@@ -265,23 +263,20 @@ namespace IxbeZo
                     // group's check bits protect them.
                     m_byWEfuseBitArr[sImageCrcStart + 726 + i] = (byte)((crcVal >> i) & 0x1);
                 }
-                ushort i32Len = 748;
-                calcECC(m_byWEfuseBitArr, i32Len);
-                ushort tempWVal = 0;
+                ushort wImageBitLen = 748;
+                calcECC(m_byWEfuseBitArr, wImageBitLen);
                 // This second CRC over the finished bit image, ECC included, is only shown in
                 // label_SrcCrc. The one stored in the image is the register CRC above.
-                tempWVal = crc16(m_byWEfuseBitArr, sImageCrcStart, i32Len, evenVal);
-                crcVal = tempWVal;
-                string strtempTemp = string.Format("0x{0:X4}", crcVal);
+                crcVal = crc16(m_byWEfuseBitArr, sImageCrcStart, wImageBitLen, CRC_SEED);
+                string strHexText = string.Format("0x{0:X4}", crcVal);
                 string tempFilePath = textBox_CodeFile.Text;
                 // Only the label assignment depends on this condition. The block that follows
                 // always runs, even when the path is empty.
                 if (tempFilePath.Length > 0)
-                    label_SrcCrc.Content = strtempTemp;
+                    label_SrcCrc.Content = strHexText;
                 {
                     bool isWriteFlag = true;
-                    string strBinFilePath = m_strWriteBinFile;
-                    ret = WriteEfuse2Bin(isWriteFlag, m_byWEfuseBitArr, strBinFilePath);
+                    ret = WriteEfuse2Bin(isWriteFlag, m_byWEfuseBitArr, m_strWriteBinFile);
                     // If the write fails, the download timer is not started and
                     // m_byWriteBufSrcMode keeps its previous value.
                     if (ret != 0)
@@ -294,8 +289,8 @@ namespace IxbeZo
                         + (m_byWEfuseBitArr[addrStart + 2] << 2)
                         + (m_byWEfuseBitArr[addrStart + 1] << 1)
                         );
-                    strtempTemp = string.Format("0x{0:X2}", tempVal >> 1);
-                    label_Bin_I2CAddr.Content = strtempTemp;
+                    strHexText = string.Format("0x{0:X2}", tempVal >> 1);
+                    label_Bin_I2CAddr.Content = strHexText;
                 }
                 {
                     if (checkBox_SimulateComm.IsChecked == true)
@@ -349,9 +344,9 @@ namespace IxbeZo
         {
             // Scales the slider's 0..63 range to 0..50. For example, 63 shows "50.000" and 32
             // shows "25.397".
-            double a = 50.0 / 63;
-            double c = a * wWOutMaxVal;
-            textBlock_WOutMax.Text = string.Format("{0:F3}", c);
+            double dScale = 50.0 / 63;
+            double dShowVal = dScale * wWOutMaxVal;
+            textBlock_WOutMax.Text = string.Format("{0:F3}", dShowVal);
             return 0;
         }
 
@@ -422,16 +417,16 @@ namespace IxbeZo
             HandleTxtBlkCurveDisplay(textBlock_Y75, wVal, 100, 127);
         }
         /// <summary>
-        /// Shows wWOutMaxVal * wFactor1 / wFactor2 with three decimals. For example, 127 with
-        /// factors 100 and 127 shows "100.000", and 32 with 25 and 32 shows "25.000". Despite the
-        /// parameter name, it is used for every curve slider.
+        /// Shows wSliderVal * wFactor1 / wFactor2 with three decimals. For example, 127 with
+        /// factors 100 and 127 shows "100.000", and 32 with 25 and 32 shows "25.000". It is used
+        /// for every curve slider.
         /// </summary>
-        int HandleTxtBlkCurveDisplay(TextBlock txbBlk, UInt16 wWOutMaxVal, UInt16 wFactor1, UInt16 wFactor2)
+        int HandleTxtBlkCurveDisplay(TextBlock txbBlk, UInt16 wSliderVal, UInt16 wFactor1, UInt16 wFactor2)
         {
-            float f34 = (float)wFactor2;
-            float f33 = (float)(wFactor1 / f34);
-            float f35 = (float)(f33 * wWOutMaxVal);
-            txbBlk.Text = string.Format("{0:F3}", f35);
+            float fDivisor = (float)wFactor2;
+            float fScale = wFactor1 / fDivisor;
+            float fShowVal = fScale * wSliderVal;
+            txbBlk.Text = string.Format("{0:F3}", fShowVal);
             HandleCtrlModeCurveShow();
             return 0;
         }
@@ -531,7 +526,7 @@ namespace IxbeZo
 
             // Control mode 3 removes the Cfg_OtherSpdCtrlMD0 item, which shifts the indexes of the
             // remaining items. comboBox_SpdCtrlMD_SelectionChanged relies on this.
-            if (m_sMotorParamCfg.m_sStartCfg.byControlMode == 3)
+            if (m_sMotorParamCfg.m_sStartCfg.byControlMode == (byte)ControlMode.ControlMode_Power)
             {
                 comboBox_SpdCtrlMD.Items.Remove((string)FindResource("Cfg_OtherSpdCtrlMD0"));
                 SetSpdCtrlModeSelectedIndex(m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd);
@@ -541,8 +536,7 @@ namespace IxbeZo
                 AddSpdCtrlModeAllItems();
             }
             HandleSpdCtrlShow(m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd);
-            byte byControlMode = m_sMotorParamCfg.m_sStartCfg.byControlMode;
-            HandleCurveCfgSpeedDisplay(byControlMode);
+            HandleCurveCfgSpeedDisplay(m_sMotorParamCfg.m_sStartCfg.byControlMode);
             // This compares the raw selected text, not a resource string, so it matches only when
             // the item text is exactly "SpeedLoop".
             if (strCM == "SpeedLoop" && radioBtn_HallSvMdEn.IsChecked == true)
@@ -608,8 +602,7 @@ namespace IxbeZo
             {
                 m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd = (byte)comboBox_SpdCtrlMD.SelectedIndex;
             }
-            byte byVal = m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd;
-            HandleSpdCtrlShow(byVal);
+            HandleSpdCtrlShow(m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd);
         }
 
         private void comboBox_StartClk_SelectionChanged(object sender, SelectionChangedEventArgs e)
