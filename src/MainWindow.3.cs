@@ -31,11 +31,11 @@ namespace IxbeZo
             {
                 return false;
             }
-            int i32RetVal, i, i32NandDeviceCount,i32DevSnLen;
-            i32RetVal = DllDebuggerAPI.DLL_GPL32DownloaderGetDeviceCount();
+            int i32DevCount, i, i32NandDeviceCount,i32DevSnLen;
+            i32DevCount = DllDebuggerAPI.DLL_GPL32DownloaderGetDeviceCount();
             i32NandDeviceCount =  0;
             i32DevSnLen = arrDeviceSN.Count();
-            LogCmdErrorInfo("Device count: " + i32RetVal);
+            LogCmdErrorInfo("Device count: " + i32DevCount);
 
             // Early exits stop duplicate events from being handled twice: a plug-in event while a
             // serial is already recorded, or a pull-out event when none is recorded, does nothing.
@@ -52,7 +52,7 @@ namespace IxbeZo
             // Fewer devices reported than recorded serials means at least one was removed. Each
             // recorded serial that no longer matches the serial at position i is moved to
             // arrPulloutDeviceSN, and its hub and port are kept for PulloutUSBDevice.
-            if (i32RetVal < i32DevSnLen)
+            if (i32DevCount < i32DevSnLen)
             {
                 for (i = 0; i < i32DevSnLen; i++)
                 {
@@ -89,7 +89,7 @@ namespace IxbeZo
 
             if (i32Flag == 1)
             {
-                for (i = 0; i < i32RetVal; i++)
+                for (i = 0; i < i32DevCount; i++)
                 {
                     // Entries whose work state is not idle are skipped. The ElementAt(i) check
                     // only reads an entry that m_DevList already holds.
@@ -112,7 +112,7 @@ namespace IxbeZo
                             srtSnOutput.Append("fail");
                         }
 
-                        item.DevWorkState = (CDevListItemData.WORKER_STATE)CDevListItemData.WORKER_STATE.WS_READY;
+                        item.DevWorkState = CDevListItemData.WORKER_STATE.WS_READY;
                         // arrDeviceSN, m_DevList and arrPortMapInfo each gain one entry per device
                         // here. The removal path relies on them staying in step.
                         arrDeviceSN.Add(srtSnOutput.ToString());
@@ -194,8 +194,7 @@ namespace IxbeZo
                         i = 0;
                         for (i = 0; i < m_DevList.Count; i++)
                         {
-                            string szDevSN = m_DevList.ElementAt(i).m_strDevSN;
-                            if (szDevSN.CompareTo(szSn) == 0)
+                            if (m_DevList.ElementAt(i).m_strDevSN.CompareTo(szSn) == 0)
                             {
 
                                 // A device busy with a task is not removed until the task reports
@@ -252,8 +251,8 @@ namespace IxbeZo
                                     // Cached motor values are set to zero so the timer shows a
                                     // stopped, idle motor rather than the last readings from the
                                     // device that was removed.
-                                    m_byMotorStatus = 0;
-                                    m_byFaultStatus = 0;
+                                    m_byMotorStatus = (byte)CDevListItemData.MOTOR_STATE.MS_IDLE;
+                                    m_byFaultStatus = (byte)DllDebuggerAPI.FAULT_CODE.FAULT_NO_ERROR;
                                     m_wRunningSpeed = 0;
                                     this.flagEllipse.Fill = Brushes.Gray;
 
@@ -334,8 +333,7 @@ namespace IxbeZo
             // items); otherwise index 5 may not be a TextBlock.
             if (statusBar1.Items.Count > 6)
             {
-                TextBlock tbTemp = new TextBlock();
-                tbTemp = (TextBlock)statusBar1.Items.GetItemAt(5);
+                TextBlock tbTemp = (TextBlock)statusBar1.Items.GetItemAt(5);
                 tbTemp.Text = this.lblMessage.Content.ToString();
             }
             statusBar1.Items.Refresh();
@@ -357,8 +355,7 @@ namespace IxbeZo
                         if (m_byOldFaultVal != m_byFaultStatus)
                         {
                             m_sMotorParamCfg.m_sOnOffTestCfg.wFailCnt  = (ushort)(m_sMotorParamCfg.m_sOnOffTestCfg.wFailCnt + 0x01);
-                            ushort wVal = m_sMotorParamCfg.m_sOnOffTestCfg.wFailCnt;
-                            textBox_FailCnt.Text = wVal.ToString();
+                            textBox_FailCnt.Text = m_sMotorParamCfg.m_sOnOffTestCfg.wFailCnt.ToString();
                             // Records how many cycles had run when this failure happened, for the
                             // spreadsheet row.
                             m_wFailRealCnt = m_sMotorParamCfg.m_sOnOffTestCfg.wExecutedCnt;
@@ -412,7 +409,7 @@ namespace IxbeZo
             // zero.
             UInt32 rpm = (UInt32)(((float)m_wRunningSpeed / (32768.0f)) * m_fMotorSpeedBase);
 
-            if (rpm == 0 && m_byMotorStatus == 0)
+            if (rpm == 0 && m_byMotorStatus == (byte)CDevListItemData.MOTOR_STATE.MS_IDLE)
             {
                 OutputDebugString("timer_spd=0_motorSta=0\r\n");
                 /*
@@ -437,12 +434,10 @@ namespace IxbeZo
                             myStoryboard = null;
                             m_byFlagEllipseStopCnt = 6;
 
-                            Ellipse myEllipse = new Ellipse();
-                            myEllipse = (Ellipse)statusBar1.Items.GetItemAt(4);
+                            Ellipse myEllipse = (Ellipse)statusBar1.Items.GetItemAt(4);
                             myEllipse.Fill = Brushes.Yellow;
 
-                            TextBlock tbThird = new TextBlock();
-                            tbThird = (TextBlock)statusBar1.Items.GetItemAt(5);
+                            TextBlock tbThird = (TextBlock)statusBar1.Items.GetItemAt(5);
                             tbThird.Text = lblMessage.Content.ToString();
                             statusBar1.Items.Refresh();
 
@@ -482,8 +477,7 @@ namespace IxbeZo
                 
             // The status bar ellipse always follows flagEllipse. This assumes item 4 exists and is
             // an Ellipse.
-            Ellipse myEllipseEnd = new Ellipse();
-            myEllipseEnd = (Ellipse)statusBar1.Items.GetItemAt(4);
+            Ellipse myEllipseEnd = (Ellipse)statusBar1.Items.GetItemAt(4);
             myEllipseEnd.Fill = this.flagEllipse.Fill;
 
             statusBar1.Items.Refresh();
@@ -723,7 +717,7 @@ namespace IxbeZo
         private int PollDeviceStatus(object sender, DoWorkEventArgs e)
         {
             int n = (int)e.Argument;
-            int num = 0;
+            int i32Ret = 0;
             byte byVal = 0;
             m_byFaultCnt = 0;
 
@@ -737,14 +731,14 @@ namespace IxbeZo
             bool bRet = DllDebuggerAPI.DLL_GPLB32SetOptType(byTypeDwn, byTypeImg);
             if (!bRet)
             {
-                num = 2;
-                return num;
+                i32Ret = 2;
+                return i32Ret;
             }
 
             DllDebuggerAPI.S_PreReg sReg;
             sReg = new DllDebuggerAPI.S_PreReg();
-            sReg.adwRegAdd = new uint[384];
-            sReg.adwRegVal = new uint[384];
+            sReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
 
             ClearStatusReg();
 
@@ -773,12 +767,12 @@ namespace IxbeZo
                     else
                         szSN = "Selmerel Device1";
                     // Registers are read only while _sTotalStepCnt is positive. While it is zero,
-                    // num stays 0 and the values decoded below come from the last filled buffer.
+                    // i32Ret stays 0 and the values decoded below come from the last filled buffer.
                     if (DllDebuggerAPI._sTotalStepCnt > 0)
                     {
                         wAddr = 2;
-                        num = DllDebuggerAPI.DLL_GPLB32DownloaderGetNandID(szSN, wAddr, ref sEntity, 2);
-                        if (num == 0)
+                        i32Ret = DllDebuggerAPI.DLL_GPLB32DownloaderGetNandID(szSN, wAddr, ref sEntity, 2);
+                        if (i32Ret == 0)
                         {
                             // Speed control is stored big-endian: byte 0 is the high byte and byte
                             // 1 is the low byte.
@@ -787,17 +781,17 @@ namespace IxbeZo
                         }
                         wAddr = 64;
                         // Up to three read passes. The second pass (j == 1) rescans the I2C
-                        // address while the chip reports COMM_FAIL, and leaves with num = 1.
+                        // address while the chip reports COMM_FAIL, and leaves with i32Ret = 1.
                         for (int j = 0; j < 3; j++)
                         {
-                            num = DllDebuggerAPI.DLL_GPLB32DownloaderGetNandID(szSN, wAddr, ref sEntity, 44);
-                            if (num != 0)
+                            i32Ret = DllDebuggerAPI.DLL_GPLB32DownloaderGetNandID(szSN, wAddr, ref sEntity, 44);
+                            if (i32Ret != 0)
                             {
                                 RestoreReadThread();
                                 MessageBox.Show("usb communication fail.", "CF");
-                                // These breaks leave only the j loop. num = 1 then makes the outer
+                                // These breaks leave only the j loop. i32Ret = 1 then makes the outer
                                 // check stop polling.
-                                num = 1;
+                                i32Ret = 1;
                                 break;
                             }
 
@@ -805,13 +799,13 @@ namespace IxbeZo
                             sReg.byRegisterNum = 2;
                             sReg.adwRegVal[0] = 0;
                             sReg.adwRegVal[1] = 1;
-                            num = GetCommStatusCmd();
-                            if (num != 0)
+                            i32Ret = GetCommStatusCmd();
+                            if (i32Ret != 0)
                             {
                                 RestoreReadThread();
                                 OutputDebugString("While--ret!=0--2\r\n");
                                 MessageBox.Show("usb communication fail.", "CF Comm");
-                                num = 1;
+                                i32Ret = 1;
                                 break;
                             }
 
@@ -819,24 +813,24 @@ namespace IxbeZo
                             {
                                 if (j == 1)
                                 {
-                                    num = ScanI2CAddrDevID();
-                                    if (num != 0)
+                                    i32Ret = ScanI2CAddrDevID();
+                                    if (i32Ret != 0)
                                     {
                                         if (!m_isCmdOpera)
                                         {
                                             MessageBox.Show("usb communication fail.", "CF Scan");
                                         }
 
-                                        num = 1;
+                                        i32Ret = 1;
                                         break;
                                     }
 
                                     if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)
                                     {
                                         // A scan that succeeds while the chip still reports
-                                        // COMM_FAIL also sets num = 1, and that too ends the
+                                        // COMM_FAIL also sets i32Ret = 1, and that too ends the
                                         // outer loop.
-                                        num = 1;
+                                        i32Ret = 1;
                                         break;
                                     }
                                 }
@@ -847,16 +841,16 @@ namespace IxbeZo
                             }
                         }
                     }
-                    if (num == 0)
+                    if (i32Ret == 0)
                     {
-                        num = 0;
+                        i32Ret = 0;
                         i32PollOk = 1;
                     }
                     else
                     {
 
                         OutputDebugString("While--ret!=0--3\r\n");
-                        num = 1;
+                        i32Ret = 1;
                         i32PollOk = 0;
                         break;
                     }
@@ -932,19 +926,19 @@ namespace IxbeZo
                     this.m_wRsv = sEntity.byStatusBuf[42];
                     this.m_wRsv = (UInt16)((this.m_wRsv << 8) | sEntity.byStatusBuf[43]);
 
-                    // A fault seen on an earlier pass with zero speed now sets num to 1. The fault
+                    // A fault seen on an earlier pass with zero speed now sets i32Ret to 1. The fault
                     // check below resets it to 0 while the motor still reports a fault, and that
                     // value is what the method returns.
                     if (m_byFaultCnt == 1 && m_wRunningSpeed == 0)
                     {
                         OutputDebugString("While--ret!=0--4\r\n");
-                        num = 1;
+                        i32Ret = 1;
                     }
 
                     if (m_byMotorStatus == (byte)CDevListItemData.MOTOR_STATE.MS_FAULT)
                     {
                         OutputDebugString("While--ms fault\r\n");
-                        num = 0;
+                        i32Ret = 0;
 
                         // Over-current and invalid-load faults are polled again after 0.8 s; any
                         // other fault waits 5 s. m_byPreFaultCode tells timer_Tick which kind of
@@ -968,7 +962,7 @@ namespace IxbeZo
                 {
                 }
             }
-            return num;
+            return i32Ret;
         }
     }
 }
