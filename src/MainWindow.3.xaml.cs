@@ -78,7 +78,7 @@ namespace IxbeZo
         #endregion
 
         #region 运行状态
-        private byte m_byPreCtrlMode = 2;
+        private byte m_byPreCtrlMode = (byte)ControlMode.ControlMode_Speed;
         private int i32PollOk = 0;
         private byte m_byMotorStatus = 0;
         private byte m_byFaultStatus = 0;
@@ -167,8 +167,8 @@ namespace IxbeZo
              m_dwOkFailFlag = 0x00;
              m_wHubIndex = 0x00;
              m_wPortIndex = 0x00;
-             m_byMotorStatus = 0x00;
-             m_byFaultStatus = 0x00;
+             m_byMotorStatus = (byte)CDevListItemData.MOTOR_STATE.MS_IDLE;
+             m_byFaultStatus = (byte)DllDebuggerAPI.FAULT_CODE.FAULT_NO_ERROR;
              m_wRunningSpeed = 0x00;
              // The status ellipse blinks five times and then stops.
              m_byFlagEllipseStopCnt = 5;//闪烁5次后停止
@@ -176,15 +176,15 @@ namespace IxbeZo
              // 32 registers are in use, but the address and value buffers hold 0x180 (384) entries
              // each.
              sPreReg.byRegisterNum = 32;
-             sPreReg.adwRegAdd = new UInt32[0x180];
-             sPreReg.adwRegVal = new UInt32[0x180];
+             sPreReg.adwRegAdd = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
+             sPreReg.adwRegVal = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
              sPreRReg.byRegisterNum = 32;
-             sPreRReg.adwRegAdd = new UInt32[0x180];
-             sPreRReg.adwRegVal = new UInt32[0x180];
+             sPreRReg.adwRegAdd = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
+             sPreRReg.adwRegVal = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
              // The Ccfg buffers get the same 384 entries, but byRegisterNum is left at its
              // default.
-             sPreCcfgReg.adwRegAdd = new UInt32[0x180];
-            sPreCcfgReg.adwRegVal = new UInt32[0x180];
+             sPreCcfgReg.adwRegAdd = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
+            sPreCcfgReg.adwRegVal = new UInt32[DllDebuggerAPI.MAX_REG_NUM];
 
             this.commonConfigSetting = new FileScriptParser();
             this.m_clsDlgItemSet45 = new C_DlgItemSetting45();
@@ -344,7 +344,7 @@ namespace IxbeZo
             StringBuilder sbMotorStatus = new StringBuilder();
             sbMotorStatus.Capacity = 30;
             // Motor status index 0 supplies the initial text.
-            GetMotorStatusByIndex(sbMotorStatus, 0);
+            GetMotorStatusByIndex(sbMotorStatus, (byte)CDevListItemData.MOTOR_STATE.MS_IDLE);
             txtMotorStatus.Width = 80;
             txtMotorStatus.Text = sbMotorStatus.ToString();
             statusBar1.Items.Add(txtMotorStatus);
@@ -502,7 +502,7 @@ namespace IxbeZo
                 LogCmdErrorInfo("command operation begin.");
                 // This is preset to 1, so only the read-ID click handler clearing it to 0 counts
                 // as a found device.
-                m_byCommunicationStatus = 1;
+                m_byCommunicationStatus = (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL;
                 while (byRetryCnt-- > 0)
                 {
                     // RaiseEvent runs the click handler synchronously on this thread, so the flags
@@ -516,7 +516,7 @@ namespace IxbeZo
                     ret = DeviceChangeCheck();
                 }
 
-                if (m_byCommunicationStatus == 1)
+                if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)
                 {
                     ret = 5;
                     System.Console.WriteLine("No device.");
@@ -652,7 +652,7 @@ namespace IxbeZo
 
             // Sensor modes 3 and 4 and every command-line layout use the ArticleId tab mapping;
             // the other layouts match by name.
-            if (m_i16SensorMode == 3 || m_i16SensorMode == 4)
+            if (m_i16SensorMode == (short)E_SensorMode.SENSORMODE_2HALLIC_COOLFAN || m_i16SensorMode == (short)E_SensorMode.SENSORMODE_SENSORLESS_ROVERCLEANER)
             {
                 ShowContent_2HallICCoolFan();
             }
