@@ -276,8 +276,8 @@ namespace IxbeZo
         {
             int i32Ret = 0;
             DllDebuggerAPI.S_PreReg sPreReg = new DllDebuggerAPI.S_PreReg();
-            sPreReg.adwRegAdd = new uint[384];
-            sPreReg.adwRegVal = new uint[384];
+            sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
 
             //写入个数
             sPreReg.byRegisterNum = 1;                                               //reg num
@@ -321,8 +321,8 @@ namespace IxbeZo
         {
             int i32Ret = 0;
             DllDebuggerAPI.S_PreReg sPreReg = new DllDebuggerAPI.S_PreReg();
-            sPreReg.adwRegAdd = new uint[384];
-            sPreReg.adwRegVal = new uint[384];
+            sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
 
             sPreReg.byRegisterNum = 2;                     //reg num
             sPreReg.adwRegAdd[0] = 0x36;
@@ -372,10 +372,10 @@ namespace IxbeZo
             int i32Ret = 0;
             // Status is preset to 1, the fail value, so a failed transfer leaves it marked as not
             // communicating.
-            m_byCommunicationStatus = 1;
+            m_byCommunicationStatus = (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL;
             DllDebuggerAPI.S_PreReg sPreReg = new DllDebuggerAPI.S_PreReg();
-            sPreReg.adwRegAdd = new uint[384];
-            sPreReg.adwRegVal = new uint[384];
+            sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
 
             sPreReg.byRegisterNum = 2;                     //reg num
             byte byNeedI2Cdis = 4;
@@ -406,7 +406,7 @@ namespace IxbeZo
         {
             int i32Ret = 0;
 
-            m_byCommunicationStatus = 1;
+            m_byCommunicationStatus = (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL;
             i32Ret = GetCommStatusCmd();
             if (0 != i32Ret)
             {
@@ -418,8 +418,8 @@ namespace IxbeZo
             LogCmdErrorInfo("get comm status fail: " + m_byCommunicationStatus);
             if (0 == m_byCommunicationStatus)
             {
-                UInt32 byByte = m_bySlaveId;
-                m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = (byte)(byByte & 0xff);
+                UInt32 dwSlaveId = m_bySlaveId;
+                m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = (byte)(dwSlaveId & 0xff);
                 string strText = string.Format("0x{0:X2}", m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId);
                 textBox_SetI2CAddr.Text = strText;
             }
@@ -431,8 +431,8 @@ namespace IxbeZo
             int i32Ret = 0;
             DllDebuggerAPI.S_PreReg sPreReg = new DllDebuggerAPI.S_PreReg();
             sPreReg.byRegisterNum = 2;                     //reg num
-            sPreReg.adwRegAdd = new uint[384];
-            sPreReg.adwRegVal = new uint[384];
+            sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
             byte byNeedI2Cdis = byVal;
             byte byVoltSel = 5;
             bool bValTmp = DllDebuggerAPI.DLL_GPLB32SetOptType(byNeedI2Cdis, byVoltSel);
@@ -457,8 +457,8 @@ namespace IxbeZo
             LogCmdErrorInfo("scan i2c addr and id.");
             DllDebuggerAPI.S_PreReg sPreReg = new DllDebuggerAPI.S_PreReg();
             sPreReg.byRegisterNum = 2;                     //reg num
-            sPreReg.adwRegAdd = new uint[384];
-            sPreReg.adwRegVal = new uint[384];
+            sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
             byte byNeedI2Cdis = 4;
             byte byVoltSel = 5;
             bool bValTmp = DllDebuggerAPI.DLL_GPLB32SetOptType(byNeedI2Cdis, byVoltSel);
@@ -494,7 +494,7 @@ namespace IxbeZo
                 i32Ret = 2;
                 return i32Ret;
             }
-            if (m_byCommunicationStatus == 1)
+            if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)
             {
                 i32Ret = 3;
                 // The popup is suppressed when the scan is driven by a command operation so that
@@ -536,8 +536,8 @@ namespace IxbeZo
             int i32Ret = 0;
             DllDebuggerAPI.S_PreReg sPreReg = new DllDebuggerAPI.S_PreReg();
             sPreReg.byRegisterNum = 1;                     //reg num
-            sPreReg.adwRegAdd = new uint[384];
-            sPreReg.adwRegVal = new uint[384];
+            sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
             byte byNeedI2Cdis = 5;
             byte byVoltSel = 5;
             bool bValTmp = DllDebuggerAPI.DLL_GPLB32SetOptType(byNeedI2Cdis, byVoltSel);
@@ -548,17 +548,17 @@ namespace IxbeZo
             }
             // Status is set to 1 and then refreshed from the device by GetCommStatusCmd, which
             // leaves it at 1 on failure.
-            m_byCommunicationStatus = 1;
+            m_byCommunicationStatus = (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL;
             i32Ret = DllDebuggerAPI.DLL_FT8215CmdPassThrough(4, ref sPreReg);
             if (0 != i32Ret)
             {
-                m_byCommunicationStatus = 1;
+                m_byCommunicationStatus = (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL;
                 return;
             }
             i32Ret = GetCommStatusCmd();
 
             byte byNeedWriteReg = 0;
-            if (m_byCommunicationStatus == 1)
+            if (m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)
             {
                 MessageBox.Show("Communication fail, Are you sure to connect the target?");
                 return;
@@ -627,8 +627,8 @@ namespace IxbeZo
             SurspendReadThread();
 
             DllDebuggerAPI.S_PreReg sPreReg = new DllDebuggerAPI.S_PreReg();
-            sPreReg.adwRegAdd = new uint[384];
-            sPreReg.adwRegVal = new uint[384];
+            sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+            sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
             byte byNeedVoltage = 2;
             byte byNeedI2Cdis = 49;
             bool bValTmp = DllDebuggerAPI.DLL_GPLB32SetOptType(byNeedI2Cdis, byNeedVoltage);
@@ -658,7 +658,7 @@ namespace IxbeZo
                 return;
             }
 
-            if (1 == m_byCommunicationStatus)
+            if ((byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL == m_byCommunicationStatus)
             {
                 RestoreReadThread();
                 return;
@@ -705,7 +705,7 @@ namespace IxbeZo
                 RestoreReadThread();
                 return;
             }
-            byte byChipID2 = (byte)sPreReg.adwRegVal[0];
+            byte byI2CAddr = (byte)sPreReg.adwRegVal[0];
             ushort wTemp2 = 0x80;
 
             byNeedVoltage = 5;
@@ -749,8 +749,8 @@ namespace IxbeZo
 
             // Only bits 3..1 of the address byte are kept, which after the right shift in
             // ShowChipIDInfo gives a slave ID of 0 to 7.
-            byChipID2 &= 0x0e;
-            m_byREfuseArr[38] = byChipID2;
+            byI2CAddr &= 0x0e;
+            m_byREfuseArr[38] = byI2CAddr;
             ShowChipIDInfo(m_byREfuseArr[38], m_byREfuseArr[39]);
 
             InitAllBtnDisplay(m_bFindDev);
@@ -782,10 +782,9 @@ namespace IxbeZo
         private int ShowChipIDInfo(byte bySlaveId, byte byChipId)
         {
             int i32Ret = 0;
-            byte byAddr = bySlaveId;
             // Reverses the left shift used when writing: 0xC9 >> 1 gives 0x64, shown as "0x64" in
             // both address boxes.
-            m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = (byte)((byAddr >> 1) & 0xff);
+            m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = (byte)((bySlaveId >> 1) & 0xff);
             string strText = string.Format("0x{0:X2}", m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId);
             textBox_SetI2CAddr.Text = strText;
             textBox_SlvID.Text = strText;
@@ -855,8 +854,8 @@ namespace IxbeZo
             if (m_wRunningSpeed != 0)
             {
                 sPreReg = new DllDebuggerAPI.S_PreReg();
-                sPreReg.adwRegAdd = new uint[384];
-                sPreReg.adwRegVal = new uint[384];
+                sPreReg.adwRegAdd = new uint[DllDebuggerAPI.MAX_REG_NUM];
+                sPreReg.adwRegVal = new uint[DllDebuggerAPI.MAX_REG_NUM];
                 sPreReg.byRegisterNum = 2;                     //reg寄存器数
                 sPreReg.adwRegAdd[0] = 0x02;                     //是否启动电机
                 sPreReg.adwRegVal[0] = 0;
@@ -910,10 +909,10 @@ namespace IxbeZo
             DllDebuggerAPI.S_ByteArrayDef sByteAry = new DllDebuggerAPI.S_ByteArrayDef();
             sByteAry.byStatusBuf = new byte[64];
 
-            byte byNeedVoltage = 4;
-            byte byNeedI2Cdis = 19;
+            byte byNeedVoltage = (byte)DllDebuggerAPI.OPT_TYPE_DWN.DOWNLOAD_FIRMWARE;
+            byte byNeedI2Cdis = (byte)DllDebuggerAPI.ID_SEL_BIN.SEL_FAAND_BIN;
             bool bValTmp = DllDebuggerAPI.DLL_GPLB32SetOptType(byNeedVoltage, byNeedI2Cdis);
-            UInt32 dwRetLen = 64;
+            UInt32 dwStartAddr = 64;
             // Uses the first listed device, so an empty m_DevList throws here.
             string strDevSN = m_DevList.ElementAt<CDevListItemData>(0).m_strDevSN;
             int i32Idx = 0;
@@ -921,7 +920,7 @@ namespace IxbeZo
             // tried once; a scan that still fails returns 0 while status stays 1.
             for (i32Idx = 0; i32Idx < 3; i32Idx++)
             {
-                i32Ret = DllDebuggerAPI.DLL_GPLB32DownloaderGetNandID(strDevSN, dwRetLen, ref sByteAry, 1);
+                i32Ret = DllDebuggerAPI.DLL_GPLB32DownloaderGetNandID(strDevSN, dwStartAddr, ref sByteAry, 1);
                 LogCmdErrorInfo("scani2caddr: " + i32Ret);
                 i32Ret = GetCommStatus();
                 if (0 != i32Ret)
@@ -931,7 +930,7 @@ namespace IxbeZo
                         MessageBox.Show("usb communication fail.", "SMF");
                     return i32Ret;
                 }
-                if (1 == m_byCommunicationStatus)
+                if ((byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL == m_byCommunicationStatus)
                 {
                     LogCmdErrorInfo("comm status fail: " + m_byCommunicationStatus);
                     if (1 == i32Idx)
@@ -947,7 +946,7 @@ namespace IxbeZo
                             }
                             return i32Ret;
                         }
-                        if (1 == m_byCommunicationStatus)
+                        if ((byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL == m_byCommunicationStatus)
                         {
                             LogCmdErrorInfo("scan i2c addr fail again: " + m_byCommunicationStatus);
                             return i32Ret;
@@ -966,14 +965,14 @@ namespace IxbeZo
             // checks.
             m_byMotorStatus = sByteAry.byStatusBuf[0];
 
-            const byte byRunning = 0;
+            const byte byMotorIdle = 0;
             const byte byMotorStop = 7;     // 动态停机
             const byte byFauildWaitRst = 8;   // 错误保护停机,等待复位。
             const byte bySpdCtrlIPD = 2;//一定电流控速 2
 
             i32Idx = 0;
             // Status 0, 7 or 8 means the motor is already not driving, so no stop is needed.
-            if ((byRunning == m_byMotorStatus) ||
+            if ((byMotorIdle == m_byMotorStatus) ||
                 (byMotorStop == m_byMotorStatus) ||
                 (byFauildWaitRst == m_byMotorStatus))
             {
@@ -981,9 +980,8 @@ namespace IxbeZo
             }
             else
             {
-                byte bySpdCtrlMd = m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd;
                 // Outside mode 2 the user must stop the motor by hand, and the caller stops.
-                if (bySpdCtrlMd != bySpdCtrlIPD)
+                if (m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd != bySpdCtrlIPD)
                 {
                     MessageBoxResult result = MessageBox.Show("Please stop motor first and try again.", "Warning", MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                     return 1;
@@ -1120,13 +1118,11 @@ namespace IxbeZo
 
         private UInt32 GetIValue(float fCurr_Value, UInt16 wFormatCnt)
         {
-            UInt32 dwIValue = 0;
             // Current is turned into a fraction of the ADC reference: amps times shunt ohms times
             // gain over ref volts. Example: 2 A, 0.05 ohm, gain 8, 4.5 V gives 0.178, which in Q15
             // is 5825.
             float fIValue = fCurr_Value * m_fHW_RSHUNT * m_fHW_AMPGAIN / m_fHW_ADC_REF;
-            dwIValue = GetQFamatVal(fIValue, wFormatCnt);
-            return dwIValue;
+            return GetQFamatVal(fIValue, wFormatCnt);
         }
 
 
@@ -1188,11 +1184,11 @@ namespace IxbeZo
         /// Maps a frequency base to its register code 0 to 15; values not in the table, including
         /// near misses, give code 11, the same as 1600.
         /// </summary>
-        private UInt16 GetFreqBaseIdx(UInt16 wFreqBaseIdx)
+        private UInt16 GetFreqBaseIdx(UInt16 wFreqBase)
         {
 
             UInt16 wVal = 11;//默认为1600
-            switch (wFreqBaseIdx)
+            switch (wFreqBase)
             {
                 case 100:
                     wVal = 0;
