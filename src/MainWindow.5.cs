@@ -31,7 +31,7 @@ namespace IxbeZo
             float fMaxCur = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxCurrent;
             float fMaxPwr = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxPower;
 
-            if (byCtlMod == 0)
+            if (byCtlMod == (byte)ControlMode.ControlMode_OutDuty)
             {
                 wCurValue = 5;
             }
@@ -49,139 +49,139 @@ namespace IxbeZo
 
             Point mousePoint = e.GetPosition(gridCLCurve);
 
-            double wMouseX = mousePoint.X;
+            double dbMouseX = mousePoint.X;
             double dbMouseY = mousePoint.Y;
-            ushort defaultMouseXValue = 0;
+            ushort wMouseXValue = 0;
 
             ushort wMouseYValue = 0;
             double dbCurVValue = 0;
 
-            string strCurVValue = "";
-            string strMouderVValue = "";
+            string strLabelPwm = "";
+            string strLabelRpm = "";
 
-            if (byCtlMod == 0)
+            if (byCtlMod == (byte)ControlMode.ControlMode_OutDuty)
             {
-                if (wMouseX >= 50 && wMouseX <= 435)
+                if (dbMouseX >= 50 && dbMouseX <= 435)
                 {
-                    wMouseX = (wMouseX - 55) / 378 * 100;
-                    defaultMouseXValue = (ushort)wMouseX;
+                    dbMouseX = (dbMouseX - 55) / 378 * 100;
+                    wMouseXValue = (ushort)dbMouseX;
                     if (dbMouseY < 35) dbMouseY = 35;
                     if (dbMouseY > 193) dbMouseY = 193;
                     dbMouseY = (1 - (dbMouseY - 35) / 158) * 100;
-                    dbMouseY = Math.Round(ConvertToCurveY(defaultMouseXValue, dbMouseY), 0);
+                    dbMouseY = Math.Round(ConvertToCurveY(wMouseXValue, dbMouseY), 0);
                     wMouseYValue = (ushort)dbMouseY;
                 }
                 else
                 {
-                    defaultMouseXValue = 0;
+                    wMouseXValue = 0;
                     wMouseYValue = 0;
                 }
 
-                if (bySpdCtrlMd == 3)
+                if (bySpdCtrlMd == (byte)SpdCtrlMode.ClkSpdCtrlMode)
                 {
-                    strCurVValue = "CLOCK: " + defaultMouseXValue.ToString();
+                    strLabelPwm = "CLOCK: " + wMouseXValue.ToString();
                 }
                 else
                 {
-                    strCurVValue = "PWM: " + defaultMouseXValue.ToString() + " %";
+                    strLabelPwm = "PWM: " + wMouseXValue.ToString() + " %";
                 }
 
-                strMouderVValue = "OutDuty: " + wMouseYValue.ToString() + " %";
+                strLabelRpm = "OutDuty: " + wMouseYValue.ToString() + " %";
             }
-            else if(byCtlMod == 1)   //current mode at present
+            else if(byCtlMod == (byte)ControlMode.ControlMode_Curr)   //current mode at present
             {
-                if (wMouseX >= 50 && wMouseX <= 435)
+                if (dbMouseX >= 50 && dbMouseX <= 435)
                 {
-                    wMouseX = (wMouseX - 50) / 383 * 100;          //50 -~ 435
-                    defaultMouseXValue = (ushort)wMouseX;
+                    dbMouseX = (dbMouseX - 50) / 383 * 100;          //50 -~ 435
+                    wMouseXValue = (ushort)dbMouseX;
                     if (dbMouseY < 35) dbMouseY = 35;
                     if (dbMouseY > 193) dbMouseY = 193;
                     dbMouseY = (1 - (dbMouseY - 35) / 158) * fMaxCur;
-                    dbCurVValue = Math.Round(ConvertToCurveY(defaultMouseXValue, dbMouseY), 3);
-                    strMouderVValue = "CUR: " + dbCurVValue.ToString("0.000");
+                    dbCurVValue = Math.Round(ConvertToCurveY(wMouseXValue, dbMouseY), 3);
+                    strLabelRpm = "CUR: " + dbCurVValue.ToString("0.000");
                 }
                 else
                 {
-                    defaultMouseXValue = 0;
+                    wMouseXValue = 0;
                     wMouseYValue = 0;
 
-                    if (byCtlMod == 1)
+                    if (byCtlMod == (byte)ControlMode.ControlMode_Curr)
                     {
-                        strMouderVValue = "CUR: " + wMouseYValue.ToString();
+                        strLabelRpm = "CUR: " + wMouseYValue.ToString();
                     }
                 }
 
-                if (bySpdCtrlMd == 3)
+                if (bySpdCtrlMd == (byte)SpdCtrlMode.ClkSpdCtrlMode)
                 {
-                    strCurVValue = "CLOCK: " + defaultMouseXValue.ToString();
+                    strLabelPwm = "CLOCK: " + wMouseXValue.ToString();
                 }
                 else
                 {
-                    strCurVValue = "PWM: " + defaultMouseXValue.ToString() + " %";
+                    strLabelPwm = "PWM: " + wMouseXValue.ToString() + " %";
                 }
             }
-            else if (byCtlMod == 3)
+            else if (byCtlMod == (byte)ControlMode.ControlMode_Power)
             {
-                if (wMouseX >= 50 && wMouseX <= 435)
+                if (dbMouseX >= 50 && dbMouseX <= 435)
                 {
-                    wMouseX = (wMouseX - 50) / 383 * 100;          //50 -~ 435
-                    defaultMouseXValue = (ushort)wMouseX;
+                    dbMouseX = (dbMouseX - 50) / 383 * 100;          //50 -~ 435
+                    wMouseXValue = (ushort)dbMouseX;
                     if (dbMouseY < 35) dbMouseY = 35;
                     if (dbMouseY > 193) dbMouseY = 193;
                     dbMouseY = (1 - (dbMouseY - 35) / 158) * fMaxPwr;
-                    dbCurVValue = Math.Round(ConvertToCurveY(defaultMouseXValue, dbMouseY), 3);
+                    dbCurVValue = Math.Round(ConvertToCurveY(wMouseXValue, dbMouseY), 3);
                 }
                 else
                 {
-                    defaultMouseXValue = 0;
+                    wMouseXValue = 0;
                     dbCurVValue = 0;
                 }
 
-                if (bySpdCtrlMd == 3)
+                if (bySpdCtrlMd == (byte)SpdCtrlMode.ClkSpdCtrlMode)
                 {
-                    strCurVValue = "CLOCK: " + defaultMouseXValue.ToString();
+                    strLabelPwm = "CLOCK: " + wMouseXValue.ToString();
                 }
                 else
                 {
-                    strCurVValue = "PWM: " + defaultMouseXValue.ToString() + " %";
+                    strLabelPwm = "PWM: " + wMouseXValue.ToString() + " %";
                 }
 
-                strMouderVValue = "POWER: " + dbCurVValue.ToString("0.000") + " W";
+                strLabelRpm = "POWER: " + dbCurVValue.ToString("0.000") + " W";
             }
             else
             {
-                if (wMouseX >= 50 && wMouseX <= 435)
+                if (dbMouseX >= 50 && dbMouseX <= 435)
                 {
-                    wMouseX = (wMouseX - 50) / 383 * 100;          //50 -~ 435
-                    defaultMouseXValue = (ushort)wMouseX;
+                    dbMouseX = (dbMouseX - 50) / 383 * 100;          //50 -~ 435
+                    wMouseXValue = (ushort)dbMouseX;
                     if (dbMouseY < 35) dbMouseY = 35;
                     if (dbMouseY > 193) dbMouseY = 193;
                     dbMouseY = (1 - (dbMouseY - 35) / 158) * dwMaxSpd;
-                    wMouseYValue = (ushort)Math.Round(ConvertToCurveY(defaultMouseXValue, dbMouseY), 0);
+                    wMouseYValue = (ushort)Math.Round(ConvertToCurveY(wMouseXValue, dbMouseY), 0);
                 }
                 else
                 {
-                    defaultMouseXValue = 0;
+                    wMouseXValue = 0;
                     wMouseYValue = 0;
                 }
 
-                if (bySpdCtrlMd == 3)
+                if (bySpdCtrlMd == (byte)SpdCtrlMode.ClkSpdCtrlMode)
                 {
-                    strCurVValue = "CLOCK: " + defaultMouseXValue.ToString();
+                    strLabelPwm = "CLOCK: " + wMouseXValue.ToString();
                 }
                 else
                 {
-                    strCurVValue = "PWM: " + defaultMouseXValue.ToString() + " %";
+                    strLabelPwm = "PWM: " + wMouseXValue.ToString() + " %";
                 }
 
-                strMouderVValue = "RPM: " + wMouseYValue.ToString();
+                strLabelRpm = "RPM: " + wMouseYValue.ToString();
             }
 
-            labelPWM.Content = strCurVValue;
-            labelRPM.Content = strMouderVValue;
+            labelPWM.Content = strLabelPwm;
+            labelRPM.Content = strLabelRpm;
         }
 
-        private double ConvertToCurveY(double wMouseX, double dbMouseY)
+        private double ConvertToCurveY(double dbMouseX, double dbMouseY)
         {
             double dbReturnValue = 0;
             int index = 0;
@@ -194,24 +194,24 @@ namespace IxbeZo
 
             for (index = 0; index < tempTablCurveXList.Length - 1; index++)
             {
-                if ((float)wMouseX == tempTablCurveXList[index])
+                if ((float)dbMouseX == tempTablCurveXList[index])
                 {
                     dbReturnValue = tempTablCurveYList[index];
                     break;
                 }
 
-                if ((float)wMouseX == tempTablCurveXList[index + 1])
+                if ((float)dbMouseX == tempTablCurveXList[index + 1])
                 {
                     dbReturnValue = tempTablCurveYList[index + 1];
                     break;
                 }
 
-                if ((float)wMouseX > tempTablCurveXList[index + 1])
+                if ((float)dbMouseX > tempTablCurveXList[index + 1])
                 {
                     continue;
                 }
                 dbReturnValue = PointYAtOneLine(new Point(tempTablCurveXList[index], tempTablCurveYList[index]), 
-                    new Point(tempTablCurveXList[index + 1], tempTablCurveYList[index + 1]), wMouseX);
+                    new Point(tempTablCurveXList[index + 1], tempTablCurveYList[index + 1]), dbMouseX);
                 break;
             }
 
@@ -260,7 +260,7 @@ namespace IxbeZo
 
             // 曲线顶点: X为PWM %, Y为显示单位, X升序
             List<Point> lstVertex = new List<Point>();
-            if (byCtlMod == 0)
+            if (byCtlMod == (byte)ControlMode.ControlMode_OutDuty)
             {
                 float fYOn = m_sMotorParamCfg.m_sTargetSpdCurve.byY_ON * 100f / 127;
                 float[] fYQuarterArr = new float[3];
@@ -287,13 +287,13 @@ namespace IxbeZo
             }
             else
             {
-                if (byCtlMod == 1)
+                if (byCtlMod == (byte)ControlMode.ControlMode_Curr)
                 {
                     fYMin = m_sMotorParamCfg.m_sTargetSpdCurve.fMinCurrent;
                     fFullScale = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxCurrent;
                     strYUnit = "A";
                 }
-                else if (byCtlMod == 3)
+                else if (byCtlMod == (byte)ControlMode.ControlMode_Power)
                 {
                     fYMin = m_sMotorParamCfg.m_sTargetSpdCurve.fMinPower;
                     fFullScale = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxPower;
@@ -336,7 +336,7 @@ namespace IxbeZo
                 fFullScale = 1; // 避免除0
 
             // 与gridCLCurve_MouseMove相同的坐标: X 0-100% 对应 dbLeft-433, Y 0-满量程 对应 193-35
-            double dbLeft = (byCtlMod == 0) ? 55 : 50;
+            double dbLeft = (byCtlMod == (byte)ControlMode.ControlMode_OutDuty) ? 55 : 50;
             double dbWidth = 433 - dbLeft;
 
             m_fTableCurveXList.Clear();
@@ -549,16 +549,16 @@ namespace IxbeZo
 
             string speedText = textBox_MinSpeed.Text;
 
-            if (byContrlMode == 0)
+            if (byContrlMode == (byte)ControlMode.ControlMode_OutDuty)
             {
                 //nothing
             }
-            else if (byContrlMode == 1)
+            else if (byContrlMode == (byte)ControlMode.ControlMode_Curr)
             {
-                float speed = 0;
+                float fCurrent = 0;
                 try
                 {
-                    speed = float.Parse(speedText);
+                    fCurrent = float.Parse(speedText);
                 }
                 catch (Exception e)
                 {
@@ -579,16 +579,16 @@ namespace IxbeZo
                 }
                 else
                 {
-                    m_sMotorParamCfg.m_sTargetSpdCurve.fMinCurrent = speed;
+                    m_sMotorParamCfg.m_sTargetSpdCurve.fMinCurrent = fCurrent;
                 }
             }
-            else if (byContrlMode == 2)
+            else if (byContrlMode == (byte)ControlMode.ControlMode_Speed)
             {
-                UInt32 speed = 0;
+                UInt32 dwSpeed = 0;
                 try
                 {
-                    speed = UInt32.Parse(speedText);
-                    if (speed > dwMotorSpeedBase || speed < 0)
+                    dwSpeed = UInt32.Parse(speedText);
+                    if (dwSpeed > dwMotorSpeedBase || dwSpeed < 0)
                     {
                         MessageBox.Show("invalid value, please input decimal integer between 0 and " + dwMotorSpeedBase.ToString());
                         nResult |= 1;
@@ -613,19 +613,19 @@ namespace IxbeZo
                 }
                 else
                 {
-                    m_sMotorParamCfg.m_sTargetSpdCurve.dwMinSpeed = speed;
+                    m_sMotorParamCfg.m_sTargetSpdCurve.dwMinSpeed = dwSpeed;
                 }
             }
             else
             {
                 float maxPowerBase = 100;
 
-                float speed = 0;
+                float fPower = 0;
                 try
                 {
-                    speed = float.Parse(speedText);
+                    fPower = float.Parse(speedText);
                     maxPowerBase = 100;
-                    if (speed > maxPowerBase || speed < 0.0f)
+                    if (fPower > maxPowerBase || fPower < 0.0f)
                     {
                         MessageBox.Show("invalid value, please input float data between 0.0 and " + maxPowerBase.ToString());
                         nResult |= 1;
@@ -650,7 +650,7 @@ namespace IxbeZo
                 }
                 else
                 {
-                    m_sMotorParamCfg.m_sTargetSpdCurve.fMinPower = speed;
+                    m_sMotorParamCfg.m_sTargetSpdCurve.fMinPower = fPower;
                 }
             }
 
@@ -659,8 +659,7 @@ namespace IxbeZo
 
         private int CheckSpeedMinValidation()
         {
-            int ret = 0;
-            return ret;
+            return 0;
         }
 
         private void textBox_MaxSpeed_KeyDown(object sender, KeyEventArgs e)
@@ -700,16 +699,16 @@ namespace IxbeZo
 
             string speedText = textBox_MaxSpeed.Text;
 
-            if (byContrlMode == 0)
+            if (byContrlMode == (byte)ControlMode.ControlMode_OutDuty)
             {
                 //nothing
             }
-            else if (byContrlMode == 1)
+            else if (byContrlMode == (byte)ControlMode.ControlMode_Curr)
             {
-                float speed = 0;
+                float fCurrent = 0;
                 try
                 {
-                    speed = float.Parse(speedText);
+                    fCurrent = float.Parse(speedText);
                 }
                 catch (Exception e)
                 {
@@ -730,16 +729,16 @@ namespace IxbeZo
                 }
                 else
                 {
-                    m_sMotorParamCfg.m_sTargetSpdCurve.fMaxCurrent = speed;
+                    m_sMotorParamCfg.m_sTargetSpdCurve.fMaxCurrent = fCurrent;
                 }
             }
-            else if (byContrlMode == 2)
+            else if (byContrlMode == (byte)ControlMode.ControlMode_Speed)
             {
-                UInt32 speed = 0;
+                UInt32 dwSpeed = 0;
                 try
                 {
-                    speed = UInt32.Parse(speedText);
-                    if (speed > dwMotorSpeedBase || speed < 0)
+                    dwSpeed = UInt32.Parse(speedText);
+                    if (dwSpeed > dwMotorSpeedBase || dwSpeed < 0)
                     {
                         MessageBox.Show("invalid value, please input decimal integer between 0 and " + dwMotorSpeedBase.ToString());
                         nResult |= 1;
@@ -764,19 +763,19 @@ namespace IxbeZo
                 }
                 else
                 {
-                    m_sMotorParamCfg.m_sTargetSpdCurve.dwMaxSpeed = speed;
+                    m_sMotorParamCfg.m_sTargetSpdCurve.dwMaxSpeed = dwSpeed;
                 }
             }
             else
             {
                 float maxPowerBase = 300;
 
-                float speed = 0;
+                float fPower = 0;
                 try
                 {
-                    speed = float.Parse(speedText);
+                    fPower = float.Parse(speedText);
                     maxPowerBase = 300;
-                    if (speed > maxPowerBase || speed < 0.0f)
+                    if (fPower > maxPowerBase || fPower < 0.0f)
                     {
                         MessageBox.Show("invalid value, please input float data between 0.0 and " + maxPowerBase.ToString());
                         nResult |= 1;
@@ -801,7 +800,7 @@ namespace IxbeZo
                 }
                 else
                 {
-                    m_sMotorParamCfg.m_sTargetSpdCurve.fMaxPower = speed;
+                    m_sMotorParamCfg.m_sTargetSpdCurve.fMaxPower = fPower;
                 }
             }
 
@@ -810,8 +809,7 @@ namespace IxbeZo
 
         private int CheckSpeedMaxValidation()
         {
-            int ret = 0;
-            return ret;
+            return 0;
         }
 
         private void radioBtn_CurveSpdDis_Checked(object sender, RoutedEventArgs e)
@@ -943,7 +941,7 @@ namespace IxbeZo
                 }
 
                 //handle state
-                if (this.m_byCommunicationStatus == 1)     //connection is fine.
+                if (this.m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)     //connection failed.
                 {
                     if (index == 1)
                     {
@@ -958,7 +956,7 @@ namespace IxbeZo
                             return ret;
                         }
 
-                        if (this.m_byCommunicationStatus == 1)   //connection is fine.
+                        if (this.m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)   //connection failed.
                         {
                             return ret;
                         }
@@ -987,8 +985,7 @@ namespace IxbeZo
                 }
             }
 
-            ProgressBar pgbRead = new ProgressBar();
-            pgbRead = (ProgressBar)this.statusBar1.Items.GetItemAt(6);
+            ProgressBar pgbRead = (ProgressBar)this.statusBar1.Items.GetItemAt(6);
             Duration duration64 = new Duration(TimeSpan.FromSeconds(1));
             DoubleAnimation doubleanimation64 = new DoubleAnimation(40, duration64);
             pgbRead.BeginAnimation(ProgressBar.ValueProperty, doubleanimation64);
@@ -1057,14 +1054,11 @@ namespace IxbeZo
                 TimeSpan spSingleTime = dtEndTime.Subtract(dtBeginTime); //get elaps time
                 string strSinglePeriod = spSingleTime.ToString(@"hh\:mm\:ss\.ff");
                 string strSinglePeriodFormat = strSinglePeriod.Substring(0, 11);
-                TextBlock tbTitle = new TextBlock();
-                tbTitle.Text = strSinglePeriodFormat;
-                tbTitle = (TextBlock)this.statusBar1.Items.GetItemAt(3);
+                TextBlock tbTitle = (TextBlock)this.statusBar1.Items.GetItemAt(3);
                 tbTitle.Text = strSinglePeriodFormat;
 
                 this.statusBar1.Items.Refresh();
-                ProgressBar pgbReadComplete = new ProgressBar();
-                pgbReadComplete = (ProgressBar)this.statusBar1.Items.GetItemAt(6);
+                ProgressBar pgbReadComplete = (ProgressBar)this.statusBar1.Items.GetItemAt(6);
                 Duration durationComplete = new Duration(TimeSpan.FromSeconds(1));
                 DoubleAnimation doubleanimationComplete = new DoubleAnimation(100, durationComplete);
                 pgbReadComplete.BeginAnimation(ProgressBar.ValueProperty, doubleanimationComplete);
@@ -1187,12 +1181,12 @@ namespace IxbeZo
 
         public void textBox_DQKp_LostFocus(object sender, RoutedEventArgs e)
         {
-            string fDqKp = textBox_DQKp.Text;
+            string strDqKp = textBox_DQKp.Text;
             int ret = 0;
             float fTmp;
             try
             {
-                fTmp = float.Parse(fDqKp);
+                fTmp = float.Parse(strDqKp);
                 if (fTmp < 0.0 || fTmp > 4.0)
                 {
                     MessageBox.Show("invalid value, please input float data between 0.0 and 4.0");
