@@ -75,7 +75,7 @@ namespace IxbeZo
 
 
             //////////////////////////////////////////////////////启动参数
-            m_sMotorParamCfg.m_sStartCfg.byControlMode = 2;//控制模式
+            m_sMotorParamCfg.m_sStartCfg.byControlMode = (byte)ControlMode.ControlMode_Speed;//控制模式
             // The start current in amperes. StartCurrentToDuty later turns this into byStartDuty.
             m_sMotorParamCfg.m_sStartCfg.fStartCurrent = 0.393f; //启动电流A
             m_sMotorParamCfg.m_sStartCfg.byFocEfreqAccx = 10;//电频率加速因子
@@ -151,12 +151,12 @@ namespace IxbeZo
             // bySpeedVSet is also set above. Both assignments write 0, so the final value is 0.
             m_sMotorParamCfg.m_sExtendCfg.bySpeedVSet = 0;//VSPEEDSET
             /////////////////////////////////////用户开机状态信息配置
-            string iStrValue = "0x00";
+            string strValue = "0x00";
             // Convert.ToByte with base 16 accepts the "0x" prefix, so "0x00" gives 0.
-            byte byHex = System.Convert.ToByte(iStrValue, 16);
+            byte byHex = System.Convert.ToByte(strValue, 16);
             m_sMotorParamCfg.m_sTargetSpdCurve.byXON0 = 0;
             m_sMotorParamCfg.m_sTargetSpdCurve.byX_ON = 0;
-            m_sMotorParamCfg.m_sTargetSpdCurve.byPreCtrlMode = 2;
+            m_sMotorParamCfg.m_sTargetSpdCurve.byPreCtrlMode = (byte)ControlMode.ControlMode_Speed;
             m_sMotorParamCfg.m_sTargetSpdCurve.dwMinSpeed = 500;
             m_sMotorParamCfg.m_sTargetSpdCurve.dwMaxSpeed = 32000;
             m_sMotorParamCfg.m_sTargetSpdCurve.fMinCurrent = 0.1f;
@@ -174,17 +174,17 @@ namespace IxbeZo
             //the below is for GUI
 
             /////////////////////////////////////用户配置信息
-            iStrValue = "0x00";
-            byHex = System.Convert.ToByte(iStrValue, 16);
+            strValue = "0x00";
+            byHex = System.Convert.ToByte(strValue, 16);
             m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = byHex;
-            iStrValue = "0xff";
+            strValue = "0xff";
             // "0xff" parsed as hex gives 255, the largest byte value.
-            byHex = System.Convert.ToByte(iStrValue, 16);
+            byHex = System.Convert.ToByte(strValue, 16);
             m_sMotorParamCfg.m_sUserStatusInfoCfg.UID1 = byHex;
-            iStrValue = "50";
+            strValue = "50";
             // Parsed in base 10, so "50" gives 50. A hex prefix here would throw a
             // FormatException.
-            byHex = System.Convert.ToByte(iStrValue, 10);
+            byHex = System.Convert.ToByte(strValue, 10);
             m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpdCtrl = byHex;
             m_sMotorParamCfg.m_sUserStatusInfoCfg.bySpiDebug = 0;
             m_sMotorParamCfg.m_sUserStatusInfoCfg.byDbgMd = 0;
@@ -332,17 +332,17 @@ namespace IxbeZo
         /// </summary>
         public byte StartCurrentToDuty()
         {
-            byte dByDuty = 0;
-            byte dTemp = 0;
-            byte dByFanDaBeiShu = 0;
+            byte byDuty = 0;
+            byte byDutyCode = 0;
+            byte byFanDaBeiShu = 0;
             float fAmpGain = 0;
             float fCaiYangDDianZu = 0;
             byte byVRef = 0;
             float fAdcRef = 0;
 
 
-            dByFanDaBeiShu = m_sMotorParamCfg.m_sMotorParamHwCfg.byFanDaBeiShu;
-            fAmpGain = GetAmpGain(dByFanDaBeiShu);
+            byFanDaBeiShu = m_sMotorParamCfg.m_sMotorParamHwCfg.byFanDaBeiShu;
+            fAmpGain = GetAmpGain(byFanDaBeiShu);
 
             fCaiYangDDianZu = m_sMotorParamCfg.m_sMotorParamHwCfg.fCaiYangDDianZu;
 
@@ -355,26 +355,25 @@ namespace IxbeZo
             m_fHW_AMPGAIN = fAmpGain;
             m_fHW_ADC_REF = fAdcRef;
             //获取启动电流dStartCurrent
-            float fStartCurrent = m_sMotorParamCfg.m_sStartCfg.fStartCurrent;
 
             //换算公式框架
-            uint fTemp = GetIValue(fStartCurrent, 15);
-            // The mask keeps bits 9 to 14 of the converted value, so dTemp is always between 0 and
+            uint dwStartCurQ15 = GetIValue(m_sMotorParamCfg.m_sStartCfg.fStartCurrent, 15);
+            // The mask keeps bits 9 to 14 of the converted value, so byDutyCode is always between 0 and
             // 31. Bits above 14 are dropped rather than saturated, so a larger value wraps instead
             // of clamping to 31.
-            dTemp = ((byte)((fTemp >> 9) & 0x1F));
+            byDutyCode = ((byte)((dwStartCurQ15 >> 9) & 0x1F));
             // With the 0x1F mask above, this bound is already met.
-            if (dTemp > 31)
+            if (byDutyCode > 31)
             {
-                dTemp = 31;
+                byDutyCode = 31;
             }
-            // Scales the 0 to 31 range onto 0 to 50. For example, dTemp 31 gives 50, dTemp 16
-            // gives 25.8, which rounds to 26, and dTemp 0 gives 0. Because of the odd divisor the
+            // Scales the 0 to 31 range onto 0 to 50. For example, byDutyCode 31 gives 50, byDutyCode 16
+            // gives 25.8, which rounds to 26, and byDutyCode 0 gives 0. Because of the odd divisor the
             // quotient never lands exactly on .5, so the rounding mode has no effect here.
-            double dVal = Math.Round((dTemp * 50 / 31.0), 0);
-            dByDuty = System.Convert.ToByte(dVal);
-            m_sMotorParamCfg.m_sStartCfg.byStartDuty = dByDuty;
-            return dByDuty;
+            double dVal = Math.Round((byDutyCode * 50 / 31.0), 0);
+            byDuty = System.Convert.ToByte(dVal);
+            m_sMotorParamCfg.m_sStartCfg.byStartDuty = byDuty;
+            return byDuty;
         }
 
     }
