@@ -73,10 +73,10 @@ namespace IxbeZo
 
             switch (sensorMode)
             {
-                case 1:
+                case (short)E_SensorMode.SENSORMODE_HALLPW:
                     strSensorMode = "Sensor";
                     break;
-                case 2:
+                case (short)E_SensorMode.SENSORMODE_SPWMPHASE:
                     strSensorMode = "Sensorless";
                     break;
                 case 0:
@@ -94,11 +94,11 @@ namespace IxbeZo
         private string GetCircuitTypeText(short sensorMode, byte CircuitType)
         {
             string strCircuitType = "";
-            if (sensorMode == 1)
+            if (sensorMode == (short)E_SensorMode.SENSORMODE_HALLPW)
             {
                 strCircuitType = (string)this.FindResource(@"SensorCircuitType" + CircuitType);
             }
-            else if (sensorMode == 2)
+            else if (sensorMode == (short)E_SensorMode.SENSORMODE_SPWMPHASE)
             {
                 strCircuitType = (string)this.FindResource(@"SensorlessCircuitType" + CircuitType);
             }
