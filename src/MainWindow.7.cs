@@ -29,7 +29,7 @@ namespace IxbeZo
         /// and checkbox docked at the top and the ID group docked at the bottom.
         /// </summary>
         internal TreeView treeView1;
-        internal GroupBox groupBox1;
+        internal GroupBox groupBox_ID;
         internal TextBox textBox_SlvID;
         internal Label label44;
         internal TextBox textBox_UID1;
@@ -498,7 +498,7 @@ namespace IxbeZo
         internal Slider slider_LimitSel;
         internal TextBlock textBlock_LimitSel;
         internal TabItem tabItem_Display;
-        internal GroupBox groupBox4;
+        internal GroupBox groupBox_UserStatus;
         internal Label label87;
         internal Label label88;
         internal RadioButton radioBtn_dbgmd0;
@@ -531,7 +531,7 @@ namespace IxbeZo
         internal TextBlock textblock_BoardVolBase2;
         internal Label label_MotorPowerBase;
         internal TextBlock textblock_MotorPowerBase;
-        internal GroupBox groupBox5;
+        internal GroupBox groupBox_FaultStatus;
         internal Label label30;
         internal TextBox textBox_FaultStatus;
         internal Ellipse ellipse_DuZhan;
@@ -548,7 +548,7 @@ namespace IxbeZo
         internal Label label_UVOL;
         internal Label label_TSD;
         internal Label label_OCP;
-        internal GroupBox groupBox7;
+        internal GroupBox groupBox_StatusReg;
         internal Label label31;
         internal Label label_OMEGA;
         internal Label label_UDC;
@@ -592,7 +592,7 @@ namespace IxbeZo
         internal TextBox textBox_POWER;
         internal TextBox textBox_RSV;
         internal TextBox textBox_StatusReg_SpdCtrl;
-        internal GroupBox groupBox2;
+        internal GroupBox groupBox_OnOffTest;
         internal Label label_OnOffEn;
         internal Label label_StartDuty;
         internal Label label_StopDuty;
@@ -787,12 +787,12 @@ namespace IxbeZo
             checkBox_SimulateComm = new CheckBox();
             DockPanel.SetDock(checkBox_SimulateComm, Dock.Top);
             leftPanel.Children.Add(checkBox_SimulateComm);
-            Fill(groupBox1 = new GroupBox(),
+            Fill(groupBox_ID = new GroupBox(),
                 textBox_SlvID = new TextBox(), label44 = new Label(), textBox_UID1 = new TextBox(), label45 = new Label(),
                 textBox_SetI2CAddr = new TextBox(), textBox_SetChipID = new TextBox(),
                 btn_ReadID = Command("Read ID"), btn_WriteID = Command("Write ID"));
-            DockPanel.SetDock(groupBox1, Dock.Bottom);
-            leftPanel.Children.Add(groupBox1);
+            DockPanel.SetDock(groupBox_ID, Dock.Bottom);
+            leftPanel.Children.Add(groupBox_ID);
             treeView1 = new TreeView();
             leftPanel.Children.Add(treeView1);
             Grid.SetRowSpan(leftPanel, 2);
@@ -1029,7 +1029,7 @@ namespace IxbeZo
             tabControl1.Items.Add(tabItem_Protect);
 
             tabItem_Display = new TabItem();
-            Fill(groupBox4 = new GroupBox(),
+            Fill(groupBox_UserStatus = new GroupBox(),
                 label87 = new Label(), label88 = new Label(),
                 radioBtn_dbgmd0 = Radio("dbgmd"), radioBtn_dbgmd1 = Radio("dbgmd"),
                 radioBtn_dbgmd2 = Radio("dbgmd"), radioBtn_dbgmd3 = Radio("dbgmd"),
@@ -1046,13 +1046,13 @@ namespace IxbeZo
             // EnumDevice copies this text into the status bar when a debugger is already plugged in
             // at start, before InitStatusReg runs.
             lblMessage.Content = "IDLE";
-            Fill(groupBox5 = new GroupBox(),
+            Fill(groupBox_FaultStatus = new GroupBox(),
                 label30 = new Label(), textBox_FaultStatus = new TextBox(),
                 ellipse_DuZhan = Led(), ellipse_LossPhase = Led(), ellipse_OverVoltage = Led(), ellipse_UnderVoltage = Led(),
                 ellipse_OverTemp = Led(), ellipse_OverCurrent = Led(), ellipse_IrefErr = Led(), ellipse_HallAbn = Led(),
                 label_DuZhan = new Label(), label_PhaseLoss = new Label(), label_OVOL = new Label(),
                 label_UVOL = new Label(), label_TSD = new Label(), label_OCP = new Label());
-            Fill(groupBox7 = new GroupBox(),
+            Fill(groupBox_StatusReg = new GroupBox(),
                 label31 = new Label(), label_OMEGA = new Label(), label_UDC = new Label(), label_WOUT = new Label(),
                 label_UQ = new Label(), label_UD = new Label(), label_IA_MAX = new Label(), label_IB_MAX = new Label(),
                 label_ITRIP = new Label(), label_HallOmega = new Label(), label_IPDPOSITION = new Label(),
@@ -1067,7 +1067,7 @@ namespace IxbeZo
                 textBox_EMF = new TextBox(), textBox_PWM_REAL = new TextBox(), textBox_IQFDB = new TextBox(),
                 textBox_tim_arr = new TextBox(), textBox_IC_MAX = new TextBox(), textBox_POWER = new TextBox(),
                 textBox_RSV = new TextBox(), textBox_StatusReg_SpdCtrl = new TextBox());
-            Fill(groupBox2 = new GroupBox(),
+            Fill(groupBox_OnOffTest = new GroupBox(),
                 label_OnOffEn = new Label(), label_StartDuty = new Label(), label_StopDuty = new Label(),
                 label_TotalCnt = new Label(), label_StartTime = new Label(), label_StopTime = new Label(),
                 label_ExeCnt = new Label(), label_FailCnt = new Label(),
@@ -1078,7 +1078,7 @@ namespace IxbeZo
                 label_StartUnit = new Label(), label_StopUnit = new Label(),
                 label_StartDurationUnit = new Label(), label_StopDurationUnit = new Label(),
                 checkBox_DirSwitch = new CheckBox());
-            tabItem_Display.Content = Page(groupBox4, groupBox5, groupBox7, groupBox2);
+            tabItem_Display.Content = Page(groupBox_UserStatus, groupBox_FaultStatus, groupBox_StatusReg, groupBox_OnOffTest);
             tabControl1.Items.Add(tabItem_Display);
 
             tabItem_OnOff = new TabItem();
