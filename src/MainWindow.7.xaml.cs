@@ -30,7 +30,7 @@ namespace IxbeZo
             // needs both hall controls to exist; mode 4 needs the sensorless control.
             if (m_blIsSave2HallUC)
             {
-                if (m_i16SensorMode == 3 && m_uc2HallICCoolFan_s1 != null && m_uc2HallICCoolFan_s2 != null)
+                if (m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_2HALLIC_COOLFAN && m_uc2HallICCoolFan_s1 != null && m_uc2HallICCoolFan_s2 != null)
                 {
                     
                     m_uc2HallICCoolFan_s1.uc2hallIcCoolFans1ToMainWin();
@@ -38,7 +38,7 @@ namespace IxbeZo
 
 
 
-                }else if(m_i16SensorMode == 4 && m_SensorlessUC != null)
+                }else if(m_i16SensorMode == (Int16)E_SensorMode.SENSORMODE_SENSORLESS_ROVERCLEANER && m_SensorlessUC != null)
                 {
                     m_SensorlessUC.SaoDiBaoToMainWindow();
                     
@@ -170,7 +170,7 @@ namespace IxbeZo
             // The speed-control mode is read from the config as it already stands, not from the
             // screen. This decides which of the two fields the PwmOnOffhys radio writes. The other
             // field is left untouched.
-            if (m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd == 3)
+            if (m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd == (byte)SpdCtrlMode.ClkSpdCtrlMode)
             {
                 if ((bool)radioButton_PwmOnOffhys0.IsChecked)
                     m_sMotorParamCfg.m_sRunCfg.byPwmOnoffhysClk = 0;
@@ -274,18 +274,18 @@ namespace IxbeZo
             // The control mode also comes from the existing config. It decides how the shared
             // Min/Max text boxes are read: mode 2 means speed (uint), 1 means current and 3 means
             // power. Only the pair for the active mode is overwritten.
-            byte iUCMdGet = m_sMotorParamCfg.m_sStartCfg.byControlMode;
-            if (iUCMdGet == 2)
+            byte byCtrlMode = m_sMotorParamCfg.m_sStartCfg.byControlMode;
+            if (byCtrlMode == (byte)ControlMode.ControlMode_Speed)
             {
                 m_sMotorParamCfg.m_sTargetSpdCurve.dwMinSpeed = uint.Parse(textBox_MinSpeed.Text);
                 m_sMotorParamCfg.m_sTargetSpdCurve.dwMaxSpeed = uint.Parse(textBox_MaxSpeed.Text);
             }
-            else if (iUCMdGet == 1)
+            else if (byCtrlMode == (byte)ControlMode.ControlMode_Curr)
             {
                 m_sMotorParamCfg.m_sTargetSpdCurve.fMinCurrent = float.Parse(textBox_MinSpeed.Text);
                 m_sMotorParamCfg.m_sTargetSpdCurve.fMaxCurrent = float.Parse(textBox_MaxSpeed.Text);
             }
-            else if (iUCMdGet == 3)
+            else if (byCtrlMode == (byte)ControlMode.ControlMode_Power)
             {
                 m_sMotorParamCfg.m_sTargetSpdCurve.fMinPower = float.Parse(textBox_MinSpeed.Text);
                 m_sMotorParamCfg.m_sTargetSpdCurve.fMaxPower = float.Parse(textBox_MaxSpeed.Text);
@@ -295,12 +295,12 @@ namespace IxbeZo
                 // For any other mode, m_byPreCtrlMode is saved as well, and it picks the field
                 // pair. Values other than 2 or 3 fall back to current.
                 m_sMotorParamCfg.m_sTargetSpdCurve.byPreCtrlMode = m_byPreCtrlMode;
-                if (m_byPreCtrlMode == 2)
+                if (m_byPreCtrlMode == (byte)ControlMode.ControlMode_Speed)
                 {
                     m_sMotorParamCfg.m_sTargetSpdCurve.dwMinSpeed = uint.Parse(textBox_MinSpeed.Text);
                     m_sMotorParamCfg.m_sTargetSpdCurve.dwMaxSpeed = uint.Parse(textBox_MaxSpeed.Text);
                 }
-                else if (m_byPreCtrlMode == 3)
+                else if (m_byPreCtrlMode == (byte)ControlMode.ControlMode_Power)
                 {
                     m_sMotorParamCfg.m_sTargetSpdCurve.fMinPower = float.Parse(textBox_MinSpeed.Text);
                     m_sMotorParamCfg.m_sTargetSpdCurve.fMaxPower = float.Parse(textBox_MaxSpeed.Text);
@@ -493,17 +493,12 @@ namespace IxbeZo
         /// </summary>
         public void InitSliderTicks(Slider slider, DoubleCollection tickMarks)
         {
-            double min = 0;
-
             slider.Ticks = null;
 
 
-            min = Enumerable.Min(tickMarks);
-            slider.Minimum = min;
+            slider.Minimum = Enumerable.Min(tickMarks);
 
-            double max = 0;
-            max = Enumerable.Max(tickMarks);
-            slider.Maximum = max;
+            slider.Maximum = Enumerable.Max(tickMarks);
 
             // The collection is assigned as it is, so later edits to tickMarks reach the slider.
             slider.Ticks = tickMarks;
