@@ -22,7 +22,7 @@ namespace IxbeZo
         int HandleAlignDisplay(byte byAlignType)
         {
             bool bEnabled = false;
-            byte byTypeValue = 0;
+            byte byRvsAlignEn = 0;
             if (byAlignType == 0)
             {
                 radioBtn_RPD10_6us.IsEnabled = bEnabled;
@@ -91,12 +91,12 @@ namespace IxbeZo
             }
 
             // 根据反转预定位使能调整 ALIGN DUTY
-            byTypeValue = m_sMotorParamCfg.m_sIpdAlignCfg.byRvsAlignEn;
+            byRvsAlignEn = m_sMotorParamCfg.m_sIpdAlignCfg.byRvsAlignEn;
 
             // The align duty and time controls follow a separate rule from the RPD controls: they
             // are enabled for align type 1 or when reverse alignment is enabled in the stored
             // config, whatever the align type.
-            if ((byAlignType == 1) || (byTypeValue == 1))
+            if ((byAlignType == 1) || (byRvsAlignEn == 1))
                 bEnabled = true;
             else
                 bEnabled = false;
@@ -169,11 +169,11 @@ namespace IxbeZo
         /// </summary>
         int HandleCurveCfgSpeedDisplay(byte byCtrlMode)
         {
-            byte byTypeValue = 0;
+            byte byCurveEnSpd = 0;
 
-            if (byCtrlMode == 2)
+            if (byCtrlMode == (byte)ControlMode.ControlMode_Speed)
             {
-                m_byPreCtrlMode = 2;
+                m_byPreCtrlMode = (byte)ControlMode.ControlMode_Speed;
                 label_MinSpeed.Content = "MinSpeed";
                 label_MaxSpeed.Content = "MaxSpeed";
                 // Speed模式"range:0-60000 integer"
@@ -187,9 +187,9 @@ namespace IxbeZo
                 textBox_MaxSpeed.Text = m_sMotorParamCfg.m_sTargetSpdCurve.dwMaxSpeed.ToString();
                 HandleCurveCtrl(byCtrlMode, true);
             }
-            else if (byCtrlMode == 1)
+            else if (byCtrlMode == (byte)ControlMode.ControlMode_Curr)
             {
-                m_byPreCtrlMode = 1;
+                m_byPreCtrlMode = (byte)ControlMode.ControlMode_Curr;
                 label_MinSpeed.Content = "MinCurrent";
                 label_MaxSpeed.Content = "MaxCurrent";
                 // Current mode clears the tooltip so a hint left by speed or power mode is not
@@ -204,9 +204,9 @@ namespace IxbeZo
                 textBox_MaxSpeed.Text = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxCurrent.ToString("0.000");
                 HandleCurveCtrl(byCtrlMode, true);
             }
-            else if (byCtrlMode == 3)
+            else if (byCtrlMode == (byte)ControlMode.ControlMode_Power)
             {
-                m_byPreCtrlMode = 3;
+                m_byPreCtrlMode = (byte)ControlMode.ControlMode_Power;
                 label_MinSpeed.Content = "MinPower";
                 label_MaxSpeed.Content = "MaxPower";
                 // Power模式"range:0.000-300.000 float"
@@ -224,21 +224,21 @@ namespace IxbeZo
                 // valid mode so the text matches the labels. If no valid mode has been recorded
                 // yet, the labels and text are left as they are. ToolTip and MaxLength are not
                 // changed here.
-                if (m_byPreCtrlMode == 2)
+                if (m_byPreCtrlMode == (byte)ControlMode.ControlMode_Speed)
                 {
                     label_MinSpeed.Content = "MinSpeed";
                     label_MaxSpeed.Content = "MaxSpeed";
                     textBox_MinSpeed.Text = m_sMotorParamCfg.m_sTargetSpdCurve.dwMinSpeed.ToString();
                     textBox_MaxSpeed.Text = m_sMotorParamCfg.m_sTargetSpdCurve.dwMaxSpeed.ToString();
                 }
-                else if (m_byPreCtrlMode == 1)
+                else if (m_byPreCtrlMode == (byte)ControlMode.ControlMode_Curr)
                 {
                     label_MinSpeed.Content = "MinCurrent";
                     label_MaxSpeed.Content = "MaxCurrent";
                     textBox_MinSpeed.Text = m_sMotorParamCfg.m_sTargetSpdCurve.fMinCurrent.ToString("0.000");
                     textBox_MaxSpeed.Text = m_sMotorParamCfg.m_sTargetSpdCurve.fMaxCurrent.ToString("0.000");
                 }
-                else if (m_byPreCtrlMode == 3)
+                else if (m_byPreCtrlMode == (byte)ControlMode.ControlMode_Power)
                 {
                     label_MinSpeed.Content = "MinPower";
                     label_MaxSpeed.Content = "MaxPower";
@@ -247,11 +247,11 @@ namespace IxbeZo
                 }
 
                 // 使能升降速曲线
-                byTypeValue = m_sMotorParamCfg.m_sOhterCfg.byCurveEnSpd;
+                byCurveEnSpd = m_sMotorParamCfg.m_sOhterCfg.byCurveEnSpd;
 
                 // A stored value of 0 selects the disable radio button; any nonzero value selects
                 // the enable one.
-                if (byTypeValue == 0)
+                if (byCurveEnSpd == 0)
                     radioBtn_CurveSpdDis.IsChecked = true;
                 else
                     radioBtn_CurveSpdEn.IsChecked = true;
