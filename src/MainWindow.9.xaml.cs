@@ -309,7 +309,7 @@ namespace IxbeZo
             textBox_WKi.Text = m_sMotorParamCfg.m_sRunCfg.fWKi.ToString();
 
             //Pwm OnOffhys
-            if (m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd == 0x3)
+            if (m_sMotorParamCfg.m_sOhterCfg.bySpdCtrlMd == (byte)SpdCtrlMode.ClkSpdCtrlMode)
                 byValue = m_sMotorParamCfg.m_sRunCfg.byPwmOnoffhysClk;
             else
                 byValue = m_sMotorParamCfg.m_sRunCfg.byPwmOnoffhys;
@@ -329,11 +329,9 @@ namespace IxbeZo
             // below.
             textBox_WOutMax.Text = (m_sMotorParamCfg.m_sRunCfg.byWoutMax).ToString();
 
-            UInt16 wValue16;
             // The raw byWoutMax is shown in the box above and is also passed, widened to UInt16,
             // to HandleWOutMaxDisplay.
-            wValue16 = m_sMotorParamCfg.m_sRunCfg.byWoutMax;
-            HandleWOutMaxDisplay(wValue16);
+            HandleWOutMaxDisplay(m_sMotorParamCfg.m_sRunCfg.byWoutMax);
 
 
             //RV/FG Set
@@ -761,28 +759,28 @@ namespace IxbeZo
                 comboBox_IdleBrakeEn.Items.Add((String)FindResource("Cfg_UserEnable0"));
                 comboBox_IdleBrakeEn.Items.Add((String)FindResource("Cfg_UserEnable1"));
             }
-            comboBox_IdleBrakeEn.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byIdleBrakeEn;
+            comboBox_IdleBrakeEn.SelectedIndex = m_sMotorParamCfg.m_eSpecialRegCfg.byIdleBrakeEn;
 
             if (adWindow.comboBox_restaEn.Items.Count == 0)
             {
                 adWindow.comboBox_restaEn.Items.Add((String)FindResource("Cfg_UserRestaEn0"));
                 adWindow.comboBox_restaEn.Items.Add((String)FindResource("Cfg_UserRestaEn1"));
             }
-            adWindow.comboBox_restaEn.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byRestaEn;
+            adWindow.comboBox_restaEn.SelectedIndex = m_sMotorParamCfg.m_eSpecialRegCfg.byRestaEn;
 
             if (adWindow.comboBox_IsdFwMd.Items.Count == 0)
             {
                 adWindow.comboBox_IsdFwMd.Items.Add((String)FindResource("Cfg_UserIsdFwMd0"));
                 adWindow.comboBox_IsdFwMd.Items.Add((String)FindResource("Cfg_UserIsdFwMd1"));
             }
-            adWindow.comboBox_IsdFwMd.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byIsdFwMd;
+            adWindow.comboBox_IsdFwMd.SelectedIndex = m_sMotorParamCfg.m_eSpecialRegCfg.byIsdFwMd;
 
             if (adWindow.comboBox_lamd.Items.Count == 0)
             {
                 adWindow.comboBox_lamd.Items.Add((String)FindResource("Cfg_UserLaMd0"));
                 adWindow.comboBox_lamd.Items.Add((String)FindResource("Cfg_UserLaMd1"));
             }
-            adWindow.comboBox_lamd.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byLaMd;
+            adWindow.comboBox_lamd.SelectedIndex = m_sMotorParamCfg.m_eSpecialRegCfg.byLaMd;
 
             // In this list position 0 is "Enable" and position 1 is "Disable". That is the reverse
             // of the brake list above, so a byNewFunc of 0 selects "Enable".
@@ -791,7 +789,7 @@ namespace IxbeZo
                 adWindow.comboBox_newFunc.Items.Add("Enable");
                 adWindow.comboBox_newFunc.Items.Add("Disable");
             }
-            adWindow.comboBox_newFunc.SelectedIndex = (byte)m_sMotorParamCfg.m_eSpecialRegCfg.byNewFunc;
+            adWindow.comboBox_newFunc.SelectedIndex = m_sMotorParamCfg.m_eSpecialRegCfg.byNewFunc;
 
             return 0;
         }
