@@ -16,11 +16,10 @@ namespace IxbeZo
         /// </summary>
         public int OpenSpecifyConfig(string filename)
         {
-            string strFileName = filename;
             int retVal = 0, i;
             // LoadConfig fills commonConfigSetting, and every later read comes from it. Any
             // failure returns here before anything else is touched.
-            retVal = commonConfigSetting.LoadConfig(strFileName);
+            retVal = commonConfigSetting.LoadConfig(filename);
             if (retVal != 0)
                 return retVal;
 
@@ -239,8 +238,8 @@ namespace IxbeZo
             // The slave ID is stored as hex text, e.g. "1A" -> 26. Text that is not hex throws
             // FormatException, and a value above FF throws OverflowException. Either one leaves
             // the earlier fields already overwritten.
-            byte dd = Convert.ToByte(strTemp, 16);
-            m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = dd;
+            byte bySlaveId = Convert.ToByte(strTemp, 16);
+            m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = bySlaveId;
 
             strTemp = commonConfigSetting.m_strUID1;
             // UID1 follows the same hex rule and the same exceptions as the slave ID.
@@ -308,9 +307,7 @@ namespace IxbeZo
             m_sMotorParamCfg.m_sOnOffTestCfg.byStartDuration = commonConfigSetting.m_byStartDurationTime;
             m_sMotorParamCfg.m_sOnOffTestCfg.byStopDuty = commonConfigSetting.m_byStopDuty;
             m_sMotorParamCfg.m_sOnOffTestCfg.byStopDuration = commonConfigSetting.m_byStopDurationTime;
-            // The total count is narrowed to ushort with the same unchecked wrap as the lock
-            // speeds.
-            m_sMotorParamCfg.m_sOnOffTestCfg.wTotalSetCnt = (ushort)commonConfigSetting.m_wTotalCnt;
+            m_sMotorParamCfg.m_sOnOffTestCfg.wTotalSetCnt = commonConfigSetting.m_wTotalCnt;
 
 
 
