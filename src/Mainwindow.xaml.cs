@@ -49,7 +49,7 @@ namespace IxbeZo
             eGPL32_DOWNLOADER_CALLBACK_DONE_TASK_STEP,               //进度步骤完成通知
             eGPL32_DOWNLOADER_CALLBACK_END_TASK,                     //一项进度结束通知
             eGPL32_DOWNLOADER_CALLBACK_TEXT_CHANGED,                 //状态文本内容改变通知
-            eGPL32_DOWNLOADER_CALLBACK_WRITE_CODE_FILE,              //将目标URN文件进行分片后写入Flash
+            eGPL32_DOWNLOADER_CALLBACK_WRITE_CODE_FILE,              //将目标BIN文件进行分片后写入Flash
             eGPL32_DOWNLOADER_CALLBACK_SET_PROGRESS_MAX_POS,         //在需要进行较长操作的时候设置最大的进度通知
             eGPL32_DOWNLOADER_CALLBACK_SET_PROGRESS_POS,             //媞升当前进度通知
             eGPL32_DOWNLOADER_CALLBACK_SEND_TRACK_INFO,             //追踪操作，帮助log不信
@@ -324,7 +324,7 @@ namespace IxbeZo
                     {
                         wMsgCode = CBCODE_STATUSTXTCHANGED;
                         text = pParam.sParam.ptszParam;
-                        _strTextChanged = (string)text;
+                        _strTextChanged = text;
                     }
                     break;
 
