@@ -48,22 +48,7 @@ namespace IxbeZo
         {
             // A slave ID text that is not a hex value fitting in a byte is treated as any other ID.
             byte address;
-            try
-            {
-                address = Convert.ToByte(mainWindow.textBox_SlvID.Text, 16);
-            }
-            catch (FormatException)
-            {
-                address = 0;
-            }
-            catch (OverflowException)
-            {
-                address = 0;
-            }
-            catch (ArgumentException)
-            {
-                address = 0;
-            }
+            MainWindow.TryHexToByte(mainWindow.textBox_SlvID.Text, out address);
             if (address == 0x7f)
                 comboBox_newFunc.SelectedIndex = 1;
             else

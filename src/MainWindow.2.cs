@@ -113,28 +113,16 @@ namespace IxbeZo
             string txtContent = textBox_SlvID.Text;
             // The text is parsed as hex, for example "5A" gives 0x5A. Text that is empty, not hex,
             // or above FF makes this return 1.
-            try
-            {
-                byte nval = Convert.ToByte(txtContent, 16);
-                m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = nval;
-                byte i8vSlaveId = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId;
-                byte nDisUvlo = m_sMotorParamCfg.m_sProtectCfg.byUvloDis;
-                txtContent = textBox_UID1.Text;
-                nval = Convert.ToByte(txtContent, 16);
-                m_sMotorParamCfg.m_sUserStatusInfoCfg.UID1 = nval;
-            }
-            catch (FormatException)
-            {
+            byte nval;
+            if (!TryHexToByte(txtContent, out nval))
                 return 1;
-            }
-            catch (OverflowException)
-            {
+            m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId = nval;
+            byte i8vSlaveId = m_sMotorParamCfg.m_sUserStatusInfoCfg.bySlaveId;
+            byte nDisUvlo = m_sMotorParamCfg.m_sProtectCfg.byUvloDis;
+            txtContent = textBox_UID1.Text;
+            if (!TryHexToByte(txtContent, out nval))
                 return 1;
-            }
-            catch (ArgumentException)
-            {
-                return 1;
-            }
+            m_sMotorParamCfg.m_sUserStatusInfoCfg.UID1 = nval;
             int iSize = 0;
             int nFileRealSize = 0;
             iSize = 32;

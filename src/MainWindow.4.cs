@@ -250,7 +250,11 @@ namespace IxbeZo
         #endregion
 
         #region //EEPROM 相关的初始化的函数
-        private static bool TryHexToByte(string strText, out byte byVal)
+        /// <summary>
+        /// Reads hex text such as "5A" or "0x5A" into a byte. Text that is empty, not hex or above
+        /// FF gives false and 0.
+        /// </summary>
+        internal static bool TryHexToByte(string strText, out byte byVal)
         {
             byVal = 0;
             try
