@@ -756,10 +756,9 @@ namespace IxbeZo
             dtEndTime = DateTime.Now;
             ts = dtEndTime.Subtract(dtBeginTime);
 
-            string str2 = ts.ToString(@"hh\:mm\:ss\.ff");
-            // The custom format always gives 11 characters, so Substring(0, 11) keeps all of
-            // "hh:mm:ss.ff". Whole days are not shown.
-            string strElapsTime = str2.Substring(0, 11);
+            // The fixed format gives "hh:mm:ss.ff" also for a whole number of seconds. Whole
+            // days are not shown.
+            string strElapsTime = ts.ToString(@"hh\:mm\:ss\.ff");
 
             // Index 3 is the "00:00:00" elapsed time text block added above.
             TextBlock tbProgTime = (TextBlock)statusBar1.Items.GetItemAt(3);

@@ -266,10 +266,9 @@ namespace IxbeZo
 
                         dtEndTime = DateTime.Now;
                         TimeSpan ts = dtEndTime.Subtract(dtBeginTime);
-                        string xxx = ts.ToString(@"hh\:mm\:ss\.ff");
-                        // The custom format always gives 11 characters, for example "00:00:01.23",
-                        // also for a whole number of seconds.
-                        string strElapsTime = xxx.Substring(0, 11);
+                        // The fixed format gives for example "00:00:01.23", also for a whole
+                        // number of seconds.
+                        string strElapsTime = ts.ToString(@"hh\:mm\:ss\.ff");
 
                         // Index 3 is the timer text block added above, so only that existing item
                         // is updated.

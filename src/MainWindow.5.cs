@@ -1052,8 +1052,7 @@ namespace IxbeZo
                 System.Threading.Thread.Sleep(10);
                 dtEndTime = System.DateTime.Now; //get register read end time
                 TimeSpan spSingleTime = dtEndTime.Subtract(dtBeginTime); //get elaps time
-                string strSinglePeriod = spSingleTime.ToString(@"hh\:mm\:ss\.ff");
-                string strSinglePeriodFormat = strSinglePeriod.Substring(0, 11);
+                string strSinglePeriodFormat = spSingleTime.ToString(@"hh\:mm\:ss\.ff");
                 TextBlock tbTitle = (TextBlock)this.statusBar1.Items.GetItemAt(3);
                 tbTitle.Text = strSinglePeriodFormat;
 
