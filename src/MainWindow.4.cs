@@ -580,6 +580,7 @@ namespace IxbeZo
                 sPreReg.adwRegAdd[0] = wRegCnt;
                 sPreReg.adwRegVal[0] = 0;
                 i32Ret = DllDebuggerAPI.DLL_FT8215CmdPassThrough(7, ref sPreReg);
+                i32Ret = WriteChipIDReg();
             }
         }
 
