@@ -181,10 +181,9 @@ namespace IxbeZo
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {        
             mainWindow.textBox_MfpEk3.Text = this.textBox_MfpEk3.Text;
-            // float.Parse throws on empty or non-numeric text, and the exception would come out of
-            // the Closing handler. The text is copied to the main window first, so it already
-            // holds that text if parsing fails.
-            mainWindow.m_sMotorParamCfg.m_sHallLAMfpCfg.fMfpEk3 = float.Parse(textBox_MfpEk3.Text);
+            // The main window's own check stores a valid value, or shows a message and puts back
+            // the last value when the text is empty, not a number or out of range.
+            mainWindow.textBox_MfpEk3_LostFocus(sender, null);
             //其他的高级参数在用户点击高级窗口的对应控件时都会实时发送到主窗体，所以这里只需给主窗口发送EK3
             
             e.Cancel = true;

@@ -188,13 +188,13 @@ namespace IxbeZo
         /// <summary>
         /// The window is hidden, not closed, so the same instance and its bindings can be shown
         /// again. The MFP EK3 text is pushed back on close because its handler runs only on
-        /// LostFocus, which may not fire before closing. float.Parse throws if the text is not a
-        /// number.
+        /// LostFocus, which may not fire before closing; the main window's check then stores it or
+        /// puts back the last value.
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             mainWindow.textBox_MfpEk3.Text = this.textBox_MfpEk3.Text;
-            mainWindow.m_sMotorParamCfg.m_sHallLAMfpCfg.fMfpEk3 = float.Parse(this.textBox_MfpEk3.Text);
+            mainWindow.textBox_MfpEk3_LostFocus(sender, null);
 
             e.Cancel = true;
             this.Visibility = Visibility.Hidden;
