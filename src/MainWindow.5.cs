@@ -948,6 +948,7 @@ namespace IxbeZo
                         ret = this.ScanI2CAddrDevID();
                         if (ret != 0)
                         {
+                            this.RestoreReadThread();
                             this.ReEnumDevSN();
                             if (m_isCmdOpera == false)
                             {
@@ -958,7 +959,8 @@ namespace IxbeZo
 
                         if (this.m_byCommunicationStatus == (byte)DllDebuggerAPI.COMMUNICATION_STATUS.COMM_FAIL)   //connection failed.
                         {
-                            return ret;
+                            this.RestoreReadThread();
+                            return 1;
                         }
                     }
                 }
