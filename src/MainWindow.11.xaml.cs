@@ -457,12 +457,13 @@ namespace IxbeZo
                     byOptType = 0x2;
                     bRetCode = DllDebuggerAPI.DLL_GPLB32SetOptType(byAddrLen, byOptType);
 
-                    ret = DllDebuggerAPI.DLL_FT8215CmdPassThrough(0, ref sPreCcfgReg);
+                    ret = bRetCode ? DllDebuggerAPI.DLL_FT8215CmdPassThrough(0, ref sPreCcfgReg) : 2;
 
                     status = (byte)(sPreCcfgReg.adwRegVal[0]);
                     sPreCcfgReg.adwRegVal[0] = (uint)(status & 0xFE);
 
-                    ret = DllDebuggerAPI.DLL_FT8215CmdPassThrough(1, ref sPreCcfgReg);
+                    if (ret == 0)
+                        ret = DllDebuggerAPI.DLL_FT8215CmdPassThrough(1, ref sPreCcfgReg);
                     if (ret != 0)
                     {
                         strMessage = "clear override fail..";
@@ -660,12 +661,11 @@ namespace IxbeZo
             // share a file. The log folder is not created here.
             m_strFilePath = Environment.CurrentDirectory +  "\\log\\ET8132_"+file_name+".xls";
             bool bFlags = false;
-            HandleOnoffDisplay(bFlags);
             byte byTempVal = 0;
-            m_eBtnOptType = E_BtnOptType.eBtn_OPT_ON_OFF_TEST;
             String txt_temp = textBox_StartDuty.Text;
             // Each field is parsed as a decimal byte, so durations and duties must be 0..255.
-            // Non-numeric or out-of-range text throws and the test never starts.
+            // Non-numeric or out-of-range text throws and the test never starts; the controls are
+            // disabled only after every field has been read.
             byTempVal = Convert.ToByte(txt_temp, 10);
             m_sMotorParamCfg.m_sOnOffTestCfg.byStartDuty = byTempVal;
             txt_temp = textBox_StopDuty.Text;
@@ -680,6 +680,8 @@ namespace IxbeZo
             txt_temp = textBox_TotalOnOffCnt.Text;
             UInt16 uhwTempVal = Convert.ToUInt16(txt_temp, 10);
             m_sMotorParamCfg.m_sOnOffTestCfg.wTotalSetCnt = uhwTempVal;
+            HandleOnoffDisplay(bFlags);
+            m_eBtnOptType = E_BtnOptType.eBtn_OPT_ON_OFF_TEST;
             m_sMotorParamCfg.m_sOnOffTestCfg.wExecutedCnt = 0;
             m_sMotorParamCfg.m_sOnOffTestCfg.wFailCnt = 0;
             uhwTempVal = m_sMotorParamCfg.m_sOnOffTestCfg.wExecutedCnt;
